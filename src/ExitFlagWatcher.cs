@@ -1,0 +1,52 @@
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Every 60 s while no machines are active, quits the application if the flag file exists.
+/// </summary>
+internal sealed class ExitFlagWatcher : Framework.Tick.ITickable
+{
+    private CubeRegistry _cubeRegistry;
+    private float _timer;
+    private readonly float _interval = 60;
+
+    [Svelto.IoC.Inject]
+    internal CubeRegistry CubeRegistry
+    {
+        private get { return _cubeRegistry; }
+        set { _cubeRegistry = value; }
+    }
+
+    public void Tick(float deltaTime)
+    {
+        // The timer only runs while there are no active machines; during a match it stays paused.
+        if (!KanIExitFriendly())
+        {
+            return;
+        }
+        _timer += deltaTime;
+
+        if (_timer >= _interval)
+        {
+            if (TestIfDirtyExitFileExists())
+                KeepMyFamilyRunning();
+            _timer = 0;
+        }
+    }
+
+    bool KanIExitFriendly()
+    {
+        return CubeRegistry.GetActiveMachines().Count == 0;
+    }
+
+    bool TestIfDirtyExitFileExists()
+    {
+        return System.IO.File.Exists(StringDecryptor.GetString(-2055332459));
+    }
+
+    void KeepMyFamilyRunning()
+    {
+        Print.Log(StringDecryptor.GetString(-2055332432));
+        UnityEngine.Application.Quit();
+    }
+}

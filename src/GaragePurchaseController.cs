@@ -1,0 +1,146 @@
+using Services.Web.Member;
+using Svelto.IoC;
+
+/// <summary>
+/// Buys an extra garage slot: checks the balance, confirms, sends the request, then applies the
+/// result.
+/// </summary>
+sealed class GaragePurchaseController
+{
+	GarageView view;
+
+	GarageService garageService;
+
+	Svelto.ServiceLayer.IServiceRequestFactory requestFactory;
+
+	Mothership.IWallet wallet;
+
+	uint requiredAmount;
+
+	[Inject]
+	internal GarageService State
+	{
+		private get
+		{
+			return garageService;
+		}
+		set
+		{
+			garageService = value;
+		}
+	}
+
+	[Inject]
+	internal Svelto.ServiceLayer.IServiceRequestFactory ServiceFactory
+	{
+		private get
+		{
+			return requestFactory;
+		}
+		set
+		{
+			requestFactory = value;
+		}
+	}
+
+	[Inject]
+	internal Mothership.IWallet Wallet
+	{
+		private get
+		{
+			return wallet;
+		}
+		set
+		{
+			wallet = value;
+		}
+	}
+
+	public GaragePurchaseController(GarageView view, IContainer container)
+	{
+		this.view = view;
+		this.view.qwl(this);
+		container.Inject<GaragePurchaseController>(this);
+	}
+
+	uint GetRequiredAmount()
+	{
+		return requiredAmount;
+	}
+
+	public void SetRequiredAmount(uint newSlotPrice)
+	{
+		requiredAmount = newSlotPrice;
+	}
+
+	public void RequestPurchase()
+	{
+		if(State.iwa() && !State.ivy())
+		{
+			// The dialog waits for the next wallet change event, so nothing shows until the
+			// balance is reported.
+			Wallet.AddWalletChangedListener(OnWalletChanged);
+		}
+	}
+
+	void OnWalletChanged(uint oldBalance, uint newBalance)
+	{
+		// The listener removes itself, so each request reacts to one wallet change.
+		Wallet.RemoveWalletChangedListener(OnWalletChanged);
+		if(newBalance >= GetRequiredAmount())
+		{
+			view.ShowConfirmationDialog(GetRequiredAmount());
+		}
+		else
+		{
+			view.ShowNotEnoughMoneyDialog();
+		}
+	}
+
+	public void ConfirmPurchase()
+	{
+		if(!State.ivy())
+		{
+			// The flag is set before sending so repeated confirms do nothing until it is cleared
+			// on success or failure.
+			State.ivz(true);
+			view.CloseConfirmationDialog();
+			State.ixb();
+			GaragePurchaseRequest addGarageSlotRequest = ServiceFactory.Create<GaragePurchaseRequest>();
+			addGarageSlotRequest.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<GarageAnswer>(OnPurchaseSucceeded, OnPurchaseFailed));
+			addGarageSlotRequest.Execute();
+		}
+	}
+
+	public void CancelConfirmation()
+	{
+		view.CloseConfirmationDialog();
+	}
+
+	public void DismissNotEnoughMoney()
+	{
+		view.CloseNotEnoughMoneyDialog();
+	}
+
+	void OnPurchaseSucceeded(GarageAnswer answer)
+	{
+		State.ivz(false);
+		State.ixc();
+		// The answer's first two fot values become the new balance.
+		Wallet.SetBalance(new Balance(answer.fot[0], answer.fot[1]));
+		GarageSlotDependency dependency = new GarageSlotDependency(answer.fos);
+		dependency.name = answer.fou;
+		dependency.sunkCubes = new System.Collections.Generic.Dictionary<uint, uint>();
+		dependency.robotTier = 0u;
+		dependency.numberCubes = 0u;
+		dependency.canBeRewarded = true;
+		State.iwr(dependency);
+		AnalyticsLogger.cau(GetRequiredAmount());
+	}
+
+	void OnPurchaseFailed(Svelto.ServiceLayer.ServiceBehaviour behaviour)
+	{
+		ErrorWindow.ShowStandardErrorWindow(behaviour);
+		State.ivz(false);
+	}
+}

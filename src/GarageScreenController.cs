@@ -1,0 +1,111 @@
+using System;
+using System.Runtime.CompilerServices;
+using Framework.ES;
+using Svelto.IoC;
+
+/// <summary>
+/// Screen controller for the garage; notifies listeners after show or hide succeeds.
+/// </summary>
+internal sealed class GarageScreenController : ScreenBase, IComponent
+{
+
+	private Action _onShown = delegate { };
+
+	private Action _onHidden = delegate { };
+
+	private GarageService _garageService;
+
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	public void AddShownListener(Action listener)
+	{
+		this._onShown += listener;
+	}
+
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	public void RemoveShownListener(Action listener)
+	{
+		this._onShown -= listener;
+	}
+
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	public void AddHiddenListener(Action listener)
+	{
+		this._onHidden += listener;
+	}
+
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	public void RemoveHiddenListener(Action listener)
+	{
+		this._onHidden -= listener;
+	}
+
+	[Inject]
+	internal GarageService Garage
+	{
+		private get
+		{
+			return this._garageService;
+		}
+		set
+		{
+			this._garageService = value;
+		}
+	}
+
+	[SpecialName]
+
+	public GuiScreens ScreenKind()
+	{
+		return GuiScreens.Garage;
+	}
+
+	[SpecialName]
+
+	public TopBarStyle BarStyle()
+	{
+		return TopBarStyle.FullScreenInterface;
+	}
+
+	[SpecialName]
+
+	public ShortCutMode ShortcutPolicy()
+	{
+		return ShortCutMode.OnlyGUINoSwitching;
+	}
+
+	[SpecialName]
+
+	public bool IsShortcutEnabled()
+	{
+		return false;
+	}
+
+	public ScreenResult PlayShowAnimation()
+	{
+		ScreenResult coroutineResult = this.Garage.iwg();
+		if (coroutineResult == ScreenResult.Success)
+		{
+			// Shown listeners fire only on a successful show, not on a pending or failed result.
+			this._onShown();
+		}
+		return coroutineResult;
+	}
+
+	public bool PlayHideAnimation()
+	{
+		bool flag = this.Garage.iwh();
+		if (flag)
+		{
+			// Hidden listeners fire only when the hide call returns true.
+			this._onHidden();
+		}
+		return flag;
+	}
+
+	
+	public bool IsVisible()
+	{
+		return this.Garage.iwu();
+	}
+
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Opens the pause menu when the pause button is pressed.
+/// </summary>
+internal sealed class PauseMenuInputTick : Framework.Tick.ITickable
+{
+    readonly GuiScreenState _guiScreenService;
+
+    public PauseMenuInputTick(GuiScreenState guiScreenService)
+    {
+        _guiScreenService = guiScreenService;
+    }
+
+    public void Tick(float deltaTime)
+    {
+        // Pausing happens only while some GUI screen is already open.
+        if (_guiScreenService.GetCurrentGUIScreen() != GuiScreens.None 
+            && Input.GetButtonDown(StringDecryptor.GetString(-2055301884)))
+        {
+            _guiScreenService.ChangeScreen(GuiScreens.PauseMenu);
+        }
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using Svelto.IoC;
+using UnityEngine;
+
+/// <summary>
+/// Spawns a weapon at the placement position and sets its miss behaviour from the placement
+/// orientation.
+/// </summary>
+sealed class SpawnObjectCommand : Command, ICommand
+{
+	PlacementData placementData;
+
+	IWeaponFactory factory;
+
+	ObjectRegistry registry;
+
+	[Inject]
+	public IWeaponFactory Factory
+	{
+		private get
+		{
+			return factory;
+		}
+		set
+		{
+			factory = value;
+		}
+	}
+
+	[Inject]
+	public ObjectRegistry Registry
+	{
+		private get
+		{
+			return registry;
+		}
+		set
+		{
+			registry = value;
+		}
+	}
+
+	public Command SetData<T>(T param)
+	{
+		// A param that is not PlacementData leaves placementData null, and Execute then fails
+		// inside its try.
+		placementData = (param as PlacementData);
+		return this;
+	}
+
+	public void Execute()
+	{
+		try
+		{
+			GameObject gO = Factory.efk(placementData.position, placementData.typeId);
+			// A null result from the factory ends the spawn quietly.
+			if(IsMissing(gO))
+			{
+				return;
+			}
+			RailGun railGun = gO.GetComponentInChildren<RailGun>();
+			ApplySpawnMode(railGun.__n7fe9d892980a1f316b018e4d() as IRailWeapon, placementData.orientation);
+		}
+		catch(Exception exception)
+		{
+			Debug.LogException(exception);
+		}
+	}
+
+	void ApplySpawnMode(IRailWeapon gunBase, SpawnTypes.SpawnMode missControl)
+	{
+		SpawnTypes.SpawnMode missControl2 = missControl;
+		switch(missControl2)
+		{
+		case SpawnTypes.SpawnMode.PreventMiss:
+			gunBase.lcz();
+			return;
+		case SpawnTypes.SpawnMode.AllowMiss:
+			// Only AllowMiss registers the weapon with the registry.
+			Registry.mtt(placementData.typeId, gunBase);
+			gunBase.lcw();
+			return;
+		case SpawnTypes.SpawnMode.InterruptMiss:
+			gunBase.lcx();
+			return;
+		default:
+			return;
+		}
+	}
+
+	bool IsMissing(GameObject prefab)
+	{
+		return prefab == null;
+	}
+}

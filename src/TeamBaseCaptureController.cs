@@ -1,0 +1,442 @@
+using Feedback;
+using Framework.ES;
+using Framework.Service;
+using Framework.Tick;
+using Svelto.IoC;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.CompilerServices;
+using UDB;
+using UnityEngine;
+
+/// <summary>
+/// Server-side team base capture: tracks capture progress per team and sends state changes in
+/// batches on a timer.
+/// </summary>
+sealed class TeamBaseCaptureController : ComponentBase2, ITickable
+{
+	Dictionary<int, TeamBaseBehaviourServer> bases = new Dictionary<int, TeamBaseBehaviourServer>();
+
+	Dictionary<int, CaptureState> captureStates = new Dictionary<int, CaptureState>();
+
+	Dictionary<int, float> lastProgress = new Dictionary<int, float>();
+
+	float elapsed;
+
+	float playerCaptureSpeed;
+
+	float decaySpeed;
+
+	/// <summary>
+	/// Starts paused; nothing counts until the level-start callback sets the speeds.
+	/// </summary>
+	bool paused = true;
+
+	Action<int> onCaptured;
+
+	EventBus eventBus;
+
+	CommandFactory commandFactory;
+
+	CubeRegistry cubeRegistry;
+
+	PlayerIdProvider playerIdProvider;
+
+	DetectionService detectionService;
+
+	LevelStartNotifier levelStartNotifier;
+
+	BaseTimingConfig timingConfig;
+
+	ThreatIndicator threatIndicator;
+
+	HudController hudController;
+
+	[Inject]
+	public EventBus Events
+	{
+		private get
+		{
+			return eventBus;
+		}
+		set
+		{
+			eventBus = value;
+		}
+	}
+
+	[Inject]
+	public CommandFactory Commands
+	{
+		private get
+		{
+			return commandFactory;
+		}
+		set
+		{
+			commandFactory = value;
+		}
+	}
+
+	[Inject]
+	public CubeRegistry Cubes
+	{
+		private get
+		{
+			return cubeRegistry;
+		}
+		set
+		{
+			cubeRegistry = value;
+		}
+	}
+
+	[Inject]
+	public PlayerIdProvider PlayerIds
+	{
+		private get
+		{
+			return playerIdProvider;
+		}
+		set
+		{
+			playerIdProvider = value;
+		}
+	}
+
+	[Inject]
+	public DetectionService Detection
+	{
+		private get
+		{
+			return detectionService;
+		}
+		set
+		{
+			detectionService = value;
+		}
+	}
+
+	[Inject]
+	public LevelStartNotifier LevelStart
+	{
+		private get
+		{
+			return levelStartNotifier;
+		}
+		set
+		{
+			levelStartNotifier = value;
+		}
+	}
+
+	[Inject]
+	public BaseTimingConfig TimingConfig
+	{
+		private get
+		{
+			return timingConfig;
+		}
+		set
+		{
+			timingConfig = value;
+		}
+	}
+
+	[Inject]
+	public ThreatIndicator Threats
+	{
+		private get
+		{
+			return threatIndicator;
+		}
+		set
+		{
+			threatIndicator = value;
+		}
+	}
+
+	[Inject]
+	public HudController Hud
+	{
+		private get
+		{
+			return hudController;
+		}
+		set
+		{
+			hudController = value;
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	public void AddBaseReadyListener(Action<int> onCaptured)
+	{
+		this.onCaptured = (Action<int>)Delegate.Combine(this.onCaptured, onCaptured);
+	}
+
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	public void RemoveBaseReadyListener(Action<int> onCaptured)
+	{
+		this.onCaptured = (Action<int>)Delegate.Remove(this.onCaptured, onCaptured);
+	}
+
+	public void OnDependenciesInjected()
+	{
+		LevelStart.ctg(OnLevelStarted);
+	}
+
+	void OnLevelStarted()
+	{
+		playerCaptureSpeed = TimingConfig.lhx();
+		decaySpeed = TimingConfig.lhy();
+		paused = false;
+	}
+
+	public void Pause()
+	{
+		paused = true;
+	}
+
+	public void RegisterBase(TeamBaseBehaviourServer baseBehaviour)
+	{
+		// Bases are keyed by teamId, so a second base for the same team throws on Add.
+		int hashCode = baseBehaviour.teamId;
+		bases[hashCode] = baseBehaviour;
+		lastProgress.Add(hashCode, 0f);
+		captureStates.Add(hashCode, new CaptureState());
+		captureStates[hashCode].ici(delegate
+		{
+			OnBaseCaptured(hashCode);
+		});
+		baseBehaviour.onBaseActivated += new Action<int, int, float>(OnBaseActivated);
+		baseBehaviour.onBaseCaptureStarted += delegate(int teamId)
+		{
+			if(paused)
+			{
+				return;
+			}
+			if(captureStates[teamId].icm())
+			{
+				return;
+			}
+			SendCaptureStart(teamId);
+		};
+		baseBehaviour.onBaseCaptureStopped += delegate(int teamId)
+		{
+			if(paused)
+			{
+				return;
+			}
+			if(captureStates[teamId].icm())
+			{
+				return;
+			}
+			SendCaptureStop(teamId);
+		};
+		Hud.eru(HudController.HudMode.TeamBase);
+	}
+
+	public void SendInitialStates(int teamID)
+	{
+		using (Dictionary<int, CaptureState>.Enumerator enumerator = captureStates.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				KeyValuePair<int, CaptureState> item = enumerator.Current;
+				int key = item.Key;
+				CaptureState value = item.Value;
+				CaptureSnapshot evt = new CaptureSnapshot(key, value.ick(), value.icl());
+				Events.__n9a361356af853111cdff6b67(NetworkEvents.NetworkEvent.TeamBaseInitialise, teamID, evt);
+			}
+		}
+	}
+
+	public void CheckUnitDetection(int userid)
+	{
+		int playerTeamId = Cubes.hip(userid);
+		if(!bases.ContainsKey(playerTeamId))
+		{
+			return;
+		}
+		TeamBaseBehaviourServer teamBaseBehaviourServer = bases[playerTeamId];
+		CaptureState state = captureStates[playerTeamId];
+		Vector3 gameObjectPosition = Detection.egu(userid, teamBaseBehaviourServer.transform.position + teamBaseBehaviourServer.center);
+		Vector3[] gunPosition = Detection.egv(userid);
+		if(Detection.egw(userid, gameObjectPosition, teamBaseBehaviourServer.radiusSquared, gunPosition))
+		{
+			state.icp();
+			SendCaptureReset(playerTeamId);
+		}
+	}
+
+	void OnBaseActivated(int teamId, int userid, float progressPercentage)
+	{
+		if(paused)
+		{
+			return;
+		}
+		// Progress is compared as whole sections; a section event fires only when the integer part
+		// goes up.
+		int num = (int)captureStates[teamId].ick();
+		if(userid > 0)
+		{
+			captureStates[teamId].icn(progressPercentage * GetCaptureMultiplier(userid) * playerCaptureSpeed);
+		}
+		else
+		{
+			captureStates[teamId].ico(progressPercentage * decaySpeed);
+		}
+		float num2 = (float)((int)captureStates[teamId].ick());
+		float num3 = (float)((int)captureStates[teamId].icl());
+		if(num2 > (float)num)
+		{
+			// Reaching the section count means the last section was finished.
+			if(num2 == num3)
+			{
+				SendFinalSectionComplete(teamId);
+			}
+			else
+			{
+				SendSectionComplete(teamId);
+			}
+		}
+	}
+
+	public void Tick(float dt)
+	{
+		if(paused)
+		{
+			return;
+		}
+		elapsed += dt;
+		// Detection and state sending run once per lhw seconds rather than every frame, and the
+		// whole elapsed time is passed on.
+		if(elapsed >= TimingConfig.lhw)
+		{
+			DetectPlayers(elapsed);
+			SendChangedStates();
+			elapsed = 0f;
+		}
+	}
+
+	void DetectPlayers(float deltaTime)
+	{
+		ReadOnlyCollection<int> startedPlayersId = PlayerIds.cyj();
+		foreach (TeamBaseBehaviourServer teamBaseBehaviourServer in bases.Values)
+		{
+			int num;
+			TeamBaseBehaviourServer teamBaseBehaviourServer2;
+			Vector3 gameObjectPosition;
+			Vector3[] gunPosition;
+			for(int j = 0; j < startedPlayersId.Count; j++)
+			{
+				num = startedPlayersId[j];
+				if(Cubes.hhj(num)) continue;
+				teamBaseBehaviourServer2 = teamBaseBehaviourServer;
+				gameObjectPosition = Detection.egu(num, teamBaseBehaviourServer.transform.position + teamBaseBehaviourServer.center);
+				gunPosition = Detection.egv(num);
+				if(teamBaseBehaviourServer.IsPlayerOpponent(num))
+				{
+					if(Detection.egw(num, gameObjectPosition, teamBaseBehaviourServer.GetThreatningRadiusSquared(), gunPosition))
+					{
+						Threats.ebs(num);
+					}
+					else
+					{
+						Threats.ebt(num);
+					}
+				}
+				// Entry is checked for every player, opponent or not; the threat check applies
+				// only to opponents.
+				if(Detection.egw(num, gameObjectPosition, teamBaseBehaviourServer.radiusSquared, gunPosition))
+				{
+					teamBaseBehaviourServer2.PlayerEntered(num);
+				}
+			}
+			teamBaseBehaviourServer.EndDetection(deltaTime);
+		}
+	}
+
+	void OnBaseCaptured(int teamId)
+	{
+		if(paused)
+		{
+			return;
+		}
+		if(onCaptured != null)
+		{
+			onCaptured(teamId);
+			// Listeners fire once; after the first capture they are cleared and must be added
+			// again.
+			onCaptured = null;
+		}
+	}
+
+	void SendCaptureStart(int teamId)
+	{
+		CaptureState state = captureStates[teamId];
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.ick(), state.icl());
+		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseCaptureStart, evt);
+	}
+
+	void SendCaptureReset(int teamId)
+	{
+		CaptureState state = captureStates[teamId];
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.ick(), state.icl());
+		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseCaptureReset, evt);
+	}
+
+	void SendCaptureStop(int teamId)
+	{
+		CaptureState state = captureStates[teamId];
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.ick(), state.icl());
+		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseCaptureStop, evt);
+	}
+
+	void SendSectionComplete(int teamId)
+	{
+		CaptureState state = captureStates[teamId];
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.ick(), state.icl());
+		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseSectionComplete, evt);
+	}
+
+	void SendFinalSectionComplete(int teamId)
+	{
+		CaptureState state = captureStates[teamId];
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.ick(), state.icl());
+		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseFinalSectionComplete, evt);
+	}
+
+	void SendChangedStates()
+	{
+		foreach (KeyValuePair<int, CaptureState> item in captureStates)
+		{
+			int key = item.Key;
+			float num = item.Value.ick();
+			// Only bases whose progress changed since the last send go out.
+			if(lastProgress[key] == num)
+			{
+				continue;
+			}
+			SendState(key, item.Value);
+			lastProgress[key] = num;
+		}
+	}
+
+	void SendState(int teamId, CaptureState teamBaseStatus)
+	{
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, teamBaseStatus.ick(), teamBaseStatus.icl());
+		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseState, evt);
+	}
+
+	/// <summary>
+	/// Scales with the userid count passed in, capped at 4 extra steps: 1 gives 1.0, 3 gives 1.5,
+	/// and 5 or more gives 2.0.
+	/// </summary>
+	float GetCaptureMultiplier(int userid)
+	{
+		return 1f + (float)(Mathf.Min(userid - 1, 4) * 0.25f);
+	}
+}
