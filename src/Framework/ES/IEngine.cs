@@ -1,0 +1,14 @@
+using System;
+
+namespace Framework.ES
+{
+    /// <summary>
+    /// Works on the components of the types it accepts, as the context adds and removes them.
+    /// </summary>
+    public interface IEngine
+    {
+        Type[] AcceptedComponents();
+        void Add(IComponent component);
+        void Remove(IComponent component);
+    }
+}

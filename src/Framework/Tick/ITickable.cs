@@ -1,0 +1,10 @@
+namespace Framework.Tick
+{
+    /// <summary>
+    /// Ticked once a frame by the tick engine.
+    /// </summary>
+    public interface ITickable
+    {
+        void Tick(float deltaTime);
+    }
+}

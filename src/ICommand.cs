@@ -1,0 +1,7 @@
+/// <summary>
+/// A command that can be run.
+/// </summary>
+internal interface ICommand
+{
+    void Execute();
+}

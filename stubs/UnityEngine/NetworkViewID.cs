@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine's NetworkViewID: an opaque id.
+namespace UnityEngine
+{
+    public struct NetworkViewID
+    {
+        public static NetworkViewID unassigned { get { return new NetworkViewID(); } }
+    }
+}

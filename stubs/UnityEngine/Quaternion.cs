@@ -1,0 +1,145 @@
+// Stand-in for the Unity engine's Quaternion: real rotation math (Euler angles in degrees, ZXY order).
+using System;
+
+namespace UnityEngine
+{
+    public struct Quaternion
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Quaternion(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
+
+        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            Vector3 n = axis.normalized;
+            float half = angle * Mathf.Deg2Rad * 0.5f;
+            float s = (float)Math.Sin(half);
+            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+        }
+
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+        }
+
+        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
+
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                Vector3 f = this * Vector3.forward;
+                Vector3 u = this * Vector3.up;
+                float pitch = (float)Math.Asin(Mathf.Clamp(-f.y, -1f, 1f)) * Mathf.Rad2Deg;
+                float yaw = (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg;
+                Quaternion noRoll = Euler(pitch, yaw, 0f);
+                Vector3 u0 = noRoll * Vector3.up;
+                float roll = (float)Math.Atan2(Vector3.Dot(Vector3.Cross(u0, u), f), Vector3.Dot(u0, u)) * Mathf.Rad2Deg;
+                return new Vector3(Wrap(pitch), Wrap(yaw), Wrap(roll));
+            }
+        }
+
+        static float Wrap(float angle) { return angle < 0f ? angle + 360f : angle; }
+
+        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        {
+            Vector3 f = forward.normalized;
+            if (f.sqrMagnitude < 1e-10f)
+                return identity;
+            Vector3 r = Vector3.Cross(upwards, f).normalized;
+            if (r.sqrMagnitude < 1e-10f)
+                r = Vector3.Cross(Vector3.forward, f).normalized;
+            Vector3 u = Vector3.Cross(f, r);
+            float trace = r.x + u.y + f.z;
+            Quaternion q;
+            if (trace > 0f)
+            {
+                float s = (float)Math.Sqrt(trace + 1f) * 2f;
+                q = new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
+            }
+            else if (r.x > u.y && r.x > f.z)
+            {
+                float s = (float)Math.Sqrt(1f + r.x - u.y - f.z) * 2f;
+                q = new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
+            }
+            else if (u.y > f.z)
+            {
+                float s = (float)Math.Sqrt(1f + u.y - r.x - f.z) * 2f;
+                q = new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
+            }
+            else
+            {
+                float s = (float)Math.Sqrt(1f + f.z - r.x - u.y) * 2f;
+                q = new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, 0.25f * s, (r.y - u.x) / s);
+            }
+            return q;
+        }
+
+        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
+
+        public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+
+        public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            float cos = Dot(a, b);
+            if (cos < 0f)
+            {
+                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+                cos = -cos;
+            }
+            float wa, wb;
+            if (cos > 0.9995f)
+            {
+                wa = 1f - t;
+                wb = t;
+            }
+            else
+            {
+                float angle = (float)Math.Acos(cos);
+                float sin = (float)Math.Sin(angle);
+                wa = (float)Math.Sin((1f - t) * angle) / sin;
+                wb = (float)Math.Sin(t * angle) / sin;
+            }
+            Quaternion q = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
+            float m = (float)Math.Sqrt(Dot(q, q));
+            return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
+        }
+
+        public static Quaternion operator *(Quaternion a, Quaternion b)
+        {
+            return new Quaternion(
+                a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+                a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+                a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+                a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+        }
+
+        public static Vector3 operator *(Quaternion q, Vector3 v)
+        {
+            Vector3 u = new Vector3(q.x, q.y, q.z);
+            Vector3 t = 2f * Vector3.Cross(u, v);
+            return v + q.w * t + Vector3.Cross(u, t);
+        }
+
+        public static bool operator ==(Quaternion a, Quaternion b) { return Math.Abs(Dot(a, b)) > 0.999999f; }
+        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
+
+        public override bool Equals(object other) { return other is Quaternion && this == (Quaternion)other; }
+        public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2 ^ w.GetHashCode() >> 1; }
+        public override string ToString() { return string.Format("({0:F3}, {1:F3}, {2:F3}, {3:F3})", x, y, z, w); }
+    }
+}

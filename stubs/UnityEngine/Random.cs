@@ -1,0 +1,17 @@
+// Stand-in for the Unity engine's Random: a seeded System.Random.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random _random = new System.Random();
+
+        public static void InitState(int seed) { _random = new System.Random(seed); }
+
+        /// <summary>An int from min inclusive to max exclusive; min when the range is empty.</summary>
+        public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }
+
+        public static float Range(float min, float max) { return min + (float)_random.NextDouble() * (max - min); }
+
+        public static float value { get { return (float)_random.NextDouble(); } }
+    }
+}

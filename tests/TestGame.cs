@@ -1,0 +1,34 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A started GameContext on a fresh scene, as the host starts it, and frames stepped as the host steps them.
+/// </summary>
+internal sealed class TestGame
+{
+    public const float FrameTime = 1f / 30f;
+
+    public readonly GameContext context;
+
+    public TestGame()
+    {
+        PlayerLoop.Clear();
+        PlayerPrefs.DeleteAll();
+        context = new GameContext();
+        context.OnContextCreated();
+        context.OnContextInitialized();
+    }
+
+    public T Get<T>()
+    {
+        return context.container.Build<T>();
+    }
+
+    public void Step(int frames = 1)
+    {
+        for (int i = 0; i < frames; i++)
+            PlayerLoop.Step(FrameTime);
+    }
+}
