@@ -3,7 +3,7 @@ namespace Framework.ES
     /// <summary>
     /// A part of the game that the context hands to the engines that accept its type.
     /// </summary>
-    public interface IComponent
+    internal interface IComponent
     {
     }
 }

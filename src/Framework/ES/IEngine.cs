@@ -5,7 +5,7 @@ namespace Framework.ES
     /// <summary>
     /// Works on the components of the types it accepts, as the context adds and removes them.
     /// </summary>
-    public interface IEngine
+    internal interface IEngine
     {
         Type[] AcceptedComponents();
         void Add(IComponent component);

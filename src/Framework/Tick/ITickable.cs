@@ -3,7 +3,7 @@ namespace Framework.Tick
     /// <summary>
     /// Ticked once a frame by the tick engine.
     /// </summary>
-    public interface ITickable
+    internal interface ITickable
     {
         void Tick(float deltaTime);
     }

@@ -1,0 +1,9 @@
+namespace Framework.ES
+{
+    /// <summary>
+    /// The base of the game's plain components.
+    /// </summary>
+    internal abstract class ComponentBase : IComponent
+    {
+    }
+}
