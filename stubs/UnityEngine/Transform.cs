@@ -86,7 +86,12 @@ namespace UnityEngine
 
         public void LookAt(Vector3 worldPosition)
         {
-            rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
+            LookAt(worldPosition, Vector3.up);
+        }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
         }
 
         public void LookAt(Transform target) { LookAt(target.position); }

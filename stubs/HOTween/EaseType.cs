@@ -1,0 +1,9 @@
+// Stand-in for HOTween's EaseType.
+namespace Holoville.HOTween
+{
+    public enum EaseType
+    {
+        Linear,
+        EaseOutSine
+    }
+}
