@@ -52,6 +52,7 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<PreferenceStore, PreferenceStore>();
         _container.Bind<PreferencesInitializer, PreferencesInitializer>();
         _container.Bind<PathRegistry, PathRegistry>();
+        _container.Bind<EffectPlayer, EffectPlayer>();
     }
 
     void Start()

@@ -42,6 +42,7 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get { return this; } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         public void SetActive(bool value)
         {

@@ -48,6 +48,7 @@ namespace UnityEngine
                 float roll = (float)Math.Atan2(Vector3.Dot(Vector3.Cross(u0, u), f), Vector3.Dot(u0, u)) * Mathf.Rad2Deg;
                 return new Vector3(Wrap(pitch), Wrap(yaw), Wrap(roll));
             }
+            set { this = Euler(value); }
         }
 
         static float Wrap(float angle) { return angle < 0f ? angle + 360f : angle; }
