@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Framework.ES;
 using Framework.Tick;
+using Framework.View;
 using Svelto.Context;
 using Svelto.IoC;
 using UnityEngine;
@@ -52,11 +53,46 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<PreferenceStore, PreferenceStore>();
         _container.Bind<PreferencesInitializer, PreferencesInitializer>();
         _container.Bind<PathRegistry, PathRegistry>();
+        _container.Bind<GuiScreenState, GuiScreenState>();
+        _container.Bind<BlurEffectToggle, BlurEffectToggle>();
+        _container.Bind<InfoDialogueScreen, InfoDialogueScreen>();
+        _container.Bind<ObsoleteCubesChecker, ObsoleteCubesChecker>();
+        _container.Bind<PauseMenuController, PauseMenuController>();
+        _container.Bind<IPauseMenuController, PauseMenuController>();
+        _container.Bind<GarageScreenController, GarageScreenController>();
+        _container.Bind<GarageService, GarageService>();
+        _container.Bind<InputEngine, InputEngine>();
+        _container.Bind<IInputService, InputEngine>();
+        _container.Bind<CharacterInputHandler, CharacterInputHandler>();
+        _container.Bind<PlayerSetupService, PlayerSetupService>();
+        _container.Bind<IDispatchWorldSwitching, PlayerSetupService>();
     }
 
     void Start()
     {
         _container.Build<PreferencesInitializer>();
+        GuiScreenState screenState = _container.Build<GuiScreenState>();
+        _container.Build<InfoDialogueScreen>();
+        _container.Build<PauseMenuController>();
+        _container.Build<GarageScreenController>();
+        _container.Inject(new ShortcutInputHandler(screenState));
+        _container.Inject(new PauseMenuInputTick(screenState));
+        AddView<GenericInfoDialogue>("InfoDialogue");
+        AddView<PauseMenuWidget>("PauseMenu");
+        new GameObject("InterfaceBlur").AddComponent<InterfaceBlurEffect>();
+        _container.Build<InputEngine>();
+        _container.Build<CharacterInputHandler>();
+        _container.Inject(new WorldSwitchEngine(_container.Build<IDispatchWorldSwitching>()));
+        _container.Inject(new ScreenFade(false));
+        _container.Inject(new ScreenFade(true));
+    }
+
+    /// <summary>Adds a view, hidden until its screen shows it; the context injects it as it is added.</summary>
+    static void AddView<T>(string name) where T : Component
+    {
+        GameObject view = new GameObject(name);
+        view.SetActive(false);
+        view.AddComponent<T>();
     }
 
     void InjectBehaviour(Component component)

@@ -6,7 +6,7 @@ using Svelto.IoC;
 /// <summary>
 /// Screen controller for the garage; notifies listeners after show or hide succeeds.
 /// </summary>
-internal sealed class GarageScreenController : ScreenBase, IComponent
+internal sealed class GarageScreenController : ScreenBase, IComponent, IGuiScreen
 {
 
 	private Action _onShown = delegate { };
@@ -54,33 +54,33 @@ internal sealed class GarageScreenController : ScreenBase, IComponent
 
 	[SpecialName]
 
-	public GuiScreens ScreenKind()
+	public GuiScreens GetScreen()
 	{
 		return GuiScreens.Garage;
 	}
 
 	[SpecialName]
 
-	public TopBarStyle BarStyle()
+	public TopBarStyle GetTopBarStyle()
 	{
 		return TopBarStyle.FullScreenInterface;
 	}
 
 	[SpecialName]
 
-	public ShortCutMode ShortcutPolicy()
+	public ShortCutMode GetShortCutMode()
 	{
 		return ShortCutMode.OnlyGUINoSwitching;
 	}
 
 	[SpecialName]
 
-	public bool IsShortcutEnabled()
+	public bool IsModal()
 	{
 		return false;
 	}
 
-	public ScreenResult PlayShowAnimation()
+	public ScreenResult Show()
 	{
 		ScreenResult coroutineResult = this.Garage.iwg();
 		if (coroutineResult == ScreenResult.Success)
@@ -91,7 +91,7 @@ internal sealed class GarageScreenController : ScreenBase, IComponent
 		return coroutineResult;
 	}
 
-	public bool PlayHideAnimation()
+	public bool OnExit()
 	{
 		bool flag = this.Garage.iwh();
 		if (flag)
@@ -103,7 +103,7 @@ internal sealed class GarageScreenController : ScreenBase, IComponent
 	}
 
 	
-	public bool IsVisible()
+	public bool IsOpen()
 	{
 		return this.Garage.iwu();
 	}

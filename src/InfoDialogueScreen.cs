@@ -5,7 +5,7 @@ using Svelto.IoC;
 /// <summary>
 /// Info popup screen; it opens only after ShowError has supplied data.
 /// </summary>
-sealed class InfoDialogueScreen : ScreenBase, IComponent
+sealed class InfoDialogueScreen : ScreenBase, IComponent, IGuiScreen
 {
 	GenericInfoDialogue dialogue;
 
@@ -13,7 +13,7 @@ sealed class InfoDialogueScreen : ScreenBase, IComponent
 
 	GuiScreenState screenState;
 
-	public ScreenResult __n15ccad6d28c7a8d853b89a11()
+	public ScreenResult Show()
 	{
 		if(errorData != null)
 		{
@@ -23,7 +23,7 @@ sealed class InfoDialogueScreen : ScreenBase, IComponent
 		return ScreenResult.NoInfoPopupData;
 	}
 
-	public bool Close()
+	public bool OnExit()
 	{
 		dialogue.Close();
 		return true;
@@ -49,7 +49,7 @@ sealed class InfoDialogueScreen : ScreenBase, IComponent
 		return ShortCutMode.NoKeyboardInputAllowed;
 	}
 
-	public bool __n13f2b589dbde17a41b0a81f6()
+	public bool IsModal()
 	{
 		return true;
 	}
@@ -77,6 +77,6 @@ sealed class InfoDialogueScreen : ScreenBase, IComponent
 		errorData = data;
 		// Asks the screen state to show the Info screen, which then opens the dialog with the
 		// stored data.
-		ScreenState.ini(GuiScreens.Info, GuiInputType.Show);
+		ScreenState.ShowScreen(GuiScreens.Info, GuiInputType.Show);
 	}
 }

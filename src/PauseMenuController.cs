@@ -6,7 +6,7 @@ using Svelto.IoC;
 /// Modal single-player pause menu. Player input is locked while it is open and unlocked when it
 /// exits.
 /// </summary>
-internal sealed class PauseMenuController : ScreenBase, Framework.ES.IComponent, IPauseMenuController
+internal sealed class PauseMenuController : ScreenBase, Framework.ES.IComponent, IPauseMenuController, IGuiScreen
 {
     private PauseMenuWidget _pauseMenu;
     /// <summary>

@@ -15,58 +15,58 @@ sealed class ShortcutInputHandler : ITickable
 
 	public void Tick(float dt)
 	{
-		if(guiService.ing() == ShortCutMode.NoShortcuts)
+		if(guiService.GetShortCutMode() == ShortCutMode.NoShortcuts)
 		{
 			return;
 		}
 		// In this mode any key closes the current screen and shortcuts are ignored.
-		if(guiService.ing() == ShortCutMode.AnyKeyClear)
+		if(guiService.GetShortCutMode() == ShortCutMode.AnyKeyClear)
 		{
 			if(Input.anyKeyDown)
 			{
-				guiService.inj(GuiScreens.None);
+				guiService.ChangeScreen(GuiScreens.None);
 			}
 			return;
 		}
 		if(Input.GetButtonDown("MenuWarp") || Input.GetButtonDown("MenuWarpAlternative"))
 		{
-			guiService.inj(GuiScreens.EnterPlanetDialogue);
+			guiService.ChangeScreen(GuiScreens.EnterPlanetDialogue);
 		}
 		else if(Input.GetButtonDown("MenuCubes"))
 		{
-			guiService.inj(GuiScreens.CubeSelector);
+			guiService.ChangeScreen(GuiScreens.CubeSelector);
 		}
 		else if(Input.GetButtonDown("MenuHangar"))
 		{
-			guiService.inj(GuiScreens.CubeDepot);
+			guiService.ChangeScreen(GuiScreens.CubeDepot);
 		}
 		else if(Input.GetButtonDown("MenuResearch"))
 		{
-			guiService.inj(GuiScreens.TechTree);
+			guiService.ChangeScreen(GuiScreens.TechTree);
 		}
 		else if(Input.GetButtonDown("MenuCash"))
 		{
-			guiService.inj(GuiScreens.GalaxyCash);
+			guiService.ChangeScreen(GuiScreens.GalaxyCash);
 		}
 		else if(Input.GetButtonDown("MenuGarage"))
 		{
-			guiService.inj(GuiScreens.Garage);
+			guiService.ChangeScreen(GuiScreens.Garage);
 		}
 		else if(Input.GetButtonDown("MenuPremium"))
 		{
-			guiService.inj(GuiScreens.BuyPremium);
+			guiService.ChangeScreen(GuiScreens.BuyPremium);
 		}
 		else if(Input.GetButtonDown("MenuSocial"))
 		{
-			guiService.inj(GuiScreens.Social);
+			guiService.ChangeScreen(GuiScreens.Social);
 		}
 		else if(Input.GetButtonDown("MenuPause"))
 		{
-			guiService.inj(GuiScreens.PauseMenu);
+			guiService.ChangeScreen(GuiScreens.PauseMenu);
 		}
 		else if(Input.GetButtonDown("MenuRobots"))
 		{
-			guiService.inj(GuiScreens.RobotShop);
+			guiService.ChangeScreen(GuiScreens.RobotShop);
 		}
 	}
 }

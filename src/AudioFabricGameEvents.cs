@@ -1,0 +1,7 @@
+/// <summary>
+/// The game's Fabric audio events.
+/// </summary>
+internal enum AudioFabricGameEvents
+{
+    UIButtonSelect
+}

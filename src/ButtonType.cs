@@ -1,0 +1,8 @@
+/// <summary>
+/// The pause menu's buttons.
+/// </summary>
+internal enum ButtonType
+{
+    Teleport,
+    Cancel
+}

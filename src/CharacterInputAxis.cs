@@ -1,0 +1,8 @@
+/// <summary>
+/// The movement axes of the character input.
+/// </summary>
+internal enum CharacterInputAxis
+{
+    VERTICAL,
+    HORIZONTAL
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Takes the character input that the input engine reads each frame.
+/// </summary>
+internal interface IInputComponent
+{
+    void HandleCharacterInput(InputCharacterData data);
+}

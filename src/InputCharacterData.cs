@@ -1,0 +1,13 @@
+/// <summary>
+/// A frame's character input: a value for each axis.
+/// </summary>
+internal sealed class InputCharacterData
+{
+    readonly float[] _axes = new float[2];
+
+    public float this[CharacterInputAxis axis]
+    {
+        get { return _axes[(int)axis]; }
+        set { _axes[(int)axis] = value; }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The kind of pause menu shown.
+/// </summary>
+internal enum MenuType
+{
+    SinglePlayer
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// What a screen's Show did.
+/// </summary>
+internal enum ScreenResult
+{
+    Shown,
+    Success,
+    Refused,
+    InfoPopupOpenedSuccessfully,
+    NoInfoPopupData
+}

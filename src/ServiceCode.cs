@@ -1,0 +1,12 @@
+/// <summary>
+/// Names a service request, for its error texts.
+/// </summary>
+internal enum ServiceCode
+{
+    LOAD_CPUBONUS,
+    LOAD_UNLOCKED_CUBES,
+    LEADERBOARD_ADD_LAST_BATTLE_SCORE,
+    LOAD_GARAGE_DATA,
+    OBOSOLETE_CUBES,
+    REPAIR_DAMAGED_CUBES
+}

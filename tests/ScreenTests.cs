@@ -1,0 +1,170 @@
+using System;
+using Framework.View;
+using UnityEngine;
+using Xunit;
+
+public class ScreenTests
+{
+    static T View<T>() where T : Component
+    {
+        foreach (GameObject go in PlayerLoop.objects)
+        {
+            T view = go.GetComponent<T>();
+            if (view != null)
+                return view;
+        }
+        return null;
+    }
+
+    [Fact]
+    public void ShowErrorOpensTheInfoPopupWithItsDataAndClosingRunsItsAction()
+    {
+        TestGame game = new TestGame();
+        InfoDialogueScreen info = game.Get<InfoDialogueScreen>();
+        GuiScreenState state = game.Get<GuiScreenState>();
+        Assert.Equal(ScreenResult.NoInfoPopupData, info.Show());
+
+        bool closed = false;
+        GenericErrorData data = new GenericErrorData("title", "body", "ok", () => closed = true);
+        info.ShowError(data);
+        Assert.Equal(GuiScreens.Info, state.GetCurrentGUIScreen());
+        Assert.Same(data, View<GenericInfoDialogue>().data);
+
+        state.ShowScreen(GuiScreens.None, GuiInputType.Show);
+        Assert.False(info.IsOpen());
+        Assert.True(closed);
+    }
+
+    [Fact]
+    public void ObsoleteCubesCheckWithFlagClearIsHandledAtOnce()
+    {
+        TestGame game = new TestGame();
+        ObsoleteCubesChecker checker = game.Get<ObsoleteCubesChecker>();
+        ObsoleteCubesChecker.SetHandled(false);
+        checker.Check();
+        Assert.True(checker.IsHandled());
+    }
+
+    [Fact]
+    public void PauseMenuShowsLocksInputAndCancelCloses()
+    {
+        TestGame game = new TestGame();
+        GuiScreenState state = game.Get<GuiScreenState>();
+        int shown = 0;
+        game.Get<PauseMenuController>().AddClosedListener(() => shown++);
+        PauseMenuWidget widget = View<PauseMenuWidget>();
+
+        state.ShowScreen(GuiScreens.PauseMenu, GuiInputType.Show);
+        Assert.True(widget.IsActive());
+        Assert.Equal(MenuType.SinglePlayer, widget.menuType);
+        Assert.Equal(1, shown);
+        Input.SetAxis("Vertical", 1f);
+        float lastActive = AnalyticsLogger.lastPlayerActiveTime;
+        game.Step();
+        Assert.Equal(lastActive, AnalyticsLogger.lastPlayerActiveTime);
+
+        widget.OnButtonClicked(ButtonType.Cancel);
+        Assert.False(widget.IsActive());
+        Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
+        game.Step();
+        Assert.Equal(Time.time, AnalyticsLogger.lastPlayerActiveTime);
+    }
+
+    [Fact]
+    public void TeleportSwitchesWorldClosesMenuAndBlocksShortcuts()
+    {
+        TestGame game = new TestGame();
+        GuiScreenState state = game.Get<GuiScreenState>();
+        bool switched = false;
+        game.Get<PlayerSetupService>().OnWorldJustSwitched += fadeIn => switched = true;
+        state.ShowScreen(GuiScreens.PauseMenu, GuiInputType.Show);
+
+        View<PauseMenuWidget>().OnButtonClicked(ButtonType.Teleport);
+        Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
+        Assert.Equal(ShortCutMode.NoKeyboardInputAllowed, state.GetShortCutMode());
+        Input.PressButton("MenuGarage");
+        game.Step(30);
+        Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
+        Assert.True(switched);
+    }
+
+    [Fact]
+    public void MenuButtonsToggleTheirScreens()
+    {
+        TestGame game = new TestGame();
+        GuiScreenState state = game.Get<GuiScreenState>();
+        Input.PressButton("MenuGarage");
+        game.Step();
+        Assert.Equal(GuiScreens.Garage, state.GetCurrentGUIScreen());
+        Input.PressButton("MenuPause");
+        game.Step();
+        Assert.Equal(GuiScreens.PauseMenu, state.GetCurrentGUIScreen());
+        Assert.False(game.Get<GarageScreenController>().IsOpen());
+        Input.PressButton("MenuPause");
+        game.Step();
+        Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
+    }
+
+    [Fact]
+    public void AnyKeyClearClosesAndNoShortcutsIgnoresButtons()
+    {
+        TestGame game = new TestGame();
+        GuiScreenState state = game.Get<GuiScreenState>();
+        state.ShowScreen(GuiScreens.Garage, GuiInputType.Show);
+        state.SetShortCutMode(ShortCutMode.NoShortcuts);
+        Input.PressButton("MenuPause");
+        game.Step();
+        Assert.Equal(GuiScreens.Garage, state.GetCurrentGUIScreen());
+
+        state.SetShortCutMode(ShortCutMode.AnyKeyClear);
+        Input.PressButton("Fire1");
+        game.Step();
+        Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
+    }
+
+    [Fact]
+    public void PauseButtonTickDoesNothingWithNoScreenAndStopsAtHiddenNameWithOne()
+    {
+        TestGame game = new TestGame();
+        GuiScreenState state = game.Get<GuiScreenState>();
+        PauseMenuInputTick tick = new PauseMenuInputTick(state);
+        tick.Tick(TestGame.FrameTime);
+        Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
+
+        state.ShowScreen(GuiScreens.Garage, GuiInputType.Show);
+        Assert.ThrowsAny<Exception>(() => tick.Tick(TestGame.FrameTime));
+    }
+
+    [Fact]
+    public void GarageScreenShowsAndHidesTheGarageWithListeners()
+    {
+        TestGame game = new TestGame();
+        GuiScreenState state = game.Get<GuiScreenState>();
+        GarageScreenController garage = game.Get<GarageScreenController>();
+        int shown = 0, hidden = 0;
+        garage.AddShownListener(() => shown++);
+        garage.AddHiddenListener(() => hidden++);
+
+        state.ShowScreen(GuiScreens.Garage, GuiInputType.Show);
+        Assert.True(game.Get<GarageService>().iwu());
+        Assert.Equal(1, shown);
+        state.ShowScreen(GuiScreens.None, GuiInputType.Show);
+        Assert.False(garage.IsOpen());
+        Assert.Equal(1, hidden);
+        Assert.False(garage.OnExit());
+        Assert.Equal(1, hidden);
+    }
+
+    [Fact]
+    public void BlurIsOnOnlyWhileAModalScreenIsOpen()
+    {
+        TestGame game = new TestGame();
+        GuiScreenState state = game.Get<GuiScreenState>();
+        InterfaceBlurEffect blur = game.Get<BlurEffectToggle>().blurEffect;
+
+        state.ShowScreen(GuiScreens.PauseMenu, GuiInputType.Show);
+        Assert.True(blur.effectsEnabled);
+        state.ShowScreen(GuiScreens.Garage, GuiInputType.Show);
+        Assert.False(blur.effectsEnabled);
+    }
+}
