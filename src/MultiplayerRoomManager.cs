@@ -9,7 +9,6 @@ using PlayerIOClient;
 using PlayerIOClient.Unity;
 using Svelto.ServiceLayer;
 using Svelto.Tasks;
-using Svelto.Tasks.Unity;
 using UnityEngine;
 
 /// <summary>
@@ -47,7 +46,7 @@ sealed class MultiplayerRoomManager
 
 		public void JoinRoom(Action<ConnectionWrapper> onConnected, Action<Exception> onNotConnected)
 		{
-			ConnectionManager.bdh().bdo(delegate(Client client)
+			ConnectionManager.GetInstance().RunWithClient(delegate(Client client)
 			{
 				// Gives up without calling either callback, so the caller waits with no answer
 				// while this holds.
@@ -247,7 +246,7 @@ sealed class MultiplayerRoomManager
 	{
 		if(cachedRoomId == null)
 		{
-			ConnectionManager.bdh().bdo(delegate(Client c)
+			ConnectionManager.GetInstance().RunWithClient(delegate(Client c)
 			{
 				c.BigDB.Load("config", "servers", delegate(DatabaseObject config)
 				{
@@ -295,7 +294,7 @@ sealed class MultiplayerRoomManager
 			{
 				if(!ri.Id.Contains(applicationId))
 				{
-					ConnectionManager.bdh().bdi().ErrorLog.WriteError("main_ship_id wasn't appid", ri.Id, null, null);
+					ConnectionManager.GetInstance().bdi().ErrorLog.WriteError("main_ship_id wasn't appid", ri.Id, null, null);
 				}
 				else if(ri.OnlineUsers < roomLimit)
 				{

@@ -222,7 +222,7 @@ internal sealed class RoomJoinController : ComponentBase2
 				TaskRunner.Instance.Run(this.DelayedJoinAnyRoom(0f, client, roomName, onRoomCreated, onRoomFailed));
 			}), delegate (PlayerIOError ex)
 			{
-				ConnectionManager.bdh().bdi().ErrorLog.WriteError(StringDecryptor.GetString(-2055277525) + ex.Message, ex);
+				ConnectionManager.GetInstance().bdi().ErrorLog.WriteError(StringDecryptor.GetString(-2055277525) + ex.Message, ex);
 				onRoomFailed();
 			});
 		};
@@ -332,7 +332,7 @@ internal sealed class RoomJoinController : ComponentBase2
 		// A room missing from the listing is treated the same as an outdated one.
 		if (isOutdated || !found)
 		{
-			ConnectionManager.bdh().bdi().ErrorLog.WriteError(string.Concat(new object[] { StringDecryptor.GetString(-2055277443), found, StringDecryptor.GetString(-2055303247), roomName }));
+			ConnectionManager.GetInstance().bdi().ErrorLog.WriteError(string.Concat(new object[] { StringDecryptor.GetString(-2055277443), found, StringDecryptor.GetString(-2055303247), roomName }));
 			Debug.LogError(string.Concat(new object[] { StringDecryptor.GetString(-2055277443), found, StringDecryptor.GetString(-2055303247), roomName }));
 			session.ofs();
 		}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The boss planet.
+/// </summary>
+internal interface IBossService
+{
+    bool IsUnlocked();
+}

@@ -1,0 +1,35 @@
+using PlayerIOClient;
+using UnityEngine;
+
+namespace Mothership.Serverside
+{
+    /// <summary>
+    /// The player's session on the servers: the room connection it last joined, and whether it is ending.
+    /// </summary>
+    internal sealed class SessionManager
+    {
+        static SessionManager _instance;
+
+        Connection _roomConnection;
+
+        /// <summary>The one session manager.</summary>
+        public static SessionManager azp()
+        {
+            if (_instance == null)
+                _instance = new SessionManager();
+            return _instance;
+        }
+
+        /// <summary>True while the session ends with the application: no room is joined then.</summary>
+        public bool azs()
+        {
+            return Application.isQuitting;
+        }
+
+        /// <summary>Keeps the room connection that the session has just joined.</summary>
+        public void azu(Connection roomConnection)
+        {
+            _roomConnection = roomConnection;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// Whether the game is online, and the room the player is sent to in place of their own, if any.
+/// </summary>
+internal sealed class NetworkStatusMonitor
+{
+    string _roomOverride;
+
+    /// <summary>True once the client is connected.</summary>
+    public bool fdd()
+    {
+        return ConnectionManager.GetInstance().bdi() != null;
+    }
+
+    public bool HasRoomOverride()
+    {
+        return _roomOverride != null;
+    }
+
+    public string GetRoomOverride()
+    {
+        return _roomOverride;
+    }
+}

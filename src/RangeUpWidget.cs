@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// The rank-up view: shows the rank before and after the battle, appearing and leaving with its animations.
+/// </summary>
+internal sealed class RangeUpWidget : MonoBehaviour
+{
+    public uint previousRank;
+    public uint newRank;
+
+    public void SetValues(uint previous, uint current)
+    {
+        previousRank = previous;
+        newRank = current;
+    }
+
+    public void PlayShowAnimations()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void PlayHideAnimations()
+    {
+        gameObject.SetActive(false);
+    }
+
+    public bool IsActive()
+    {
+        return gameObject.activeSelf;
+    }
+}

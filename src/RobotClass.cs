@@ -1,0 +1,6 @@
+/// <summary>
+/// A robot's class, as the server numbers it.
+/// </summary>
+internal enum RobotClass
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The player's profile.
+/// </summary>
+internal sealed class UserProfileData
+{
+}
