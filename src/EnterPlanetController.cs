@@ -7,7 +7,7 @@ using Svelto.Context;
 /// Modal boss-planet screen. It is shown only when the boss is unlocked and keeps its availability
 /// display in sync with the timer and rank services.
 /// </summary>
-internal sealed class EnterPlanetController : ScreenBase, Framework.ES.IComponent, IWaitForFrameworkDestruction
+internal sealed class EnterPlanetController : ScreenBase, Framework.ES.IComponent, IWaitForFrameworkDestruction, IGuiScreen
 {
     public EnterPlanetDialogue enterPlanetDialogue;
 

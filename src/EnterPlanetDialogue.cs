@@ -1,7 +1,9 @@
+using Svelto.IoC;
 using UnityEngine;
 
 /// <summary>
-/// The boss planet dialogue: shows and hides itself and keeps the availability and times it was given.
+/// The boss planet dialogue: hands itself to its controller, shows and hides itself and keeps the
+/// availability and times it was given.
 /// </summary>
 internal sealed class EnterPlanetDialogue : MonoBehaviour
 {
@@ -9,6 +11,13 @@ internal sealed class EnterPlanetDialogue : MonoBehaviour
     public int currentCooldownTime;
     public int totalCooldownTime;
     public int rankMatchTime;
+
+    [Inject] internal EnterPlanetController Controller { private get; set; }
+
+    void OnDependenciesInjected()
+    {
+        Controller.enterPlanetDialogue = this;
+    }
 
     public void Show()
     {

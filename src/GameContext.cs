@@ -5,6 +5,7 @@ using Framework.Tick;
 using Framework.View;
 using Svelto.Context;
 using Svelto.IoC;
+using Svelto.ServiceLayer;
 using UnityEngine;
 
 /// <summary>
@@ -66,6 +67,18 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<CharacterInputHandler, CharacterInputHandler>();
         _container.Bind<PlayerSetupService, PlayerSetupService>();
         _container.Bind<IDispatchWorldSwitching, PlayerSetupService>();
+        _container.Bind<IServiceRequestFactory, ServiceRequestFactory>();
+        _container.Bind<ErrorWindow, ErrorWindow>();
+        _container.Bind<RangeUpScreenController, RangeUpScreenController>();
+        _container.Bind<TierDataProvider, TierDataProvider>();
+        _container.Bind<ITierData, TierDataProvider>();
+        _container.Bind<RPEarnedTracker, RPEarnedTracker>();
+        _container.Bind<ITotalRPEarned, RPEarnedTracker>();
+        _container.Bind<NetworkStatusMonitor, NetworkStatusMonitor>();
+        _container.Bind<UserProfileData, UserProfileData>();
+        _container.Bind<RoomListService, RoomListService>();
+        _container.Bind<RoomJoinController, RoomJoinController>();
+        _container.Bind<EnterPlanetController, EnterPlanetController>();
     }
 
     void Start()
@@ -85,6 +98,9 @@ public sealed class GameContext : ICompositionRoot
         _container.Inject(new WorldSwitchEngine(_container.Build<IDispatchWorldSwitching>()));
         _container.Inject(new ScreenFade(false));
         _container.Inject(new ScreenFade(true));
+        _container.Build<ErrorWindow>();
+        _container.Build<RangeUpScreenController>();
+        AddView<RangeUpWidget>("RangeUp");
     }
 
     /// <summary>Adds a view, hidden until its screen shows it; the context injects it as it is added.</summary>

@@ -7,7 +7,7 @@ using Svelto.ServiceLayer;
 /// <summary>
 /// Shows the rank-up screen after a battle once the score request has answered.
 /// </summary>
-internal sealed class RangeUpScreenController : ScreenBase, IComponent
+internal sealed class RangeUpScreenController : ScreenBase, IComponent, IGuiScreen
 {
 	
 	public RangeUpWidget RangeUpView;
@@ -64,28 +64,28 @@ internal sealed class RangeUpScreenController : ScreenBase, IComponent
 	
 	[SpecialName]
 	
-	public GuiScreens ScreenKind()
+	public GuiScreens GetScreen()
 	{
 		return GuiScreens.LastBattleScore;
 	}
 
 	[SpecialName]
 	
-	public TopBarStyle BarStyle()
+	public TopBarStyle GetTopBarStyle()
 	{
 		return TopBarStyle.OffScreen;
 	}
 
 	[SpecialName]
 	
-	public ShortCutMode ShortcutPolicy()
+	public ShortCutMode GetShortCutMode()
 	{
 		return ShortCutMode.AnyKeyClear;
 	}
 
 	[SpecialName]
 	
-	public bool IsShortcutEnabled()
+	public bool IsModal()
 	{
 		return true;
 	}
@@ -119,18 +119,18 @@ internal sealed class RangeUpScreenController : ScreenBase, IComponent
 		if (this.RangeUpView != null && this._response.mxr > 0u && this._response.mxu > this._response.mxw && this._response.mxw > 0u)
 		{
 			this.RangeUpView.SetValues(this._response.mxw, this._response.mxu);
-			this.Navigator.ini(GuiScreens.LastBattleScore, GuiInputType.Show);
+			this.Navigator.ShowScreen(GuiScreens.LastBattleScore, GuiInputType.Show);
 		}
 	}
 
-	public ScreenResult PlayShowAnimation()
+	public ScreenResult Show()
 	{
 		this.RangeUpView.PlayShowAnimations();
 		return ScreenResult.Success;
 	}
 
 	
-	public bool PlayHideAnimation()
+	public bool OnExit()
 	{
 		this.RangeUpView.PlayHideAnimations();
 		// Always reports false, regardless of the hide animation.
@@ -138,7 +138,7 @@ internal sealed class RangeUpScreenController : ScreenBase, IComponent
 	}
 
 	
-	public bool IsVisible()
+	public bool IsOpen()
 	{
 		return this.RangeUpView != null && this.RangeUpView.IsActive();
 	}

@@ -1,12 +1,21 @@
+using Svelto.IoC;
 using UnityEngine;
 
 /// <summary>
-/// The rank-up view: shows the rank before and after the battle, appearing and leaving with its animations.
+/// The rank-up view: hands itself to its controller and shows the rank before and after the battle,
+/// appearing and leaving with its animations.
 /// </summary>
 internal sealed class RangeUpWidget : MonoBehaviour
 {
     public uint previousRank;
     public uint newRank;
+
+    [Inject] internal RangeUpScreenController Controller { private get; set; }
+
+    void OnDependenciesInjected()
+    {
+        Controller.RangeUpView = this;
+    }
 
     public void SetValues(uint previous, uint current)
     {

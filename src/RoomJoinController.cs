@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using PlayerIOClient;
 using Svelto.IoC;
+using Svelto.Tasks;
 using Svelto.ServiceLayer;
 using UnityEngine;
 

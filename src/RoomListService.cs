@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using PlayerIOClient;
 using Svelto.Context;
 using Svelto.IoC;
+using Svelto.Tasks;
 using UnityEngine;
 
 /// <summary>

@@ -37,6 +37,7 @@ namespace PlayerIOClient
         public int GetInt(int index) { return GetInt((uint)index); }
         public string GetString(uint index) { return (string)_values[(int)index]; }
         public string GetString(int index) { return GetString((uint)index); }
+        public float GetFloat(uint index) { return Convert.ToSingle(_values[(int)index]); }
         public bool GetBoolean(uint index) { return (bool)_values[(int)index]; }
         public bool GetBoolean(int index) { return GetBoolean((uint)index); }
         public byte[] GetByteArray(uint index) { return (byte[])_values[(int)index]; }

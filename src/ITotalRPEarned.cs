@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// The total ranking points earned, handed to listeners once loaded.
+/// </summary>
+internal interface ITotalRPEarned
+{
+    void OnTotalRPEarnedLoaded(Action<uint> callback);
+
+    void ChangeTotalRPEarned(int delta);
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using Framework.View;
+using Svelto.ServiceLayer;
+using UnityEngine;
+using Xunit;
+
+public class ServiceTests
+{
+    sealed class Answer : IServiceAnswer
+    {
+        public int succeeded;
+
+        public Action succeed { get { return () => succeeded++; } }
+
+        public Action<ServiceBehaviour> failed { get { return null; } }
+    }
+
+    static IServiceRequestFactory Factory()
+    {
+        return new TestGame().Get<IServiceRequestFactory>();
+    }
+
+    [Fact]
+    public void ReadyCheckAnswersTrueAtOnce()
+    {
+        bool? ready = null;
+        Factory().Create<IReadyCheckRequest, float>(1f).SetAnswer(new ServiceAnswer<bool>(r => ready = r, null)).Execute();
+        Assert.True(ready);
+    }
+
+    [Fact]
+    public void AddStructureAndPlainRequestsSucceedAtOnceAndDoNothingWithoutAnswer()
+    {
+        IServiceRequestFactory factory = Factory();
+        Answer answer = new Answer();
+        factory.Create<IAddStructureRequest, Fabricator>(new Fabricator()).SetAnswer(answer).Execute();
+        factory.Create<IPayloadInjectable, ServicePayload>(new ServicePayload()).SetAnswer(answer).Execute();
+        factory.Create<IAddStructureRequest, Fabricator>(new Fabricator()).Execute();
+        factory.Create<IPayloadInjectable, ServicePayload>(new ServicePayload()).Execute();
+        Assert.Equal(2, answer.succeeded);
+    }
+
+    [Fact]
+    public void RepairDamagedCubesClearsTheHealthPacketAndSucceeds()
+    {
+        IServiceRequestFactory factory = Factory();
+        GarageState.healthPacket = new byte[] { 1 };
+        Answer answer = new Answer();
+        factory.Create<IRepairDamagedCubesRequest>().SetAnswer(answer).Execute();
+        Assert.Null(GarageState.healthPacket);
+        Assert.Equal(1, answer.succeeded);
+    }
+
+    [Fact]
+    public void CachedUnlockedCubesAnswerACopyAndCompleteTheTask()
+    {
+        IServiceRequestFactory factory = Factory();
+        GarageState.unlockedCubes = new List<uint> { 3, 5 };
+        List<uint> cubes = null;
+        bool? completed = null;
+        ILoadUnlockedCubesRequest request = factory.Create<ILoadUnlockedCubesRequest>();
+        request.SetAnswer(new ServiceAnswer<List<uint>>(c => cubes = c, null));
+        request.OnComplete(ok => completed = ok);
+        request.Execute();
+        GarageState.unlockedCubes = null;
+
+        Assert.Equal(new List<uint> { 3, 5 }, cubes);
+        Assert.True(request.isDone);
+        Assert.Equal(1f, request.progress);
+        Assert.True(completed);
+    }
+
+    [Fact]
+    public void StandardErrorWindowShowsTheServiceErrorOnTheInfoScreen()
+    {
+        TestGame game = new TestGame();
+        ErrorWindow.ShowStandardErrorWindow(new ServiceBehaviour(ServiceCode.LOAD_BALANCING));
+        Assert.Equal(GuiScreens.Info, game.Get<GuiScreenState>().GetCurrentGUIScreen());
+        GenericInfoDialogue dialogue = null;
+        foreach (GameObject go in PlayerLoop.objects)
+            dialogue = dialogue ?? go.GetComponent<GenericInfoDialogue>();
+        Assert.Equal(StringTable.Instance.GetBody(ServiceCode.LOAD_BALANCING), dialogue.data.body);
+    }
+
+    [Fact]
+    public void RankUpScreenOpensAndClosesThroughTheScreenState()
+    {
+        TestGame game = new TestGame();
+        GuiScreenState state = game.Get<GuiScreenState>();
+        RangeUpWidget view = game.Get<RangeUpScreenController>().RangeUpView;
+
+        state.ShowScreen(GuiScreens.LastBattleScore, GuiInputType.Show);
+        Assert.Equal(GuiScreens.LastBattleScore, state.GetCurrentGUIScreen());
+        Assert.True(view.IsActive());
+        state.ShowScreen(GuiScreens.None, GuiInputType.Show);
+        Assert.False(view.IsActive());
+    }
+}
