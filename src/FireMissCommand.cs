@@ -1,6 +1,5 @@
 using Framework.ES;
 using UnityEngine;
-using Session;
 using Svelto.IoC;
 
 /// <summary>
@@ -59,7 +58,7 @@ sealed class FireMissCommand : Command
 
 	public void Execute()
 	{
-		FireMissEvent data = new FireMissEvent(target, weaponCube.cdn(), aimPoint, isWeaponOverheated, hitTargetInflicted, ShotFactory.lgs());
-		Dispatcher.__n00d944372b0cc02e3dfa6c16(NetworkEvents.NetworkEvent.FireMiss, data);
+		FireMissEvent data = new FireMissEvent(target, weaponCube.GetCubeGridPosition(), aimPoint, isWeaponOverheated, hitTargetInflicted, ShotFactory.GetCurrentTime());
+		Dispatcher.SendEvent(NetworkEvents.NetworkEvent.FireMiss, data);
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Framework.ES;
 using Framework.Tick;
 using Svelto.Context;
+using Svelto.Factories;
 using Svelto.IoC;
 using UnityEngine;
 
@@ -52,11 +53,34 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<PreferenceStore, PreferenceStore>();
         _container.Bind<PreferencesInitializer, PreferencesInitializer>();
         _container.Bind<PathRegistry, PathRegistry>();
+        _container.Bind<CubeRegistry, CubeRegistry>();
+        _container.Bind<EntityRegistry, EntityRegistry>();
+        _container.Bind<DrivingSeatTracker, DrivingSeatTracker>();
+        _container.Bind<GameObjectFactory, GameObjectFactory>();
+        _container.Bind<IGameObjectFactory, GameObjectFactory>();
+        _container.Bind<ICubeFactory, CubeFactory>();
+        _container.Bind<IEditorCubeFactory, CubeFactory>();
+        _container.Bind<DamageSystem, DamageSystem>();
+        _container.Bind<CubeDamageRouter, CubeDamageRouter>();
+        _container.Bind<HitEffectApplier, HitEffectApplier>();
+        _container.Bind<IWeaponFactory, WeaponFactory>();
+        _container.Bind<ObjectRegistry, ObjectRegistry>();
+        _container.Bind<EventSender, EventSender>();
+        _container.Bind<EventBus, EventBus>();
+        _container.Bind<CommandDispatcher, CommandDispatcher>();
+        _container.Bind<GameEvents, GameEvents>();
+        _container.Bind<IGameEvents, GameEvents>();
+        _container.Bind<IFrameworkScheduler, FrameworkScheduler>();
+        _container.Bind<KillBonusNotifier, KillBonusNotifier>();
+        _container.Bind<ExitFlagWatcher, ExitFlagWatcher>();
     }
 
     void Start()
     {
         _container.Build<PreferencesInitializer>();
+        _container.Build<DrivingSeatTracker>();
+        _container.Build<KillBonusNotifier>();
+        _container.Build<ExitFlagWatcher>();
     }
 
     void InjectBehaviour(Component component)

@@ -76,9 +76,9 @@ internal sealed class HitEffectApplier
         CubeEntity cube = entities.GetCube(target.position);
 
         // Cubes that are already destroyed produce no batch.
-        if (!cube.GetCubeHandle().IsDestroyed())
+        if (!cube.GetHandle().IsDestroyed())
         {
-            DamageBatch batch = DamageSystem.CalculateDamage(target.index, cube.GetCubeHandle(), target.retryCount, target.isLocked, timeStamp, sourceId);
+            DamageBatch batch = DamageSystem.CalculateDamage(target.index, cube.GetHandle(), target.retryCount, target.isLocked, timeStamp, sourceId);
             if (!results.ContainsKey(target.index))
             {
                 results.Add(target.index, batch);
@@ -100,7 +100,7 @@ internal sealed class HitEffectApplier
         EntityRegistry entities = CubeRegistry.GetEntities(target.index);
         CubeEntity cube = entities.GetCube(target.position);
 
-        DamageBatch batch = HealSystem.ApplyDamage(target.index, cube.GetCubeHandle(), target.retryCount, target.isLocked, timeStamp, sourceId);
+        DamageBatch batch = HealSystem.ApplyDamage(target.index, cube.GetHandle(), target.retryCount, target.isLocked, timeStamp, sourceId);
         // A null batch means no heal was applied.
         if (batch != null)
         {

@@ -96,6 +96,6 @@ internal sealed class KillBonusNotifier : ComponentBase2, IWaitForFrameworkDestr
     private void SendRobotKilled(int aKilledPlayerId)
     {
         // Only the killed player's id is sent; the server is left to work out who gets the bonus.
-        NetworkSender.Send(NetworkEvents.NetworkEvent.KillBonusRequest, new IntValueSerializable(aKilledPlayerId));
+        NetworkSender.SendEvent(NetworkEvents.NetworkEvent.KillBonusRequest, new IntValueSerializable(aKilledPlayerId));
     }
 }

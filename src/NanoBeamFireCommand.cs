@@ -44,6 +44,6 @@ internal sealed class NanoBeamFireCommand : Command, ICommand
 
     public void Execute()
     {
-        NetworkDispatcher.Send(NetworkEvents.NetworkEvent.NanoBeamFire, _data);
+        NetworkDispatcher.SendEvent(NetworkEvents.NetworkEvent.NanoBeamFire, _data);
     }
 }

@@ -59,7 +59,7 @@ sealed class SpawnObjectCommand : Command, ICommand
 				return;
 			}
 			RailGun railGun = gO.GetComponentInChildren<RailGun>();
-			ApplySpawnMode(railGun.__n7fe9d892980a1f316b018e4d() as IRailWeapon, placementData.orientation);
+			ApplySpawnMode(railGun.GetController() as IRailWeapon, placementData.orientation);
 		}
 		catch(Exception exception)
 		{

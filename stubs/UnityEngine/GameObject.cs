@@ -42,6 +42,7 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get { return this; } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
 
         public void SetActive(bool value)
         {

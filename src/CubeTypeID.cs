@@ -1,0 +1,9 @@
+/// <summary>
+/// The type of a cube.
+/// </summary>
+internal enum CubeTypeID : uint
+{
+    StandardCubeID,
+    DrivingSeatCubeID,
+    RailGunCubeID
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds weapons.
+/// </summary>
+internal interface IWeaponFactory
+{
+    /// <summary>Builds the weapon of a cube type at a grid position; null when that type is no weapon.</summary>
+    GameObject efk(Byte3 position, int typeId);
+}

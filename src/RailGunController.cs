@@ -1,0 +1,26 @@
+/// <summary>
+/// Controls a rail gun and keeps how its shots treat a miss.
+/// </summary>
+internal sealed class RailGunController : ShotSource, IRailWeapon
+{
+    public SpawnTypes.SpawnMode missMode = SpawnTypes.SpawnMode.AllowMiss;
+
+    public RailGunController(RailGun railGun) : base(railGun)
+    {
+    }
+
+    public void lcz()
+    {
+        missMode = SpawnTypes.SpawnMode.PreventMiss;
+    }
+
+    public void lcw()
+    {
+        missMode = SpawnTypes.SpawnMode.AllowMiss;
+    }
+
+    public void lcx()
+    {
+        missMode = SpawnTypes.SpawnMode.InterruptMiss;
+    }
+}

@@ -1,0 +1,24 @@
+using Svelto.Factories;
+using Svelto.IoC;
+using UnityEngine;
+
+/// <summary>
+/// Builds weapons from the placeholder prefabs of their cube types.
+/// </summary>
+internal sealed class WeaponFactory : IWeaponFactory
+{
+    [Inject]
+    internal IGameObjectFactory ObjectFactory { private get; set; }
+
+    public GameObject efk(Byte3 position, int typeId)
+    {
+        GameObject prefab = Prefabs.Cube((CubeTypeID)typeId);
+        if (prefab.GetComponentInChildren<BaseWeapon>() == null)
+            return null;
+        GameObject weapon = ObjectFactory.Build(prefab);
+        weapon.transform.position = new Vector3(position.x, position.y, position.z);
+        foreach (BaseWeapon part in weapon.GetComponentsInChildren<BaseWeapon>())
+            part.gridPosition = position;
+        return weapon;
+    }
+}
