@@ -4,6 +4,7 @@ using Framework.ES;
 using Framework.Tick;
 using Framework.View;
 using Svelto.Context;
+using Svelto.Factories;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
 using UnityEngine;
@@ -79,6 +80,26 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<RoomListService, RoomListService>();
         _container.Bind<RoomJoinController, RoomJoinController>();
         _container.Bind<EnterPlanetController, EnterPlanetController>();
+        _container.Bind<CubeRegistry, CubeRegistry>();
+        _container.Bind<EntityRegistry, EntityRegistry>();
+        _container.Bind<DrivingSeatTracker, DrivingSeatTracker>();
+        _container.Bind<GameObjectFactory, GameObjectFactory>();
+        _container.Bind<IGameObjectFactory, GameObjectFactory>();
+        _container.Bind<ICubeFactory, CubeFactory>();
+        _container.Bind<IEditorCubeFactory, CubeFactory>();
+        _container.Bind<DamageSystem, DamageSystem>();
+        _container.Bind<CubeDamageRouter, CubeDamageRouter>();
+        _container.Bind<HitEffectApplier, HitEffectApplier>();
+        _container.Bind<IWeaponFactory, WeaponFactory>();
+        _container.Bind<ObjectRegistry, ObjectRegistry>();
+        _container.Bind<EventSender, EventSender>();
+        _container.Bind<EventBus, EventBus>();
+        _container.Bind<CommandDispatcher, CommandDispatcher>();
+        _container.Bind<GameEvents, GameEvents>();
+        _container.Bind<IGameEvents, GameEvents>();
+        _container.Bind<IFrameworkScheduler, FrameworkScheduler>();
+        _container.Bind<KillBonusNotifier, KillBonusNotifier>();
+        _container.Bind<ExitFlagWatcher, ExitFlagWatcher>();
     }
 
     void Start()
@@ -101,6 +122,9 @@ public sealed class GameContext : ICompositionRoot
         _container.Build<ErrorWindow>();
         _container.Build<RangeUpScreenController>();
         AddView<RangeUpWidget>("RangeUp");
+        _container.Build<DrivingSeatTracker>();
+        _container.Build<KillBonusNotifier>();
+        _container.Build<ExitFlagWatcher>();
     }
 
     /// <summary>Adds a view, hidden until its screen shows it; the context injects it as it is added.</summary>
