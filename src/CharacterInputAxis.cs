@@ -1,8 +1,9 @@
 /// <summary>
-/// The movement axes of the character input.
+/// The axes of the character input: movement and fire.
 /// </summary>
 internal enum CharacterInputAxis
 {
     VERTICAL,
-    HORIZONTAL
+    HORIZONTAL,
+    FIRE
 }

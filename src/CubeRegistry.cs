@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// The machines of the match by id, each with its cubes, and which one is the local player's.
@@ -6,6 +7,11 @@ using System.Collections.Generic;
 internal sealed class CubeRegistry
 {
     readonly Dictionary<int, EntityRegistry> _machines = new Dictionary<int, EntityRegistry>();
+    readonly Dictionary<int, int> _teams = new Dictionary<int, int>();
+    readonly Dictionary<int, List<Mech>> _mechs = new Dictionary<int, List<Mech>>();
+    readonly Dictionary<int, Dictionary<int, WeaponSlot>> _weaponSlots = new Dictionary<int, Dictionary<int, WeaponSlot>>();
+    readonly HashSet<int> _removed = new HashSet<int>();
+    readonly HashSet<int> _dead = new HashSet<int>();
     int _localPlayerId = -1;
 
     /// <summary>Adds a machine and its cubes to the match.</summary>
@@ -46,5 +52,93 @@ internal sealed class CubeRegistry
     public ICollection<int> GetActiveMachines()
     {
         return _machines.Keys;
+    }
+
+    /// <summary>Adds a machine of a team, with its cubes and its body.</summary>
+    public void RegisterMachine(int machineId, EntityRegistry entities, int team, Rigidbody body)
+    {
+        RegisterMachine(machineId, entities);
+        _teams[machineId] = team;
+        _mechs[machineId] = new List<Mech> { new Mech(body) };
+    }
+
+    /// <summary>Takes a machine out of the match.</summary>
+    public void RemoveMachine(int machineId)
+    {
+        _machines.Remove(machineId);
+        _removed.Add(machineId);
+    }
+
+    public bool IsMachineRemoved(int machineId)
+    {
+        return _removed.Contains(machineId);
+    }
+
+    /// <summary>Marks a player's robot killed.</summary>
+    public void SetPlayerDead(int playerId)
+    {
+        _dead.Add(playerId);
+    }
+
+    public bool IsPlayerDead(int playerId)
+    {
+        return _dead.Contains(playerId);
+    }
+
+    /// <summary>A machine counts as dead when its player is dead or it is no longer in the match.</summary>
+    public bool IsConsideredDead(int machineId)
+    {
+        return IsPlayerDead(machineId) || !MachineExists(machineId);
+    }
+
+    /// <summary>The machine that a player drives: a player's machine has the player's id.</summary>
+    public int GetMachineId(PlayerObject player)
+    {
+        return player.playerId;
+    }
+
+    public bool IsLocalMachine(int machineId)
+    {
+        return machineId == _localPlayerId;
+    }
+
+    /// <summary>On the local player's team.</summary>
+    public bool IsAllyMachine(int machineId)
+    {
+        return GetTeam(machineId) == GetTeam(_localPlayerId);
+    }
+
+    /// <summary>The team of a machine, or -1.</summary>
+    public int GetTeam(int machineId)
+    {
+        int team;
+        return _teams.TryGetValue(machineId, out team) ? team : -1;
+    }
+
+    public List<int> GetAllMachineIds()
+    {
+        return new List<int>(_machines.Keys);
+    }
+
+    /// <summary>The transform of a machine's first body, or null when the machine is gone.</summary>
+    public Transform GetMachineTransform(int machineId)
+    {
+        List<Mech> mechs;
+        return MachineExists(machineId) && _mechs.TryGetValue(machineId, out mechs) ? mechs[0].rb.transform : null;
+    }
+
+    /// <summary>The bodies of a player's machine.</summary>
+    public List<Mech> GetMechansByPlayerID(int playerId)
+    {
+        return _mechs[playerId];
+    }
+
+    /// <summary>The weapons of a player's machine by the grid key of their cubes.</summary>
+    public Dictionary<int, WeaponSlot> GetGridControllerArray(int playerId)
+    {
+        Dictionary<int, WeaponSlot> slots;
+        if (!_weaponSlots.TryGetValue(playerId, out slots))
+            _weaponSlots[playerId] = slots = new Dictionary<int, WeaponSlot>();
+        return slots;
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Works out the damage of hits on cubes.
 /// </summary>
@@ -8,6 +10,15 @@ internal sealed class DamageSystem
     {
         DamageBatch batch = new DamageBatch();
         batch.damagedCubes.Add(cube, cube.health);
+        return batch;
+    }
+
+    /// <summary>The batch of the damage points on the cubes of a machine.</summary>
+    public DamageBatch CreateDamageBatch(int machineId, Dictionary<CubeHandle, int> damages)
+    {
+        DamageBatch batch = new DamageBatch();
+        foreach (KeyValuePair<CubeHandle, int> pair in damages)
+            batch.damagedCubes.Add(pair.Key, pair.Value);
         return batch;
     }
 }

@@ -101,6 +101,11 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<KillBonusNotifier, KillBonusNotifier>();
         _container.Bind<ExitFlagWatcher, ExitFlagWatcher>();
         _container.Bind<EffectPlayer, EffectPlayer>();
+        _container.Bind<GameObjectPool, GameObjectPool>();
+        _container.Bind<IRequestBeamFire, RequestBeamFireCommand>();
+        _container.Bind<NanoBeamInputEngine, NanoBeamInputEngine>();
+        _container.Bind<WeaponFirer, WeaponFirer>();
+        _container.Bind<HitDetectorService, HitDetectorService>();
     }
 
     void Start()
@@ -117,6 +122,7 @@ public sealed class GameContext : ICompositionRoot
         new GameObject("InterfaceBlur").AddComponent<InterfaceBlurEffect>();
         _container.Build<InputEngine>();
         _container.Build<CharacterInputHandler>();
+        _container.Build<NanoBeamInputEngine>();
         _container.Inject(new WorldSwitchEngine(_container.Build<IDispatchWorldSwitching>()));
         _container.Inject(new ScreenFade(false));
         _container.Inject(new ScreenFade(true));

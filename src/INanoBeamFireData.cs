@@ -91,6 +91,7 @@ internal sealed class INanoBeamFireData : NetworkMessage
             PayloadIO.Write(writer, target.position);
             writer.Write(target.retryCount);
             writer.Write(target.isLocked);
+            writer.Write(target.damage);
         }
     }
 
@@ -104,6 +105,7 @@ internal sealed class INanoBeamFireData : NetworkMessage
             target.position = PayloadIO.ReadByte3(reader);
             target.retryCount = reader.ReadInt32();
             target.isLocked = reader.ReadBoolean();
+            target.damage = reader.ReadInt32();
             targets.Add(target);
         }
         return targets;

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// A rail gun's controller: how its shots treat a miss.
 /// </summary>
@@ -11,4 +13,9 @@ internal interface IRailWeapon
 
     /// <summary>A miss interrupts its shot.</summary>
     void lcx();
+
+    /// <summary>Shows a shot from firingPosition along shot that hit the cube (or none).</summary>
+    void CreateMuzzleFlash(bool isVisible, bool hitSomething, bool isLocal, Vector3 hitNormal, Vector3 firingPosition, Vector3 shot, bool hitAlly, bool hitSelf, CubeHandle cube);
+
+    void ApplyHitForceIfNecessary(Rigidbody source, Vector3 direction, Vector3 hitPosition);
 }

@@ -3,7 +3,7 @@
 /// </summary>
 internal sealed class InputCharacterData
 {
-    readonly float[] _axes = new float[2];
+    readonly float[] _axes = new float[3];
 
     public float this[CharacterInputAxis axis]
     {

@@ -5,7 +5,7 @@ using Framework.Tick;
 using UnityEngine;
 
 /// <summary>
-/// Reads the movement axes each frame and hands them to every input component, unless input is locked.
+/// Reads the movement and fire axes each frame and hands them to every input component, unless input is locked.
 /// </summary>
 internal sealed class InputEngine : IEngine, ITickable, IInputService
 {
@@ -39,6 +39,7 @@ internal sealed class InputEngine : IEngine, ITickable, IInputService
             return;
         _data[CharacterInputAxis.VERTICAL] = Input.GetAxis("Vertical");
         _data[CharacterInputAxis.HORIZONTAL] = Input.GetAxis("Horizontal");
+        _data[CharacterInputAxis.FIRE] = Input.GetAxis("Fire1");
         foreach (IInputComponent component in _components.ToArray())
             component.HandleCharacterInput(_data);
     }

@@ -314,7 +314,7 @@ internal sealed class NanoBeamController : ShotSource
             var send = new INanoBeamFireData(
                         _hitData.firingOrigin,
                         _hitData.hitPoint,
-                        _hitData.hitCube.gridPosition,
+                        _hitData.hitCube.position,
                         _hitData.targetMachineId,
                         _hitData.isHealing,
                         isStop,
@@ -508,7 +508,7 @@ internal sealed class NanoBeamController : ShotSource
         if (hittingCube && !hittingSelf)
         {
             hitCube = GridUtility.GetCubeAt(hitGridPosition, hitMachineId, cubeRegistry);
-            Vector3 cubePosition = GridUtility.GetCubeWorldPosition(hitCube.gridPosition, hitMachineId, cubeRegistry);
+            Vector3 cubePosition = GridUtility.GetCubeWorldPosition(hitCube.position, hitMachineId, cubeRegistry);
             Vector3 localOffset = hitPoint - cubePosition;
 
             // The start tick records no contact time, since _deltaTime then spans the gap since

@@ -9,6 +9,7 @@ internal static class NetworkEvents
         FireWeaponEffect,
         FireMiss,
         NanoBeamFire,
+        NanoBeamFireRequest,
         KillBonusRequest,
         FreeSpawnPoint,
         OnPlayerInputChanged,

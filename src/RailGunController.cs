@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Controls a rail gun and keeps how its shots treat a miss.
 /// </summary>
@@ -22,5 +24,10 @@ internal sealed class RailGunController : ShotSource, IRailWeapon
     public void lcx()
     {
         missMode = SpawnTypes.SpawnMode.InterruptMiss;
+    }
+
+    public void CreateMuzzleFlash(bool isVisible, bool hitSomething, bool isLocal, Vector3 hitNormal, Vector3 firingPosition, Vector3 shot, bool hitAlly, bool hitSelf, CubeHandle cube)
+    {
+        ShowShot(shot, cube);
     }
 }

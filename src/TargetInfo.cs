@@ -7,6 +7,8 @@ internal sealed class TargetInfo
     /// </summary>
     public int index = -1;
     public Byte3 position = new Byte3(0, 0, 0);
+    /// <summary>The damage or heal points on the target cube.</summary>
+    public int damage;
 
     public TargetInfo()
     {}

@@ -10,6 +10,9 @@ internal sealed class WeaponFactory : IWeaponFactory
     [Inject]
     internal IGameObjectFactory ObjectFactory { private get; set; }
 
+    [Inject]
+    internal CubeRegistry Machines { private get; set; }
+
     public GameObject efk(Byte3 position, int typeId)
     {
         GameObject prefab = Prefabs.Cube((CubeTypeID)typeId);
@@ -20,5 +23,10 @@ internal sealed class WeaponFactory : IWeaponFactory
         foreach (BaseWeapon part in weapon.GetComponentsInChildren<BaseWeapon>())
             part.gridPosition = position;
         return weapon;
+    }
+
+    public GameObject GetGridGameObject(Byte3 position, int playerId)
+    {
+        return Machines.MachineExists(playerId) ? Machines.GetEntities(playerId).GetCubeObject(position) : null;
     }
 }

@@ -47,8 +47,8 @@ internal sealed class WeaponFirer
             {
                 // The target cube may already be gone, so cubeHandle stays null and the weapon
                 // effect gets no cube to attach to.
-                EntityRegistry entities = _shipRegistry.GetController(aTarget.index);
-                CubeEntity cube = entities.GetCubeAt(aTarget.position);
+                EntityRegistry entities = _shipRegistry.GetEntities(aTarget.index);
+                CubeEntity cube = entities.GetCube(aTarget.position);
                 CubeHandle cubeHandle = null;
                 if (cube != null)
                 {
@@ -67,28 +67,27 @@ internal sealed class WeaponFirer
                     // the hit position into local space.
                     Rigidbody mechRB = _shipRegistry.GetMechansByPlayerID(aTarget.index)[0].rb;
                     Vector3 localPointPosition = mechRB.transform.ToLocalPosition(aTarget.position);
-                    // The hit point is the target-local position moved by the given direction, not
-                    // a world position.
+                    // The hit point is the target cube's position moved by the given offset.
                     Vector3 hitPoint = localPointPosition + direction;
 
                     // Weapon categories other than these three produce no replayed effect.
                     switch (weaponSlot.GetWeaponCategory())
                     {
                         case WeaponCategory.LaserCannon:
-                            Vector3 firingPosition = baseWeapon.weaponInterface.GetStandardFiringPosition();
+                            Vector3 firingPosition = baseWeapon.GetController().GetStandardFiringPosition();
                             // The end value is the offset from the muzzle to the hit point. Its
                             // magnitude is the beam length, e.g. a hit at (0,0,10) from a muzzle
                             // at (0,0,2) gives 8.
                             Vector3 endValue = hitPoint - firingPosition;
-                            FireLaserCannon(baseWeapon.weaponInterface as ICannonWeapon, null, firingPosition, endValue, hitPoint, aIsAllyHit, cubeHandle);
+                            FireLaserCannon(baseWeapon.GetController() as ICannonWeapon, null, firingPosition, endValue, hitPoint, aIsAllyHit, cubeHandle);
                             break;
                         case WeaponCategory.RailGun:
-                            Vector3 railFiringPosition = baseWeapon.weaponInterface.GetStandardFiringPosition();
+                            Vector3 railFiringPosition = baseWeapon.GetController().GetStandardFiringPosition();
                             Vector3 railGunEndValue = hitPoint - railFiringPosition;
-                            FireRailGun(baseWeapon.weaponInterface as IRailWeapon, null, railFiringPosition, railGunEndValue, hitPoint, aIsAllyHit, cubeHandle);
+                            FireRailGun(baseWeapon.GetController() as IRailWeapon, null, railFiringPosition, railGunEndValue, hitPoint, aIsAllyHit, cubeHandle);
                             break;
                         case WeaponCategory.PlasmaCannon:
-                            FirePlasmaCannon(baseWeapon.weaponInterface as IPlasmaWeapon, Vector3.up, hitPoint, localPointPosition, cubeHandle);
+                            FirePlasmaCannon(baseWeapon.GetController() as IPlasmaWeapon, Vector3.up, hitPoint, localPointPosition, cubeHandle);
                             break;
                         default:
                             break;
@@ -119,7 +118,7 @@ internal sealed class WeaponFirer
                     Rigidbody mechRB = _shipRegistry.GetMechansByPlayerID(aOwnerPlayerId)[0].rb;
                     Vector3 localPointPosition = mechRB.transform.ToLocalPosition(aGridKey);
                     Vector3 hitpoint = localPointPosition + aPositionOnRobot;
-                    FireLaserEMP(baseWeapon.weaponInterface as NanoBeamController, aTargetMetal, hitpoint, aShowFX);
+                    FireLaserEMP(baseWeapon.GetController() as NanoBeamController, aTargetMetal, hitpoint, aShowFX);
                 }
             }
             catch (System.Exception exception)

@@ -1,29 +1,77 @@
+using System.Collections.Generic;
 using System.Linq;
 using Fabric;
+using PlayerIOClient;
 using Simulation;
 using UnityEngine;
 using Xunit;
 
 public class NanoBeamTests
 {
+    sealed class TestWeapon : BaseWeapon
+    {
+        TestShots _controller;
+
+        internal override ShotSource GetController()
+        {
+            return _controller ?? (_controller = new TestShots(this));
+        }
+    }
+
+    sealed class TestShots : ShotSource, ICannonWeapon, IPlasmaWeapon
+    {
+        public TestShots(BaseWeapon weapon) : base(weapon)
+        {
+        }
+
+        public void CreateMuzzleFlash(bool isVisible, bool hitSomething, bool isLocal, Vector3 hitNormal, Vector3 firingPosition, Vector3 shot, float distance, bool hitAlly, bool hitSelf, CubeHandle cube)
+        {
+            Shots.Add("laser " + shot + (cube != null));
+        }
+
+        public new void ApplyHitForceIfNecessary(Rigidbody source, Vector3 direction, Vector3 hitPosition)
+        {
+            Shots.Add("force " + hitPosition);
+        }
+
+        public void FlameHit(Vector3 target, Vector3 robotPosition, Vector3 hitNormal, bool isVisible, bool isLocal, CubeHandle cube)
+        {
+            Shots.Add("flame " + target + (cube != null));
+        }
+    }
+
+    static readonly List<string> Shots = new List<string>();
+    static readonly Byte3 Laser = new Byte3(1, 0, 0), Plasma = new Byte3(2, 0, 0), Rail = new Byte3(3, 0, 0), Beam = new Byte3(4, 0, 0);
+
     [Fact]
     public void BeamAttacksAnEnemyCubeThenSwitchesToTheLaserAndStops()
     {
         TestGame game = new TestGame();
         new GameObject("camera").AddComponent<Camera>();
+        NanoBeamGfxController gfx = Object.Instantiate(Prefabs.Beam).GetComponent<NanoBeamGfxController>();
+        gfx.Effects = new BeamEffects { DisruptorStart = "DisruptorStart", DisruptorLoop = "DisruptorLoop", DisruptorEnd = "DisruptorEnd",
+            LaserStart = "LaserStart", LaserLoop = "LaserLoop", LaserEnd = "LaserEnd", AudioHitGround = "AudioHitGround" };
+        gfx.MaxRange = 20f;
         GameObject[] effects = new GameObject[6];
-        NanoBeamGfxController gfx = BuildBeam(effects);
+        for (int i = 0; i < effects.Length; i++)
+        {
+            effects[i] = Object.Instantiate(Prefabs.Effect("effect"));
+            effects[i].SetActive(false);
+        }
+        gfx.HealingEffect = effects[0];
+        gfx.AttackingEffect = effects[1];
+        gfx.DustImpactEffect = effects[3];
+        gfx.MuzzleFlash = effects[4];
+        gfx.MuzzleFlashAttack = effects[5];
         game.Step();
         int posted = EventManager.Instance.posted.Count;
 
         gfx.StartBeam(Vector3.zero, new Vector3(0f, 0f, 10f), 10f, true, false, false, true, -Vector3.forward);
         Assert.True(gfx.AttackingBeam.IsTweening);
         game.Step(3);
-
         Assert.Equal(25f, gfx.AttackingBeam.transform.localScale.z, 3);
-        Assert.True(effects[1].activeSelf && effects[1].particleSystem.isPlaying);
+        Assert.True(effects[1].activeSelf && effects[1].particleSystem.isPlaying && !effects[0].activeSelf);
         Assert.Equal(new Vector3(0f, 0f, 10f), effects[1].transform.position);
-        Assert.False(effects[0].activeSelf);
         Assert.True(effects[5].particleSystem.isPlaying);
         Assert.Equal(new[] { "DisruptorStart", "DisruptorLoop" }, Posted(posted));
 
@@ -49,6 +97,38 @@ public class NanoBeamTests
     }
 
     [Fact]
+    public void HeldBeamSendsDamageOnAnEnemyAndHealOnAnAlly()
+    {
+        TestGame game = new TestGame();
+        List<Message> sent = new List<Message>();
+        game.Get<EventSender>().SetConnection(new Connection((connection, message) => sent.Add(message)));
+        CubeRegistry registry = game.Get<CubeRegistry>();
+        registry.SetLocalPlayerId(1);
+        GameObject own = Machine(registry, 1, 0, Vector3.zero);
+        Cube(registry, Machine(registry, 2, 1, new Vector3(0f, 0f, 10f)), 2, new Byte3(), new GameObject("enemy"), Layers.EnemyShipLayer);
+        Cube(registry, Machine(registry, 3, 0, new Vector3(10f, 0f, 0f)), 3, new Byte3(), new GameObject("ally"), Layers.AllyShipLayer);
+        GridUtility.GetCubeAt(new Byte3(), 3, registry).health = 50;
+        Transform camera = new GameObject("camera").AddComponent<Camera>().transform;
+        camera.position = new Vector3(0f, 0f, -5f);
+        NewBeam(1).transform.SetParent(own.transform, false);
+
+        Frames(2);
+        Input.SetAxis("Fire1", 1f);
+        Frames(3);
+        camera.LookAt(new Vector3(10f, 0f, 0f));
+        Frames(4);
+        Input.SetAxis("Fire1", 0f);
+        Frames(2);
+
+        Assert.Equal(new[] { "NanoBeamFireRequest", "NanoBeamFire", "NanoBeamFire", "NanoBeamFire", "NanoBeamFire" }, sent.Select(m => m.Type));
+        Assert.True(new BeamSendFireRequest(sent[0].GetByteArray(0)).isStart);
+        INanoBeamFireData[] fired = sent.Skip(1).Select(m => new INanoBeamFireData(m.GetByteArray(0))).ToArray();
+        Assert.Equal(new[] { "2:5", "2:5", "", "" }, fired.Select(f => string.Join(",", f.damageTargets.Select(t => t.index + ":" + t.damage))));
+        Assert.Equal(new[] { "", "", "3:3", "3:2" }, fired.Select(f => string.Join(",", f.healTargets.Select(t => t.index + ":" + t.damage))));
+        Assert.Equal(new[] { false, false, false, true }, fired.Select(f => f.isStop));
+    }
+
+    [Fact]
     public void BeamDataHandsItsRespawnEffectsToTheEffectPlayer()
     {
         TestGame game = new TestGame();
@@ -62,53 +142,110 @@ public class NanoBeamTests
         Assert.Same(data.RespawnEffectPrefab, player.respawnEffectPrefab);
     }
 
+    [Fact]
+    public void FirerReplaysOtherPlayersShotsAndRelayedBeams()
+    {
+        TestGame game = new TestGame();
+        CubeRegistry registry = game.Get<CubeRegistry>();
+        Shooter(game);
+        WeaponFirer firer = game.Get<WeaponFirer>();
+        TargetInfo target = new TargetInfo { index = 1 };
+        Vector3 offset = new Vector3(0f, 0.5f, 0f);
+
+        firer.FireWeapon(target, true, Laser, 5, offset);
+        firer.FireWeapon(target, false, Laser, 5, offset);
+        firer.FireWeapon(target, false, Plasma, 5, offset);
+        firer.FireWeapon(target, false, Rail, 5, offset);
+        ShotSource rail = registry.GetEntities(5).GetCubeObject(Rail).GetComponentInChildren<BaseWeapon>().GetController();
+        Assert.Equal(new[] { "laser (-1.0, 0.5, -20.0)True", "force (0.0, 0.5, 0.0)", "laser (-1.0, 0.5, -20.0)True", "flame (0.0, 0.5, 0.0)True" }, Shots);
+        Assert.True(rail.HasTarget());
+
+        Transform beam = registry.GetEntities(5).GetCubeObject(Beam).transform;
+        firer.RelayWeaponShot(new Byte3(), 1, false, Beam, 5, offset, false, true);
+        game.Step();
+        Assert.Equal((offset - beam.position).normalized, beam.forward);
+        firer.RelayWeaponShot(new Byte3(), 1, false, Beam, 5, new Vector3(0f, 9f, 0f), true, true);
+        game.Step();
+        Assert.Equal((offset - beam.position).normalized, beam.forward);
+
+        registry.SetPlayerDead(5);
+        firer.FireWeapon(target, true, Laser, 5, offset);
+        Assert.Equal(4, Shots.Count);
+    }
+
+    [Fact]
+    public void HitProcessorReportsTheFirstTargetsShotWithItsHit()
+    {
+        TestGame game = new TestGame();
+        Shooter(game);
+        List<TargetInfo> targets = new List<TargetInfo> { new TargetInfo { index = 1 }, new TargetInfo { index = 7 } };
+        WeaponHitProcessor processor = game.Get<CommandFactory>().Build<WeaponHitProcessor>();
+        processor.SetParameter(new ShotData(5, Laser, new Vector3(0f, 0.5f, 0f), targets, 1f));
+        processor.Execute();
+
+        Assert.Equal(new[] { "laser (-1.0, 0.5, -20.0)True", "force (0.0, 0.5, 0.0)" }, Shots);
+    }
+
+    /// <summary>The local machine 1 with a cube, and machine 5 of the other team with a laser, a plasma cannon, a rail gun and a nano beam.</summary>
+    static void Shooter(TestGame game)
+    {
+        CubeRegistry registry = game.Get<CubeRegistry>();
+        registry.SetLocalPlayerId(1);
+        Cube(registry, Machine(registry, 1, 0, Vector3.zero), 1, new Byte3(), new GameObject("cube"), Layers.PlayerShipLayer);
+        GameObject shooter = Machine(registry, 5, 1, new Vector3(0f, 0f, 20f));
+        Cube(registry, shooter, 5, Laser, new GameObject("laser"), Layers.EnemyShipLayer).AddComponent<TestWeapon>();
+        Cube(registry, shooter, 5, Plasma, new GameObject("plasma"), Layers.EnemyShipLayer).AddComponent<TestWeapon>();
+        Cube(registry, shooter, 5, Rail, game.Get<IWeaponFactory>().efk(Rail, (int)CubeTypeID.RailGunCubeID), Layers.EnemyShipLayer);
+        Cube(registry, shooter, 5, Beam, NewBeam(5).gameObject, Layers.EnemyShipLayer);
+        registry.GetGridControllerArray(5)[Laser.GridKey()] = new WeaponSlot(WeaponCategory.LaserCannon);
+        registry.GetGridControllerArray(5)[Plasma.GridKey()] = new WeaponSlot(WeaponCategory.PlasmaCannon);
+        registry.GetGridControllerArray(5)[Rail.GridKey()] = new WeaponSlot(WeaponCategory.RailGun);
+        game.Step();
+        Shots.Clear();
+    }
+
+    static GameObject Machine(CubeRegistry registry, int id, int team, Vector3 position)
+    {
+        GameObject root = new GameObject("machine");
+        root.transform.position = position;
+        registry.RegisterMachine(id, new EntityRegistry(), team, root.AddComponent<Rigidbody>());
+        return root;
+    }
+
+    static GameObject Cube(CubeRegistry registry, GameObject machine, int id, Byte3 grid, GameObject view, int layer)
+    {
+        view.layer = layer;
+        view.transform.SetParent(machine.transform, false);
+        view.transform.localPosition = new Vector3(grid.x, grid.y, grid.z);
+        view.AddComponent<BoxCollider>();
+        registry.GetEntities(id).AddCube(new CubeEntity(new CubeHandle(CubeTypeID.StandardCubeID, grid, 100), view));
+        return view;
+    }
+
+    /// <summary>A copy of a nano beam prefab of player owner: 40 damage and 20 heal a second, a range of 50.</summary>
+    static NanoBeam NewBeam(int owner)
+    {
+        GameObject shelf = new GameObject("prefabs");
+        shelf.SetActive(false);
+        NanoBeam beam = new GameObject("beam").AddComponent<NanoBeam>();
+        beam.transform.SetParent(shelf.transform, false);
+        beam.ownerId = owner;
+        beam.beamStats = new BeamStats { damagePerSecond = 40, healPerSecond = 20 };
+        beam.weaponStats = new WeaponStats { ProjectileRange = 50f };
+        beam.MuzzleFlashLocation = new GameObject("muzzle").transform;
+        beam.MuzzleFlashLocation.SetParent(beam.transform, false);
+        beam.MuzzleFlashLocation.localPosition = new Vector3(0f, 0f, 1f);
+        return Object.Instantiate(beam);
+    }
+
+    static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+            PlayerLoop.Step(0.0625f);
+    }
+
     static string[] Posted(int from)
     {
         return EventManager.Instance.posted.Skip(from).Select(e => e.eventName).ToArray();
-    }
-
-    /// <summary>A beam like the one NanoBeamController sets up; effects: heal, attack, self, dust, flash, attack flash.</summary>
-    static NanoBeamGfxController BuildBeam(GameObject[] effects)
-    {
-        GameObject holder = new GameObject("prefabs");
-        holder.SetActive(false);
-        GameObject prefab = Child(holder, "beam");
-        NanoBeamGfxController gfx = prefab.AddComponent<NanoBeamGfxController>();
-        gfx.NormalBeam = Child(prefab, "laser").AddComponent<NanoBeamLaserGfx>();
-        gfx.NormalBeam.beam = Mesh(gfx.NormalBeam.gameObject);
-        gfx.AttackingBeam = Child(prefab, "attack").AddComponent<NanoBeamGfx>();
-        gfx.AttackingBeam.beam = Mesh(gfx.AttackingBeam.gameObject);
-        gfx.AttackingBeam.smoke = Mesh(gfx.AttackingBeam.gameObject);
-        gfx = Object.Instantiate(prefab).GetComponent<NanoBeamGfxController>();
-        gfx.Effects = new BeamEffects { DisruptorStart = "DisruptorStart", DisruptorLoop = "DisruptorLoop", DisruptorEnd = "DisruptorEnd",
-            LaserStart = "LaserStart", LaserLoop = "LaserLoop", LaserEnd = "LaserEnd", AudioHitGround = "AudioHitGround" };
-        gfx.MaxRange = 20f;
-        for (int i = 0; i < effects.Length; i++)
-        {
-            effects[i] = new GameObject("effect");
-            effects[i].AddComponent<ParticleSystem>();
-            effects[i].SetActive(false);
-        }
-        gfx.HealingEffect = effects[0];
-        gfx.AttackingEffect = effects[1];
-        gfx.HitSelfEffect = effects[2];
-        gfx.DustImpactEffect = effects[3];
-        gfx.MuzzleFlash = effects[4];
-        gfx.MuzzleFlashAttack = effects[5];
-        return gfx;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform);
-        return child;
-    }
-
-    static Transform Mesh(GameObject parent)
-    {
-        GameObject mesh = Child(parent, "mesh");
-        mesh.AddComponent<MeshRenderer>();
-        return mesh.transform;
     }
 }

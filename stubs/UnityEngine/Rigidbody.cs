@@ -21,5 +21,8 @@ namespace UnityEngine
         public void MovePosition(Vector3 target) { position = target; }
 
         public void MoveRotation(Quaternion target) { rotation = target; }
+
+        /// <summary>No simulation: the force moves nothing.</summary>
+        public void AddForceAtPosition(Vector3 force, Vector3 position) { }
     }
 }

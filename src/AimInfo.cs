@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Where a weapon's machine aims.
+/// </summary>
+internal sealed class AimInfo
+{
+    public Vector3 aimPoint;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Sends a nano beam's fire event that carries no damage.
+/// </summary>
+internal interface IRequestBeamFire : ICommand
+{
+    Command SetPayload<T>(T payload);
+}
