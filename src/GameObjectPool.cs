@@ -30,7 +30,6 @@ internal sealed class GameObjectPool
         Stack<GameObject> pool;
         if (!_pools.TryGetValue(poolId, out pool))
             _pools[poolId] = pool = new Stack<GameObject>();
-        if (!pool.Contains(obj))
-            pool.Push(obj);
+        pool.Push(obj);
     }
 }

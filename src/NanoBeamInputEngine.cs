@@ -29,7 +29,6 @@ internal sealed class NanoBeamInputEngine : IEngine, IInputComponent, IComponent
     public void HandleCharacterInput(InputCharacterData data)
     {
         bool firing = data[CharacterInputAxis.FIRE] > 0f;
-        _beams.RemoveAll(beam => beam == null);
         foreach (NanoBeam beam in _beams.ToArray())
         {
             NanoBeamController controller = (NanoBeamController)beam.GetController();
