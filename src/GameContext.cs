@@ -52,6 +52,10 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<PreferenceStore, PreferenceStore>();
         _container.Bind<PreferencesInitializer, PreferencesInitializer>();
         _container.Bind<PathRegistry, PathRegistry>();
+        _container.Bind<CountdownTimer, CountdownTimer>();
+        _container.Bind<ITimerEvents, MatchTimerDisplay>();
+        _container.Bind<LevelStartNotifier, LevelStartNotifier>();
+        _container.Bind<MachineUpdaterRegistry, MachineUpdaterRegistry>();
     }
 
     void Start()
@@ -73,6 +77,9 @@ public sealed class GameContext : ICompositionRoot
         ITickable tickable = instance as ITickable;
         if (tickable != null)
             _tickEngine.Add(tickable);
+        IFixedTickable fixedTickable = instance as IFixedTickable;
+        if (fixedTickable != null)
+            _tickEngine.Add(fixedTickable);
         IEngine engine = instance as IEngine;
         if (engine != null)
             AddEngine(engine);

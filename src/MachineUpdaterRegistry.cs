@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Maps a machine id to its updater. Registering the same id again replaces the old updater, and an
 /// unknown id gives null instead of an exception.
 /// </summary>
-internal sealed class MachineUpdaterRegistry
+internal sealed class MachineUpdaterRegistry : Framework.Tick.ITickable, Framework.Tick.IFixedTickable
 {
     private Dictionary<int, IMachineUpdater> _updaters = new Dictionary<int, IMachineUpdater>();
 
@@ -40,5 +40,19 @@ internal sealed class MachineUpdaterRegistry
             return _updaters[machineId];
         }
         return null;
+    }
+
+    /// <summary>Ticks every registered updater, once a frame.</summary>
+    public void Tick(float deltaTime)
+    {
+        foreach (IMachineUpdater updater in _updaters.Values)
+            updater.Tick(deltaTime);
+    }
+
+    /// <summary>Ticks every registered updater, once a fixed frame.</summary>
+    public void FixedTick(float deltaTime)
+    {
+        foreach (IMachineUpdater updater in _updaters.Values)
+            updater.FixedTick(deltaTime);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's MonoBehaviour: its messages (Awake, OnEnable, Start, Update, LateUpdate,
+// Stand-in for the Unity engine's MonoBehaviour: its messages (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate,
 // OnDisable, OnDestroy) are called by reflection from the PlayerLoop.
 namespace UnityEngine
 {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: the host steps it once a frame; it sets Time, calls the
-// MonoBehaviour messages by reflection, runs the per-frame callbacks (tasks, tweens) and ends the frame's Input.
+// MonoBehaviour messages by reflection (FixedUpdate once per fixedDeltaTime passed), runs the per-frame callbacks (tasks, tweens) and ends the frame's Input.
 // As in Unity, an exception from one message is logged and the loop goes on.
 using System;
 using System.Collections.Generic;
@@ -12,6 +12,7 @@ namespace UnityEngine
         static readonly List<GameObject> _objects = new List<GameObject>();
         static readonly List<Action> _frameCallbacks = new List<Action>();
         static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
+        static float _fixedTime;
 
         /// <summary>Called for every component as it is added or cloned, before its Awake: the context injects it here.</summary>
         public static event Action<Component> componentAdded;
@@ -42,6 +43,14 @@ namespace UnityEngine
                 {
                     behaviour.started = true;
                     Send(behaviour, "Start");
+                }
+            }
+            for (_fixedTime += deltaTime; _fixedTime >= Time.fixedDeltaTime; _fixedTime -= Time.fixedDeltaTime)
+            {
+                foreach (MonoBehaviour behaviour in live)
+                {
+                    if (IsLive(behaviour))
+                        Send(behaviour, "FixedUpdate");
                 }
             }
             foreach (MonoBehaviour behaviour in live)
@@ -77,6 +86,7 @@ namespace UnityEngine
             Time.time = 0f;
             Time.deltaTime = 0f;
             Time.frameCount = 0;
+            _fixedTime = 0f;
             Input.Clear();
             Application.isQuitting = false;
             if (cleared != null)

@@ -4,15 +4,28 @@ using UnityEngine;
 namespace Framework.Tick
 {
     /// <summary>
-    /// Ticks every registered tickable once a frame, from its Update.
+    /// Ticks every registered tickable once a frame, from its Update, and every fixed tickable once a
+    /// fixed frame, from its FixedUpdate.
     /// </summary>
     internal sealed class TickEngine : MonoBehaviour
     {
         readonly List<ITickable> _tickables = new List<ITickable>();
+        readonly List<IFixedTickable> _fixedTickables = new List<IFixedTickable>();
 
         public void Add(ITickable tickable)
         {
             _tickables.Add(tickable);
+        }
+
+        public void Add(IFixedTickable tickable)
+        {
+            _fixedTickables.Add(tickable);
+        }
+
+        void FixedUpdate()
+        {
+            foreach (IFixedTickable tickable in _fixedTickables.ToArray())
+                tickable.FixedTick(Time.fixedDeltaTime);
         }
 
         void Update()
