@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using Framework.ES;
 using Framework.Tick;
+using Framework.View;
 using Svelto.Context;
+using Svelto.Factories;
 using Svelto.IoC;
+using Svelto.ServiceLayer;
 using UnityEngine;
 
 /// <summary>
@@ -52,6 +55,51 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<PreferenceStore, PreferenceStore>();
         _container.Bind<PreferencesInitializer, PreferencesInitializer>();
         _container.Bind<PathRegistry, PathRegistry>();
+        _container.Bind<GuiScreenState, GuiScreenState>();
+        _container.Bind<BlurEffectToggle, BlurEffectToggle>();
+        _container.Bind<InfoDialogueScreen, InfoDialogueScreen>();
+        _container.Bind<ObsoleteCubesChecker, ObsoleteCubesChecker>();
+        _container.Bind<PauseMenuController, PauseMenuController>();
+        _container.Bind<IPauseMenuController, PauseMenuController>();
+        _container.Bind<GarageScreenController, GarageScreenController>();
+        _container.Bind<GarageService, GarageService>();
+        _container.Bind<InputEngine, InputEngine>();
+        _container.Bind<IInputService, InputEngine>();
+        _container.Bind<CharacterInputHandler, CharacterInputHandler>();
+        _container.Bind<PlayerSetupService, PlayerSetupService>();
+        _container.Bind<IDispatchWorldSwitching, PlayerSetupService>();
+        _container.Bind<IServiceRequestFactory, ServiceRequestFactory>();
+        _container.Bind<ErrorWindow, ErrorWindow>();
+        _container.Bind<RangeUpScreenController, RangeUpScreenController>();
+        _container.Bind<TierDataProvider, TierDataProvider>();
+        _container.Bind<ITierData, TierDataProvider>();
+        _container.Bind<RPEarnedTracker, RPEarnedTracker>();
+        _container.Bind<ITotalRPEarned, RPEarnedTracker>();
+        _container.Bind<NetworkStatusMonitor, NetworkStatusMonitor>();
+        _container.Bind<UserProfileData, UserProfileData>();
+        _container.Bind<RoomListService, RoomListService>();
+        _container.Bind<RoomJoinController, RoomJoinController>();
+        _container.Bind<EnterPlanetController, EnterPlanetController>();
+        _container.Bind<CubeRegistry, CubeRegistry>();
+        _container.Bind<EntityRegistry, EntityRegistry>();
+        _container.Bind<DrivingSeatTracker, DrivingSeatTracker>();
+        _container.Bind<GameObjectFactory, GameObjectFactory>();
+        _container.Bind<IGameObjectFactory, GameObjectFactory>();
+        _container.Bind<ICubeFactory, CubeFactory>();
+        _container.Bind<IEditorCubeFactory, CubeFactory>();
+        _container.Bind<DamageSystem, DamageSystem>();
+        _container.Bind<CubeDamageRouter, CubeDamageRouter>();
+        _container.Bind<HitEffectApplier, HitEffectApplier>();
+        _container.Bind<IWeaponFactory, WeaponFactory>();
+        _container.Bind<ObjectRegistry, ObjectRegistry>();
+        _container.Bind<EventSender, EventSender>();
+        _container.Bind<EventBus, EventBus>();
+        _container.Bind<CommandDispatcher, CommandDispatcher>();
+        _container.Bind<GameEvents, GameEvents>();
+        _container.Bind<IGameEvents, GameEvents>();
+        _container.Bind<IFrameworkScheduler, FrameworkScheduler>();
+        _container.Bind<KillBonusNotifier, KillBonusNotifier>();
+        _container.Bind<ExitFlagWatcher, ExitFlagWatcher>();
         _container.Bind<CountdownTimer, CountdownTimer>();
         _container.Bind<ITimerEvents, MatchTimerDisplay>();
         _container.Bind<LevelStartNotifier, LevelStartNotifier>();
@@ -61,6 +109,34 @@ public sealed class GameContext : ICompositionRoot
     void Start()
     {
         _container.Build<PreferencesInitializer>();
+        GuiScreenState screenState = _container.Build<GuiScreenState>();
+        _container.Build<InfoDialogueScreen>();
+        _container.Build<PauseMenuController>();
+        _container.Build<GarageScreenController>();
+        _container.Inject(new ShortcutInputHandler(screenState));
+        _container.Inject(new PauseMenuInputTick(screenState));
+        AddView<GenericInfoDialogue>("InfoDialogue");
+        AddView<PauseMenuWidget>("PauseMenu");
+        new GameObject("InterfaceBlur").AddComponent<InterfaceBlurEffect>();
+        _container.Build<InputEngine>();
+        _container.Build<CharacterInputHandler>();
+        _container.Inject(new WorldSwitchEngine(_container.Build<IDispatchWorldSwitching>()));
+        _container.Inject(new ScreenFade(false));
+        _container.Inject(new ScreenFade(true));
+        _container.Build<ErrorWindow>();
+        _container.Build<RangeUpScreenController>();
+        AddView<RangeUpWidget>("RangeUp");
+        _container.Build<DrivingSeatTracker>();
+        _container.Build<KillBonusNotifier>();
+        _container.Build<ExitFlagWatcher>();
+    }
+
+    /// <summary>Adds a view, hidden until its screen shows it; the context injects it as it is added.</summary>
+    static void AddView<T>(string name) where T : Component
+    {
+        GameObject view = new GameObject(name);
+        view.SetActive(false);
+        view.AddComponent<T>();
     }
 
     void InjectBehaviour(Component component)
