@@ -19,6 +19,14 @@ internal sealed class EventSender
         SendEvent(type, payload == null ? null : payload.Serialize());
     }
 
+    /// <summary>Sends an event for one player or team: the message holds its id before the payload's bytes.</summary>
+    public void SendEvent(NetworkEvents.NetworkEvent type, int receiverId, NetworkMessage payload)
+    {
+        Message message = Message.Create(type.ToString(), receiverId);
+        message.Add(payload.Serialize());
+        _connection.Send(message);
+    }
+
     public void SendEvent(NetworkEvents.NetworkEvent type, byte[] data)
     {
         Message message = Message.Create(type.ToString());

@@ -104,6 +104,16 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<ITimerEvents, MatchTimerDisplay>();
         _container.Bind<LevelStartNotifier, LevelStartNotifier>();
         _container.Bind<MachineUpdaterRegistry, MachineUpdaterRegistry>();
+        _container.Bind<IServerTimeClient, ServerTimeClient>();
+        _container.Bind<RemoteMachinePlayback, RemoteMachinePlayback>();
+        _container.Bind<HudController, HudController>();
+        _container.Bind<SpawnPointService, SpawnPointService>();
+        _container.Bind<EventSink, EventSink>();
+        _container.Bind<TeamBaseCaptureController, TeamBaseCaptureController>();
+        _container.Bind<Framework.Service.PlayerIdProvider, Framework.Service.PlayerIdProvider>();
+        _container.Bind<Framework.Service.DetectionService, Framework.Service.DetectionService>();
+        _container.Bind<Feedback.ThreatIndicator, Feedback.ThreatIndicator>();
+        _container.Bind<UDB.BaseTimingConfig, UDB.BaseTimingConfig>();
     }
 
     void Start()

@@ -1,20 +1,14 @@
+using UnityEngine;
+
 /// <summary>
-/// A level of the game: its id and name.
+/// A level in the scene: its id, and its name, which is its object's name.
 /// </summary>
-internal sealed class LevelEntry
+internal sealed class LevelEntry : MonoBehaviour
 {
-    readonly string _name;
-
-    public int Id { get; private set; }
-
-    public LevelEntry(int id, string name)
-    {
-        Id = id;
-        _name = name;
-    }
+    public int Id;
 
     public string GetName()
     {
-        return _name;
+        return name;
     }
 }

@@ -109,12 +109,12 @@ internal sealed class ReplayInterpolator : IMachineUpdater
 
         Vector3 v  =
                 Vector3.Lerp(
-                    c.weaponState.aimPoint,
-                    g.weaponState.aimPoint,
+                    c.aimState.point,
+                    g.aimState.point,
                     elapsed / e
                 );
 
-        weaponRaycast.aimPoint  = v;
+        weaponRaycast.targetPoint  = v;
         currentTime             = c.timeStamp + elapsed;
 
         // Takes the inputs whose time falls in this tick's window from the current playback time.

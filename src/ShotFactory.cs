@@ -9,4 +9,10 @@ internal static class ShotFactory
     {
         return Time.time;
     }
+
+    /// <summary>The levels in the scene.</summary>
+    public static LevelEntry[] GetLevels()
+    {
+        return Object.FindObjectsOfType<LevelEntry>();
+    }
 }

@@ -2,16 +2,14 @@ using Svelto.IoC;
 using UnityEngine;
 
 /// <summary>
-/// A spawn point placed in a level; it adds itself to the spawn points of its level on Start.
+/// A spawn point placed under a level's object; it adds itself to the spawn points of that level on Start.
 /// </summary>
 internal sealed class SpawningPoint : MonoBehaviour
 {
-    public int levelId;
-
     [Inject] internal SpawnPointService SpawnPoints { private get; set; }
 
     void Start()
     {
-        SpawnPoints.AddSpawnPoint(levelId, this);
+        SpawnPoints.AddSpawnPoint(GetComponentInParent<LevelEntry>().Id, this);
     }
 }

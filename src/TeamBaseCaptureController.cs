@@ -255,7 +255,7 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 
 	public void CheckUnitDetection(int userid)
 	{
-		int playerTeamId = Cubes.hip(userid);
+		int playerTeamId = Cubes.GetTeam(userid);
 		if(!bases.ContainsKey(playerTeamId))
 		{
 			return;
@@ -333,7 +333,7 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 			for(int j = 0; j < startedPlayersId.Count; j++)
 			{
 				num = startedPlayersId[j];
-				if(Cubes.hhj(num)) continue;
+				if(Cubes.IsPlayerDead(num)) continue;
 				teamBaseBehaviourServer2 = teamBaseBehaviourServer;
 				gameObjectPosition = Detection.egu(num, teamBaseBehaviourServer.transform.position + teamBaseBehaviourServer.center);
 				gunPosition = Detection.egv(num);

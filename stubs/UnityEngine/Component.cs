@@ -15,6 +15,18 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 
+        /// <summary>The first T on this object or, going up, on its parents.</summary>
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                T found = t.gameObject.GetComponent<T>();
+                if (found != null)
+                    return found;
+            }
+            return default(T);
+        }
+
         internal virtual Component CloneFor(GameObject newOwner)
         {
             Component copy = (Component)MemberwiseClone();

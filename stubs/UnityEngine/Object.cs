@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Object: names, Instantiate (clones a GameObject with its children and
-// its components' fields), Destroy, and Unity's rule that a destroyed object equals null.
+// its components' fields), Destroy, FindObjectsOfType, and Unity's rule that a destroyed object equals null.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -46,6 +46,18 @@ namespace UnityEngine
         }
 
         public static void DestroyImmediate(Object obj) { Destroy(obj); }
+
+        /// <summary>Every component of type T on the active objects of the scene.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject go in PlayerLoop.objects)
+            {
+                if (go.activeInHierarchy)
+                    found.AddRange(go.GetComponents<T>());
+            }
+            return found.ToArray();
+        }
 
         public static T Instantiate<T>(T original) where T : Object
         {
