@@ -114,6 +114,9 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<Framework.Service.DetectionService, Framework.Service.DetectionService>();
         _container.Bind<Feedback.ThreatIndicator, Feedback.ThreatIndicator>();
         _container.Bind<UDB.BaseTimingConfig, UDB.BaseTimingConfig>();
+        _container.Bind<PlayerSourceService, PlayerSourceService>();
+        _container.Bind<LevelSourceService, LevelSourceService>();
+        _container.Bind<Svelto.Context.MonoBehaviourFactory, Svelto.Context.MonoBehaviourFactory>();
     }
 
     void Start()

@@ -23,6 +23,12 @@ internal sealed class PlayerSetupService : IDispatchWorldSwitching
         TaskRunner.Instance.Run(Switch());
     }
 
+    /// <summary>The player is set up in the new world: tells that the world has switched, so that it fades in.</summary>
+    public void Initialize()
+    {
+        OnWorldJustSwitched(true);
+    }
+
     IEnumerator Switch()
     {
         foreach (IEnumerator task in _onWorldIsSwitching.ToArray())
