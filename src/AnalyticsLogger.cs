@@ -12,4 +12,26 @@ internal static class AnalyticsLogger
     {
         lastPlayerActiveTime = Time.time;
     }
+
+    /// <summary>Logs a garage slot bought at the given price.</summary>
+    public static void cau(uint price)
+    {
+        Debug.Log("Analytics: garage slot bought for " + price);
+    }
+
+    /// <summary>Logs a premium offer bought.</summary>
+    public static void OnPurchase(uint itemIndex, uint price)
+    {
+        Debug.Log("Analytics: premium item " + itemIndex + " bought for " + price);
+    }
+
+    public static void OnPremiumTimeActive()
+    {
+        Debug.Log("Analytics: premium time active");
+    }
+
+    public static void LevelComplete(int level)
+    {
+        Debug.Log("Analytics: level " + level + " reached");
+    }
 }

@@ -1,9 +1,11 @@
 /// <summary>
-/// The garage's state: shown or hidden.
+/// The garage's state: shown or hidden, and its slot purchase.
 /// </summary>
 internal sealed class GarageService
 {
     bool _visible;
+    bool _purchasing;
+    bool _slotsLocked;
 
     /// <summary>Shows the garage.</summary>
     public ScreenResult iwg()
@@ -24,5 +26,35 @@ internal sealed class GarageService
     public bool iwu()
     {
         return _visible;
+    }
+
+    /// <summary>Whether a slot can be bought: slots are bought in the shown garage.</summary>
+    public bool iwa()
+    {
+        return _visible;
+    }
+
+    /// <summary>Whether a slot purchase is under way.</summary>
+    public bool ivy()
+    {
+        return _purchasing;
+    }
+
+    /// <summary>Sets whether a slot purchase is under way.</summary>
+    public void ivz(bool purchasing)
+    {
+        _purchasing = purchasing;
+    }
+
+    /// <summary>Locks the garage's slots while a bought slot is on its way.</summary>
+    public void ixb()
+    {
+        _slotsLocked = true;
+    }
+
+    /// <summary>Unlocks the garage's slots once the slot is bought.</summary>
+    public void ixc()
+    {
+        _slotsLocked = false;
     }
 }

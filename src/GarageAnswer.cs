@@ -1,0 +1,10 @@
+/// <summary>
+/// The server's reply to a garage slot purchase: the new slot's index, the new balance (two entries) and
+/// the slot's name.
+/// </summary>
+internal sealed class GarageAnswer
+{
+    public uint fos;
+    public uint[] fot;
+    public string fou;
+}
