@@ -4,7 +4,9 @@ using Framework.ES;
 using Framework.Tick;
 using Framework.View;
 using Svelto.Context;
+using Svelto.Factories;
 using Svelto.IoC;
+using Svelto.ServiceLayer;
 using UnityEngine;
 
 /// <summary>
@@ -66,6 +68,38 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<CharacterInputHandler, CharacterInputHandler>();
         _container.Bind<PlayerSetupService, PlayerSetupService>();
         _container.Bind<IDispatchWorldSwitching, PlayerSetupService>();
+        _container.Bind<IServiceRequestFactory, ServiceRequestFactory>();
+        _container.Bind<ErrorWindow, ErrorWindow>();
+        _container.Bind<RangeUpScreenController, RangeUpScreenController>();
+        _container.Bind<TierDataProvider, TierDataProvider>();
+        _container.Bind<ITierData, TierDataProvider>();
+        _container.Bind<RPEarnedTracker, RPEarnedTracker>();
+        _container.Bind<ITotalRPEarned, RPEarnedTracker>();
+        _container.Bind<NetworkStatusMonitor, NetworkStatusMonitor>();
+        _container.Bind<UserProfileData, UserProfileData>();
+        _container.Bind<RoomListService, RoomListService>();
+        _container.Bind<RoomJoinController, RoomJoinController>();
+        _container.Bind<EnterPlanetController, EnterPlanetController>();
+        _container.Bind<CubeRegistry, CubeRegistry>();
+        _container.Bind<EntityRegistry, EntityRegistry>();
+        _container.Bind<DrivingSeatTracker, DrivingSeatTracker>();
+        _container.Bind<GameObjectFactory, GameObjectFactory>();
+        _container.Bind<IGameObjectFactory, GameObjectFactory>();
+        _container.Bind<ICubeFactory, CubeFactory>();
+        _container.Bind<IEditorCubeFactory, CubeFactory>();
+        _container.Bind<DamageSystem, DamageSystem>();
+        _container.Bind<CubeDamageRouter, CubeDamageRouter>();
+        _container.Bind<HitEffectApplier, HitEffectApplier>();
+        _container.Bind<IWeaponFactory, WeaponFactory>();
+        _container.Bind<ObjectRegistry, ObjectRegistry>();
+        _container.Bind<EventSender, EventSender>();
+        _container.Bind<EventBus, EventBus>();
+        _container.Bind<CommandDispatcher, CommandDispatcher>();
+        _container.Bind<GameEvents, GameEvents>();
+        _container.Bind<IGameEvents, GameEvents>();
+        _container.Bind<IFrameworkScheduler, FrameworkScheduler>();
+        _container.Bind<KillBonusNotifier, KillBonusNotifier>();
+        _container.Bind<ExitFlagWatcher, ExitFlagWatcher>();
     }
 
     void Start()
@@ -85,6 +119,12 @@ public sealed class GameContext : ICompositionRoot
         _container.Inject(new WorldSwitchEngine(_container.Build<IDispatchWorldSwitching>()));
         _container.Inject(new ScreenFade(false));
         _container.Inject(new ScreenFade(true));
+        _container.Build<ErrorWindow>();
+        _container.Build<RangeUpScreenController>();
+        AddView<RangeUpWidget>("RangeUp");
+        _container.Build<DrivingSeatTracker>();
+        _container.Build<KillBonusNotifier>();
+        _container.Build<ExitFlagWatcher>();
     }
 
     /// <summary>Adds a view, hidden until its screen shows it; the context injects it as it is added.</summary>
