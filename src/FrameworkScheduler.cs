@@ -8,10 +8,16 @@ using Framework.Tick;
 internal sealed class FrameworkScheduler : IFrameworkScheduler, ITickable
 {
     readonly List<Action> _scheduled = new List<Action>();
+    Action<uint> _onAdvancementGained = delegate { };
 
     public void Schedule(Action action)
     {
         _scheduled.Add(action);
+    }
+
+    public void OnAdvancementGained(Action<uint> onGained)
+    {
+        _onAdvancementGained += onGained;
     }
 
     public void Tick(float deltaTime)

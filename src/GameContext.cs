@@ -100,6 +100,12 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<IFrameworkScheduler, FrameworkScheduler>();
         _container.Bind<KillBonusNotifier, KillBonusNotifier>();
         _container.Bind<ExitFlagWatcher, ExitFlagWatcher>();
+        _container.Bind<Mothership.IWallet, Mothership.Wallet>();
+        _container.Bind<PremiumPurchaseController, PremiumPurchaseController>();
+        _container.Bind<IPlayerLevel, PlayerLevel>();
+        _container.Bind<IPlayerLevelData, PlayerLevelData>();
+        _container.Bind<PlayerLevelProgress, PlayerLevelProgress>();
+        _container.Bind<IPlayerLevelAdvancementController, PlayerLevelProgress>();
     }
 
     void Start()
@@ -125,6 +131,7 @@ public sealed class GameContext : ICompositionRoot
         _container.Build<DrivingSeatTracker>();
         _container.Build<KillBonusNotifier>();
         _container.Build<ExitFlagWatcher>();
+        AddView<GarageView>("GarageView");
     }
 
     /// <summary>Adds a view, hidden until its screen shows it; the context injects it as it is added.</summary>

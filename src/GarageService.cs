@@ -57,4 +57,15 @@ internal sealed class GarageService
     {
         _slotsLocked = false;
     }
+
+    /// <summary>Adds a bought slot to the garage's slot data.</summary>
+    public void iwr(GarageSlotDependency slot)
+    {
+        GarageSlotData data = new GarageSlotData();
+        data.name = slot.name;
+        data.robotTier = slot.robotTier;
+        data.numberCubes = slot.numberCubes;
+        data.roboclass = slot.roboClass;
+        GarageState.slotData[slot.index] = data;
+    }
 }

@@ -7,4 +7,7 @@ internal interface IFrameworkScheduler
 {
     /// <summary>Runs the action on the scheduler's next run.</summary>
     void Schedule(Action action);
+
+    /// <summary>Adds a listener told of the ranking points the player gains.</summary>
+    void OnAdvancementGained(Action<uint> onGained);
 }

@@ -26,6 +26,19 @@ internal static class Prefabs
         return cube;
     }
 
+    static GameObject _serviceLoadingIcon;
+
+    /// <summary>The icon shown while a service request runs.</summary>
+    public static GameObject ServiceLoadingIcon
+    {
+        get
+        {
+            if (_serviceLoadingIcon == null)
+                _serviceLoadingIcon = new GameObject("ServiceLoadingIcon");
+            return _serviceLoadingIcon;
+        }
+    }
+
     internal static class Teams
     {
         static GameObject _victoryScreen;

@@ -20,7 +20,13 @@ internal sealed class ServiceRequestFactory : IServiceRequestFactory
         { typeof(IScoreRequest), typeof(LeaderboardAddScoreService) },
         { typeof(ITierDataRequest), typeof(LoadTierDataService) },
         { typeof(IRPRequest), typeof(LoadTotalRPEarnedService) },
-        { typeof(ILoadBalancingTask), typeof(LoadBalancingService) }
+        { typeof(ILoadBalancingTask), typeof(LoadBalancingService) },
+        { typeof(Services.Web.Member.GaragePurchaseRequest), typeof(Services.Web.Member.GaragePurchaseRequest) },
+        { typeof(IItemsRequest), typeof(LoadPremiumItemsService) },
+        { typeof(IPurchaseRequest), typeof(PurchasePremiumService) },
+        { typeof(IPremiumTimeRequest), typeof(LoadPremiumTimeService) },
+        { typeof(IPlayerLevelRequest), typeof(LoadPlayerLevelService) },
+        { typeof(ILevelDataRequest), typeof(LoadLevelDataService) }
     };
 
     [Inject] internal IContainer Container { private get; set; }
