@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The clock that shots are stamped with.
+/// The clock that shots are stamped with, and the levels in the scene.
 /// </summary>
 internal static class ShotFactory
 {

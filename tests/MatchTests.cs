@@ -172,4 +172,32 @@ public class MatchTests
         Assert.Equal(2, sent[4].GetInt(0));
         Assert.Equal(4f, new CaptureSnapshot(sent[4].GetByteArray(1)).progress);
     }
+
+    [Fact]
+    public void TheLocalPlayerSpawnSetsUpThePlayerThenSendsOnMachineSpawned()
+    {
+        TestGame game = new TestGame();
+        Rigidbody body = new GameObject("machine").AddComponent<Rigidbody>();
+        body.centerOfMass = new Vector3(0f, 1f, 0f);
+        byte[] machineData = { 1, 2, 3 };
+        game.Get<PlayerSourceService>().SetMachineInfo("Player", new DamageSetInfo(new List<PhysicsBody> { new PhysicsBody(body) }, machineData));
+        bool setUp = false;
+        game.Get<PlayerSetupService>().OnWorldJustSwitched += fadeIn => setUp = true;
+        object[] spawned = null;
+        EventSink sink = game.Get<EventSink>();
+        sink.AddListener(NetworkEvents.NetworkLocalEvent.OnMachineSpawned, data => spawned = setUp ? data : null);
+        LocalPlayerSpawner spawner = new LocalPlayerSpawner(sink);
+        game.context.container.Inject(spawner);
+
+        spawner.SetParameter(new SpawnRequest(new Vector3(1f, 2f, 3f), Quaternion.Euler(0f, 90f, 0f), 4));
+        spawner.Execute();
+
+        LocalPlayerSpawnInfo info = (LocalPlayerSpawnInfo)spawned[0];
+        Assert.Equal(4, info.playerId);
+        Assert.Equal(new Vector3(1f, 2f, 3f), info.position);
+        Assert.Equal(Quaternion.Euler(0f, 90f, 0f), info.rotation);
+        Assert.Equal("Player", info.userName);
+        Assert.Equal(new Vector3(0f, 1f, 0f), info.centerOfMass);
+        Assert.Same(machineData, spawned[1]);
+    }
 }
