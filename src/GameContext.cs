@@ -106,6 +106,23 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<IPlayerLevelData, PlayerLevelData>();
         _container.Bind<PlayerLevelProgress, PlayerLevelProgress>();
         _container.Bind<IPlayerLevelAdvancementController, PlayerLevelProgress>();
+        _container.Bind<CountdownTimer, CountdownTimer>();
+        _container.Bind<ITimerEvents, MatchTimerDisplay>();
+        _container.Bind<LevelStartNotifier, LevelStartNotifier>();
+        _container.Bind<MachineUpdaterRegistry, MachineUpdaterRegistry>();
+        _container.Bind<IServerTimeClient, ServerTimeClient>();
+        _container.Bind<RemoteMachinePlayback, RemoteMachinePlayback>();
+        _container.Bind<HudController, HudController>();
+        _container.Bind<SpawnPointService, SpawnPointService>();
+        _container.Bind<EventSink, EventSink>();
+        _container.Bind<TeamBaseCaptureController, TeamBaseCaptureController>();
+        _container.Bind<Framework.Service.PlayerIdProvider, Framework.Service.PlayerIdProvider>();
+        _container.Bind<Framework.Service.DetectionService, Framework.Service.DetectionService>();
+        _container.Bind<Feedback.ThreatIndicator, Feedback.ThreatIndicator>();
+        _container.Bind<UDB.BaseTimingConfig, UDB.BaseTimingConfig>();
+        _container.Bind<PlayerSourceService, PlayerSourceService>();
+        _container.Bind<LevelSourceService, LevelSourceService>();
+        _container.Bind<Svelto.Context.MonoBehaviourFactory, Svelto.Context.MonoBehaviourFactory>();
     }
 
     void Start()
@@ -156,6 +173,9 @@ public sealed class GameContext : ICompositionRoot
         ITickable tickable = instance as ITickable;
         if (tickable != null)
             _tickEngine.Add(tickable);
+        IFixedTickable fixedTickable = instance as IFixedTickable;
+        if (fixedTickable != null)
+            _tickEngine.Add(fixedTickable);
         IEngine engine = instance as IEngine;
         if (engine != null)
             AddEngine(engine);
