@@ -1,8 +1,11 @@
 using System.Collections.Generic;
+using Svelto.DataStructures;
+using Svelto.IoC;
 using UnityEngine;
 
 /// <summary>
-/// The machines of the match by id, each with its cubes, and which one is the local player's.
+/// The machines of the match by id, each with its cubes and team, which one is the local player's, and
+/// which are dead: killed and not registered again since.
 /// </summary>
 internal sealed class CubeRegistry
 {
@@ -14,10 +17,38 @@ internal sealed class CubeRegistry
     readonly HashSet<int> _dead = new HashSet<int>();
     int _localPlayerId = -1;
 
+    [Inject] internal IGameEvents GameEvents { private get; set; }
+
+    void OnDependenciesInjected()
+    {
+        GameEvents.AddOnRobotKilledListener(OnRobotKilled);
+    }
+
+    void OnRobotKilled(int machineId, FasterList<CubeHandle> cubes, bool hasLocalPlayerKilled)
+    {
+        _dead.Add(machineId);
+    }
+
     /// <summary>Adds a machine and its cubes to the match.</summary>
     public void RegisterMachine(int machineId, EntityRegistry entities)
     {
         _machines[machineId] = entities;
+        _dead.Remove(machineId);
+    }
+
+    public void SetTeam(int machineId, int teamId)
+    {
+        _teams[machineId] = teamId;
+    }
+
+    public int GetTeam(int machineId)
+    {
+        return _teams[machineId];
+    }
+
+    public bool IsPlayerDead(int machineId)
+    {
+        return _dead.Contains(machineId);
     }
 
     /// <summary>Sets which machine is the local player's.</summary>
@@ -58,7 +89,7 @@ internal sealed class CubeRegistry
     public void RegisterMachine(int machineId, EntityRegistry entities, int team, Rigidbody body)
     {
         RegisterMachine(machineId, entities);
-        _teams[machineId] = team;
+        SetTeam(machineId, team);
         _mechs[machineId] = new List<Mech> { new Mech(body) };
     }
 
@@ -72,17 +103,6 @@ internal sealed class CubeRegistry
     public bool IsMachineRemoved(int machineId)
     {
         return _removed.Contains(machineId);
-    }
-
-    /// <summary>Marks a player's robot killed.</summary>
-    public void SetPlayerDead(int playerId)
-    {
-        _dead.Add(playerId);
-    }
-
-    public bool IsPlayerDead(int playerId)
-    {
-        return _dead.Contains(playerId);
     }
 
     /// <summary>A machine counts as dead when its player is dead or it is no longer in the match.</summary>
@@ -106,13 +126,6 @@ internal sealed class CubeRegistry
     public bool IsAllyMachine(int machineId)
     {
         return GetTeam(machineId) == GetTeam(_localPlayerId);
-    }
-
-    /// <summary>The team of a machine, or -1.</summary>
-    public int GetTeam(int machineId)
-    {
-        int team;
-        return _teams.TryGetValue(machineId, out team) ? team : -1;
     }
 
     public List<int> GetAllMachineIds()

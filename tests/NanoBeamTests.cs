@@ -3,6 +3,7 @@ using System.Linq;
 using Fabric;
 using PlayerIOClient;
 using Simulation;
+using Svelto.DataStructures;
 using UnityEngine;
 using Xunit;
 
@@ -168,7 +169,7 @@ public class NanoBeamTests
         game.Step();
         Assert.Equal((offset - beam.position).normalized, beam.forward);
 
-        registry.SetPlayerDead(5);
+        game.Get<GameEvents>().RobotKilled(5, new FasterList<CubeHandle>(), true);
         firer.FireWeapon(target, true, Laser, 5, offset);
         Assert.Equal(4, Shots.Count);
     }
