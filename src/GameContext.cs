@@ -123,6 +123,12 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<PlayerSourceService, PlayerSourceService>();
         _container.Bind<LevelSourceService, LevelSourceService>();
         _container.Bind<Svelto.Context.MonoBehaviourFactory, Svelto.Context.MonoBehaviourFactory>();
+        _container.Bind<EffectPlayer, EffectPlayer>();
+        _container.Bind<GameObjectPool, GameObjectPool>();
+        _container.Bind<IRequestBeamFire, RequestBeamFireCommand>();
+        _container.Bind<NanoBeamInputEngine, NanoBeamInputEngine>();
+        _container.Bind<WeaponFirer, WeaponFirer>();
+        _container.Bind<HitDetectorService, HitDetectorService>();
     }
 
     void Start()
@@ -139,6 +145,7 @@ public sealed class GameContext : ICompositionRoot
         new GameObject("InterfaceBlur").AddComponent<InterfaceBlurEffect>();
         _container.Build<InputEngine>();
         _container.Build<CharacterInputHandler>();
+        _container.Build<NanoBeamInputEngine>();
         _container.Inject(new WorldSwitchEngine(_container.Build<IDispatchWorldSwitching>()));
         _container.Inject(new ScreenFade(false));
         _container.Inject(new ScreenFade(true));

@@ -43,6 +43,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this; } }
         public Animation animation { get { return GetComponent<Animation>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         public void SetActive(bool value)
         {
