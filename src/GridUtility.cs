@@ -11,10 +11,10 @@ internal static class GridUtility
         return position.x | position.y << 8 | position.z << 16;
     }
 
-    /// <summary>Where the grid position of the machine whose transform this is lies in the world.</summary>
+    /// <summary>The grid position in the space of the machine whose transform this is.</summary>
     public static Vector3 ToLocalPosition(this Transform machine, Byte3 position)
     {
-        return machine.TransformPoint(new Vector3(position.x, position.y, position.z));
+        return new Vector3(position.x, position.y, position.z);
     }
 
     /// <summary>The grid position of the machine's cell that a world point is in.</summary>
@@ -33,6 +33,7 @@ internal static class GridUtility
 
     public static Vector3 GetCubeWorldPosition(Byte3 position, int machineId, CubeRegistry registry)
     {
-        return registry.GetMachineTransform(machineId).ToLocalPosition(position);
+        Transform machine = registry.GetMachineTransform(machineId);
+        return machine.TransformPoint(machine.ToLocalPosition(position));
     }
 }

@@ -67,7 +67,8 @@ internal sealed class WeaponFirer
                     // the hit position into local space.
                     Rigidbody mechRB = _shipRegistry.GetMechansByPlayerID(aTarget.index)[0].rb;
                     Vector3 localPointPosition = mechRB.transform.ToLocalPosition(aTarget.position);
-                    // The hit point is the target cube's position moved by the given offset.
+                    // The hit point is the target-local position moved by the given direction, not
+                    // a world position.
                     Vector3 hitPoint = localPointPosition + direction;
 
                     // Weapon categories other than these three produce no replayed effect.
