@@ -7,15 +7,6 @@ using Xunit;
 
 public class ServiceTests
 {
-    sealed class Answer : IServiceAnswer
-    {
-        public int succeeded;
-
-        public Action succeed { get { return () => succeeded++; } }
-
-        public Action<ServiceBehaviour> failed { get { return null; } }
-    }
-
     static IServiceRequestFactory Factory()
     {
         return new TestGame().Get<IServiceRequestFactory>();
@@ -33,12 +24,13 @@ public class ServiceTests
     public void AddStructureAndPlainRequestsSucceedAtOnceAndDoNothingWithoutAnswer()
     {
         IServiceRequestFactory factory = Factory();
-        Answer answer = new Answer();
+        int succeeded = 0;
+        ServiceAnswer answer = new ServiceAnswer(() => succeeded++, null);
         factory.Create<IAddStructureRequest, Fabricator>(new Fabricator()).SetAnswer(answer).Execute();
         factory.Create<IPayloadInjectable, ServicePayload>(new ServicePayload()).SetAnswer(answer).Execute();
         factory.Create<IAddStructureRequest, Fabricator>(new Fabricator()).Execute();
         factory.Create<IPayloadInjectable, ServicePayload>(new ServicePayload()).Execute();
-        Assert.Equal(2, answer.succeeded);
+        Assert.Equal(2, succeeded);
     }
 
     [Fact]
@@ -46,10 +38,10 @@ public class ServiceTests
     {
         IServiceRequestFactory factory = Factory();
         GarageState.healthPacket = new byte[] { 1 };
-        Answer answer = new Answer();
-        factory.Create<IRepairDamagedCubesRequest>().SetAnswer(answer).Execute();
+        int succeeded = 0;
+        factory.Create<IRepairDamagedCubesRequest>().SetAnswer(new ServiceAnswer(() => succeeded++, null)).Execute();
         Assert.Null(GarageState.healthPacket);
-        Assert.Equal(1, answer.succeeded);
+        Assert.Equal(1, succeeded);
     }
 
     [Fact]

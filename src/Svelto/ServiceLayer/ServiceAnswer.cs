@@ -3,20 +3,20 @@ using System;
 namespace Svelto.ServiceLayer
 {
     /// <summary>
-    /// An answer made of its success and failure actions.
+    /// What a request without a result does when it succeeds or fails.
     /// </summary>
-    internal sealed class ServiceAnswer<T> : IServiceAnswer<T>
+    internal sealed class ServiceAnswer : IServiceAnswer
     {
-        readonly Action<T> _succeed;
+        readonly Action _succeed;
         readonly Action<ServiceBehaviour> _failed;
 
-        public ServiceAnswer(Action<T> succeed, Action<ServiceBehaviour> failed)
+        public ServiceAnswer(Action succeed, Action<ServiceBehaviour> failed)
         {
             _succeed = succeed;
             _failed = failed;
         }
 
-        public Action<T> succeed { get { return _succeed; } }
+        public Action succeed { get { return _succeed; } }
 
         public Action<ServiceBehaviour> failed { get { return _failed; } }
     }
