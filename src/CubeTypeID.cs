@@ -5,5 +5,7 @@ internal enum CubeTypeID : uint
 {
     StandardCubeID,
     DrivingSeatCubeID,
-    RailGunCubeID
+    RailGunCubeID,
+    LaserCannonCubeID,
+    PlasmaCannonCubeID
 }

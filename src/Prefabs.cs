@@ -69,7 +69,7 @@ internal static class Prefabs
         return mesh.transform;
     }
 
-    /// <summary>The placeholder cube of a type; the rail gun's carries its RailGun on a child.</summary>
+    /// <summary>The placeholder cube of a type; a weapon cube carries its weapon on a child.</summary>
     public static GameObject Cube(CubeTypeID id)
     {
         GameObject cube;
@@ -77,11 +77,11 @@ internal static class Prefabs
         {
             cube = new GameObject(id.ToString());
             if (id == CubeTypeID.RailGunCubeID)
-            {
-                GameObject gun = new GameObject("RailGun");
-                gun.transform.SetParent(cube.transform, false);
-                gun.AddComponent<RailGun>();
-            }
+                Part(cube, "RailGun").AddComponent<RailGun>();
+            else if (id == CubeTypeID.LaserCannonCubeID)
+                Part(cube, "LaserCannon").AddComponent<LaserCannon>();
+            else if (id == CubeTypeID.PlasmaCannonCubeID)
+                Part(cube, "PlasmaCannon").AddComponent<PlasmaCannon>();
             _cubes[id] = cube;
         }
         return cube;

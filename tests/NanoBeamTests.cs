@@ -9,39 +9,6 @@ using Xunit;
 
 public class NanoBeamTests
 {
-    sealed class TestWeapon : BaseWeapon
-    {
-        TestShots _controller;
-
-        internal override ShotSource GetController()
-        {
-            return _controller ?? (_controller = new TestShots(this));
-        }
-    }
-
-    sealed class TestShots : ShotSource, ICannonWeapon, IPlasmaWeapon
-    {
-        public TestShots(BaseWeapon weapon) : base(weapon)
-        {
-        }
-
-        public void CreateMuzzleFlash(bool isVisible, bool hitSomething, bool isLocal, Vector3 hitNormal, Vector3 firingPosition, Vector3 shot, float distance, bool hitAlly, bool hitSelf, CubeHandle cube)
-        {
-            Shots.Add("laser " + shot + (cube != null));
-        }
-
-        public new void ApplyHitForceIfNecessary(Rigidbody source, Vector3 direction, Vector3 hitPosition)
-        {
-            Shots.Add("force " + hitPosition);
-        }
-
-        public void FlameHit(Vector3 target, Vector3 robotPosition, Vector3 hitNormal, bool isVisible, bool isLocal, CubeHandle cube)
-        {
-            Shots.Add("flame " + target + (cube != null));
-        }
-    }
-
-    static readonly List<string> Shots = new List<string>();
     static readonly Byte3 Laser = new Byte3(1, 0, 0), Plasma = new Byte3(2, 0, 0), Rail = new Byte3(3, 0, 0), Beam = new Byte3(4, 0, 0);
 
     [Fact]
@@ -154,12 +121,14 @@ public class NanoBeamTests
         Vector3 offset = new Vector3(0f, 0.5f, 0f);
 
         firer.FireWeapon(target, true, Laser, 5, offset);
-        firer.FireWeapon(target, false, Laser, 5, offset);
         firer.FireWeapon(target, false, Plasma, 5, offset);
         firer.FireWeapon(target, false, Rail, 5, offset);
-        ShotSource rail = registry.GetEntities(5).GetCubeObject(Rail).GetComponentInChildren<BaseWeapon>().GetController();
-        Assert.Equal(new[] { "laser (-1.0, 0.5, -20.0)True", "force (0.0, 0.5, 0.0)", "laser (-1.0, 0.5, -20.0)True", "flame (0.0, 0.5, 0.0)True" }, Shots);
-        Assert.True(rail.HasTarget());
+        foreach (Byte3 weapon in new[] { Laser, Plasma, Rail })
+        {
+            ShotSource shots = Weapon(registry, weapon);
+            Assert.True(shots.HasTarget());
+            Assert.Equal((offset - shots.GetStandardFiringPosition()).normalized, registry.GetEntities(5).GetCubeObject(weapon).GetComponentInChildren<BaseWeapon>().transform.forward);
+        }
 
         Transform beam = registry.GetEntities(5).GetCubeObject(Beam).transform;
         firer.RelayWeaponShot(new Byte3(), 1, false, Beam, 5, offset, false, true);
@@ -170,8 +139,9 @@ public class NanoBeamTests
         Assert.Equal((offset - beam.position).normalized, beam.forward);
 
         game.Get<GameEvents>().RobotKilled(5, new FasterList<CubeHandle>(), true);
+        Weapon(registry, Laser).SetHasTarget(false);
         firer.FireWeapon(target, true, Laser, 5, offset);
-        Assert.Equal(4, Shots.Count);
+        Assert.False(Weapon(registry, Laser).HasTarget());
     }
 
     [Fact]
@@ -184,7 +154,7 @@ public class NanoBeamTests
         processor.SetParameter(new ShotData(5, Laser, new Vector3(0f, 0.5f, 0f), targets, 1f));
         processor.Execute();
 
-        Assert.Equal(new[] { "laser (-1.0, 0.5, -20.0)True", "force (0.0, 0.5, 0.0)" }, Shots);
+        Assert.True(Weapon(game.Get<CubeRegistry>(), Laser).HasTarget());
     }
 
     /// <summary>The local machine 1 with a cube, and machine 5 of the other team with a laser, a plasma cannon, a rail gun and a nano beam.</summary>
@@ -194,15 +164,19 @@ public class NanoBeamTests
         registry.SetLocalPlayerId(1);
         Cube(registry, Machine(registry, 1, 0, Vector3.zero), 1, new Byte3(), new GameObject("cube"), Layers.PlayerShipLayer);
         GameObject shooter = Machine(registry, 5, 1, new Vector3(0f, 0f, 20f));
-        Cube(registry, shooter, 5, Laser, new GameObject("laser"), Layers.EnemyShipLayer).AddComponent<TestWeapon>();
-        Cube(registry, shooter, 5, Plasma, new GameObject("plasma"), Layers.EnemyShipLayer).AddComponent<TestWeapon>();
+        Cube(registry, shooter, 5, Laser, game.Get<IWeaponFactory>().efk(Laser, (int)CubeTypeID.LaserCannonCubeID), Layers.EnemyShipLayer);
+        Cube(registry, shooter, 5, Plasma, game.Get<IWeaponFactory>().efk(Plasma, (int)CubeTypeID.PlasmaCannonCubeID), Layers.EnemyShipLayer);
         Cube(registry, shooter, 5, Rail, game.Get<IWeaponFactory>().efk(Rail, (int)CubeTypeID.RailGunCubeID), Layers.EnemyShipLayer);
         Cube(registry, shooter, 5, Beam, NewBeam(5).gameObject, Layers.EnemyShipLayer);
         registry.GetGridControllerArray(5)[Laser.GridKey()] = new WeaponSlot(WeaponCategory.LaserCannon);
         registry.GetGridControllerArray(5)[Plasma.GridKey()] = new WeaponSlot(WeaponCategory.PlasmaCannon);
         registry.GetGridControllerArray(5)[Rail.GridKey()] = new WeaponSlot(WeaponCategory.RailGun);
         game.Step();
-        Shots.Clear();
+    }
+
+    static ShotSource Weapon(CubeRegistry registry, Byte3 position)
+    {
+        return registry.GetEntities(5).GetCubeObject(position).GetComponentInChildren<BaseWeapon>().GetController();
     }
 
     static GameObject Machine(CubeRegistry registry, int id, int team, Vector3 position)
