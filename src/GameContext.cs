@@ -156,6 +156,8 @@ public sealed class GameContext : ICompositionRoot
         _container.Build<KillBonusNotifier>();
         _container.Build<ExitFlagWatcher>();
         AddView<GarageView>("GarageView");
+        _container.Build<TeamBaseCaptureController>();
+        _container.Build<MachineUpdaterRegistry>();
     }
 
     /// <summary>Adds a view, hidden until its screen shows it; the context injects it as it is added.</summary>
