@@ -1,19 +1,12 @@
+using Mothership.Serverside;
 using PlayerIOClient;
 
 /// <summary>
-/// Sends the client's network events to the server over the battle room's connection: a message named
-/// after the event, with the payload's bytes if it has one.
+/// Sends the client's network events to the server over the connection of the room joined last (kept by the
+/// SessionManager): a message named after the event, with the payload's bytes if it has one.
 /// </summary>
 internal sealed class EventSender
 {
-    Connection _connection;
-
-    /// <summary>Sends over this battle room connection from now on.</summary>
-    public void SetConnection(Connection connection)
-    {
-        _connection = connection;
-    }
-
     public void SendEvent(NetworkEvents.NetworkEvent type, NetworkMessage payload)
     {
         SendEvent(type, payload == null ? null : payload.Serialize());
@@ -24,7 +17,7 @@ internal sealed class EventSender
     {
         Message message = Message.Create(type.ToString(), receiverId);
         message.Add(payload.Serialize());
-        _connection.Send(message);
+        SessionManager.azp().GetRoomConnection().Send(message);
     }
 
     public void SendEvent(NetworkEvents.NetworkEvent type, byte[] data)
@@ -32,6 +25,6 @@ internal sealed class EventSender
         Message message = Message.Create(type.ToString());
         if (data != null)
             message.Add(data);
-        _connection.Send(message);
+        SessionManager.azp().GetRoomConnection().Send(message);
     }
 }

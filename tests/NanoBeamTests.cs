@@ -69,7 +69,7 @@ public class NanoBeamTests
     {
         TestGame game = new TestGame();
         List<Message> sent = new List<Message>();
-        game.Get<EventSender>().SetConnection(new Connection((connection, message) => sent.Add(message)));
+        Mothership.Serverside.SessionManager.azp().azu(new Connection((connection, message) => sent.Add(message)));
         CubeRegistry registry = game.Get<CubeRegistry>();
         registry.SetLocalPlayerId(1);
         GameObject own = Machine(registry, 1, 0, Vector3.zero);

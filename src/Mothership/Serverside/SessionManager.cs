@@ -31,5 +31,11 @@ namespace Mothership.Serverside
         {
             _roomConnection = roomConnection;
         }
+
+        /// <summary>The connection of the room joined last.</summary>
+        public Connection GetRoomConnection()
+        {
+            return _roomConnection;
+        }
     }
 }
