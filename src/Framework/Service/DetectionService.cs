@@ -25,7 +25,7 @@ namespace Framework.Service
             List<Vector3> guns = new List<Vector3>();
             foreach (CubeEntity cube in Cubes.GetEntities(playerId).GetAllCubes())
             {
-                if (cube.GetView() != null && cube.GetHandle().GetDefinition().cubeType == CubeTypeID.RailGunCubeID)
+                if (cube.GetView() != null && cube.GetView().GetComponentInChildren<BaseWeapon>() != null)
                     guns.Add(cube.GetView().transform.position - centre);
             }
             return guns.ToArray();
