@@ -75,7 +75,7 @@ internal static class Prefabs
         GameObject cube;
         if (!_cubes.TryGetValue(id, out cube))
         {
-            cube = new GameObject(id.ToString());
+            cube = Shelved(id.ToString());
             if (id == CubeTypeID.RailGunCubeID)
                 Part(cube, "RailGun").AddComponent<RailGun>();
             else if (id == CubeTypeID.LaserCannonCubeID)
@@ -95,7 +95,7 @@ internal static class Prefabs
         get
         {
             if (_serviceLoadingIcon == null)
-                _serviceLoadingIcon = new GameObject("ServiceLoadingIcon");
+                _serviceLoadingIcon = Shelved("ServiceLoadingIcon");
             return _serviceLoadingIcon;
         }
     }
@@ -112,7 +112,7 @@ internal static class Prefabs
             {
                 if (_victoryScreen == null)
                 {
-                    _victoryScreen = new GameObject("VictoryScreen");
+                    _victoryScreen = Shelved("VictoryScreen");
                     _victoryScreen.AddComponent<Animation>();
                 }
                 return _victoryScreen;
@@ -125,7 +125,7 @@ internal static class Prefabs
             get
             {
                 if (_resultScreen == null)
-                    _resultScreen = new GameObject("ResultScreen");
+                    _resultScreen = Shelved("ResultScreen");
                 return _resultScreen;
             }
         }

@@ -1,5 +1,5 @@
 /// <summary>
-/// A recorded frame, stamped with its time in seconds; a negative stamp marks an empty slot.
+/// A recorded frame, stamped with its time in seconds.
 /// </summary>
 internal abstract class TimedFrame
 {

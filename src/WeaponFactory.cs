@@ -16,7 +16,7 @@ internal sealed class WeaponFactory : IWeaponFactory
     public GameObject efk(Byte3 position, int typeId)
     {
         GameObject prefab = Prefabs.Cube((CubeTypeID)typeId);
-        if (prefab.GetComponentInChildren<BaseWeapon>() == null)
+        if (prefab.GetComponentsInChildren<BaseWeapon>(true).Length == 0)
             return null;
         GameObject weapon = ObjectFactory.Build(prefab);
         weapon.transform.position = new Vector3(position.x, position.y, position.z);

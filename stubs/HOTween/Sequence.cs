@@ -14,8 +14,6 @@ namespace Holoville.HOTween
             _parms = parms;
         }
 
-        public bool isComplete { get; private set; }
-
         public void Append(Tweener tweener)
         {
             if (tweener.owner != null)
@@ -49,7 +47,6 @@ namespace Holoville.HOTween
                 _parms.onUpdate();
             if (_elapsed < start)
                 return false;
-            isComplete = true;
             if (_parms.onComplete != null)
                 _parms.onComplete();
             return true;

@@ -35,11 +35,6 @@ namespace PlayerIOClient
                 roomHandler(this, message);
         }
 
-        public void Send(string type, params object[] parameters)
-        {
-            Send(Message.Create(type, parameters));
-        }
-
         /// <summary>Delivers a message from the room to this connection's OnMessage listeners.</summary>
         public void Reply(Message message)
         {

@@ -30,7 +30,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
         public int layer { get; set; }
-        public string tag { get; set; }
         public bool activeSelf { get { return _activeSelf; } }
 
         public bool activeInHierarchy
@@ -169,12 +168,18 @@ namespace UnityEngine
                 child.gameObject.Awaken();
         }
 
+        /// <summary>Sends message to the enabled, awoken behaviours of this object and of its active descendants.</summary>
         void SendToHierarchy(string message)
         {
-            foreach (MonoBehaviour behaviour in GetComponentsInChildren<MonoBehaviour>(true))
+            foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>())
             {
                 if (behaviour.enabled && behaviour.awoken)
                     PlayerLoop.Send(behaviour, message);
+            }
+            foreach (Transform child in transform.children.ToArray())
+            {
+                if (child.gameObject._activeSelf)
+                    child.gameObject.SendToHierarchy(message);
             }
         }
 
@@ -183,7 +188,6 @@ namespace UnityEngine
             GameObject copy = new GameObject(name, false);
             copy._activeSelf = _activeSelf;
             copy.layer = layer;
-            copy.tag = tag;
             map[this] = copy;
             foreach (Component c in _components)
             {
@@ -199,8 +203,6 @@ namespace UnityEngine
                 childCopy.transform.SetParent(copy.transform, false);
             }
             PlayerLoop.Register(copy);
-            foreach (Component clone in copy._components)
-                PlayerLoop.OnComponentAdded(clone);
             return copy;
         }
     }

@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public struct NetworkViewID
     {
-        public static NetworkViewID unassigned { get { return new NetworkViewID(); } }
     }
 }

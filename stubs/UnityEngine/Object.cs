@@ -45,8 +45,6 @@ namespace UnityEngine
                 component.gameObject.RemoveComponent(component);
         }
 
-        public static void DestroyImmediate(Object obj) { Destroy(obj); }
-
         /// <summary>Every component of type T on the active objects of the scene.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
@@ -64,20 +62,6 @@ namespace UnityEngine
             return (T)Instantiate((Object)original);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T clone = Instantiate(original);
-            Transform t = TransformOf(clone);
-            t.position = position;
-            t.rotation = rotation;
-            return clone;
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Instantiate<Object>(original, position, rotation);
-        }
-
         public static Object Instantiate(Object original)
         {
             GameObject sourceObject = original as GameObject ?? ((Component)original).gameObject;
@@ -89,14 +73,13 @@ namespace UnityEngine
                 if (o is Component && !(o is Transform))
                     RemapFields(o, map);
             }
+            foreach (Object o in map.Values)
+            {
+                if (o is Component)
+                    PlayerLoop.OnComponentAdded((Component)o);
+            }
             copy.Awaken();
             return map[original];
-        }
-
-        static Transform TransformOf(Object o)
-        {
-            GameObject go = o as GameObject;
-            return go != null ? go.transform : ((Component)o).transform;
         }
 
         static void RemapFields(Object clone, Dictionary<Object, Object> map)

@@ -35,7 +35,6 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            Time.frameCount++;
             List<MonoBehaviour> live = LiveBehaviours();
             foreach (MonoBehaviour behaviour in live)
             {
@@ -85,7 +84,6 @@ namespace UnityEngine
             componentAdded = null;
             Time.time = 0f;
             Time.deltaTime = 0f;
-            Time.frameCount = 0;
             _fixedTime = 0f;
             Input.Clear();
             Application.isQuitting = false;

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         static System.Random _random = new System.Random();
 
-        public static void InitState(int seed) { _random = new System.Random(seed); }
-
         /// <summary>An int from min inclusive to max exclusive; min when the range is empty.</summary>
         public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }
 

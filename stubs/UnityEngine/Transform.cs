@@ -18,10 +18,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
-
         public void SetParent(Transform newParent)
         {
             SetParent(newParent, true);
@@ -62,7 +58,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 eulerAngles
         {
@@ -72,17 +67,16 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 local)
         {
-            return position + rotation * Vector3.Scale(lossyScale, local);
+            Vector3 point = localPosition + localRotation * Vector3.Scale(localScale, local);
+            return _parent == null ? point : _parent.TransformPoint(point);
         }
 
         public Vector3 InverseTransformPoint(Vector3 world)
         {
-            Vector3 scale = lossyScale;
-            Vector3 p = Quaternion.Inverse(rotation) * (world - position);
-            return new Vector3(p.x / scale.x, p.y / scale.y, p.z / scale.z);
+            Vector3 point = _parent == null ? world : _parent.InverseTransformPoint(world);
+            Vector3 p = Quaternion.Inverse(localRotation) * (point - localPosition);
+            return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
         }
-
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
         public void LookAt(Vector3 worldPosition)
         {
@@ -93,8 +87,6 @@ namespace UnityEngine
         {
             rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
         }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
 
         internal override Component CloneFor(GameObject newOwner)
         {

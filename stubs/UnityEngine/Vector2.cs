@@ -12,8 +12,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-
         public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
     }
 }

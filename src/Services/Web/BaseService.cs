@@ -25,7 +25,6 @@ namespace Services.Web
             ConnectionManager.GetInstance().RunWithServiceRoom(delegate(Connection room, Client client)
             {
                 MultiplayerConnection connection = new MultiplayerConnection(room, client);
-                room.AddOnMessage(connection.DispatchMessage);
                 connection.RegisterHandlers(new string[] { message.Type }, delegate(object sender, Message reply)
                 {
                     room.OnMessage -= connection.DispatchMessage;
@@ -33,6 +32,7 @@ namespace Services.Web
                     if (_onSuccessCallback != null)
                         _onSuccessCallback();
                 });
+                room.AddOnMessage(connection.DispatchMessage);
                 connection.Send(message, OnFailed);
             }, OnFailed);
         }

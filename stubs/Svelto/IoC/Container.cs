@@ -54,7 +54,16 @@ namespace Svelto.IoC
                     instance = Activator.CreateInstance(implementation, true);
                     _byImplementation[implementation] = instance;
                     _instances[type] = instance;
-                    Inject(instance);
+                    try
+                    {
+                        Inject(instance);
+                    }
+                    catch
+                    {
+                        _byImplementation.Remove(implementation);
+                        _instances.Remove(type);
+                        throw;
+                    }
                 }
                 _instances[type] = instance;
                 return instance;

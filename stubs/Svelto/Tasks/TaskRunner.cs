@@ -20,7 +20,11 @@ namespace Svelto.Tasks
                 if (_instance == null)
                 {
                     _instance = new TaskRunner();
-                    PlayerLoop.cleared += () => _instance._tasks.Clear();
+                    PlayerLoop.cleared += () =>
+                    {
+                        _instance._tasks.Clear();
+                        _instance._waits.Clear();
+                    };
                 }
                 return _instance;
             }
