@@ -11,10 +11,10 @@ internal static class GridUtility
         return position.x | position.y << 8 | position.z << 16;
     }
 
-    /// <summary>The grid position in the space of the machine whose transform this is.</summary>
+    /// <summary>Where the grid position of the machine whose transform this is lies in the world.</summary>
     public static Vector3 ToLocalPosition(this Transform machine, Byte3 position)
     {
-        return new Vector3(position.x, position.y, position.z);
+        return machine.TransformPoint(new Vector3(position.x, position.y, position.z));
     }
 
     /// <summary>The grid position of the machine's cell that a world point is in.</summary>
@@ -33,7 +33,6 @@ internal static class GridUtility
 
     public static Vector3 GetCubeWorldPosition(Byte3 position, int machineId, CubeRegistry registry)
     {
-        Transform machine = registry.GetMachineTransform(machineId);
-        return machine.TransformPoint(machine.ToLocalPosition(position));
+        return registry.GetMachineTransform(machineId).ToLocalPosition(position);
     }
 }

@@ -63,12 +63,11 @@ internal sealed class WeaponFirer
                     BaseWeapon baseWeapon = aShootFromObject.GetComponentInChildren<BaseWeapon>();
                     WeaponSlot weaponSlot = _shipRegistry.GetGridControllerArray(OwnerPlayerID)[robotGridKey.GridKey()];
 
-                    // Only the first mech of the target player is used as the frame for converting
-                    // the hit position into local space.
+                    // Only the first mech of the target player is used as the frame for placing
+                    // the hit position in the world.
                     Rigidbody mechRB = _shipRegistry.GetMechansByPlayerID(aTarget.index)[0].rb;
                     Vector3 localPointPosition = mechRB.transform.ToLocalPosition(aTarget.position);
-                    // The hit point is the target-local position moved by the given direction, not
-                    // a world position.
+                    // The hit point is the target cube's position moved by the given offset.
                     Vector3 hitPoint = localPointPosition + direction;
 
                     // Weapon categories other than these three produce no replayed effect.

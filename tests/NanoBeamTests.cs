@@ -57,11 +57,17 @@ public class NanoBeamTests
         Assert.False(gfx.NormalBeam.gameObject.activeSelf || effects[3].activeSelf || effects[4].activeSelf);
         Assert.Contains("LaserEnd", Posted(posted));
 
+        // Deactivated while both grow, the hidden beams grow no more and no contact effect comes on.
         gfx.StartBeam(Vector3.zero, new Vector3(0f, 0f, 10f), 10f, true, true, false, true, -Vector3.forward);
-        game.Step(3);
-        Assert.True(effects[0].activeSelf);
+        gfx.StartBeam(Vector3.zero, new Vector3(0f, 4f, 0f), 4f, false, false, false, true, -Vector3.up);
+        game.Step();
+        Vector3 attacking = gfx.AttackingBeam.transform.localScale, normal = gfx.NormalBeam.transform.localScale;
         gfx.Deactivate();
-        Assert.False(gfx.AttackingBeam.gameObject.activeSelf || effects[0].activeSelf || effects[5].activeSelf);
+        game.Step(5);
+        Assert.Equal(attacking, gfx.AttackingBeam.transform.localScale);
+        Assert.Equal(normal, gfx.NormalBeam.transform.localScale);
+        Assert.False(gfx.AttackingBeam.gameObject.activeSelf || gfx.NormalBeam.gameObject.activeSelf || effects[5].activeSelf);
+        Assert.False(effects[0].activeSelf || effects[3].activeSelf);
     }
 
     [Fact]
@@ -118,7 +124,7 @@ public class NanoBeamTests
         Shooter(game);
         WeaponFirer firer = game.Get<WeaponFirer>();
         TargetInfo target = new TargetInfo { index = 1 };
-        Vector3 offset = new Vector3(0f, 0.5f, 0f);
+        Vector3 offset = new Vector3(0f, 0.5f, 0f), hit = new Vector3(30f, 0.5f, 0f);
 
         firer.FireWeapon(target, true, Laser, 5, offset);
         firer.FireWeapon(target, false, Plasma, 5, offset);
@@ -127,16 +133,16 @@ public class NanoBeamTests
         {
             ShotSource shots = Weapon(registry, weapon);
             Assert.True(shots.HasTarget());
-            Assert.Equal((offset - shots.GetStandardFiringPosition()).normalized, registry.GetEntities(5).GetCubeObject(weapon).GetComponentInChildren<BaseWeapon>().transform.forward);
+            Assert.Equal((hit - shots.GetStandardFiringPosition()).normalized, registry.GetEntities(5).GetCubeObject(weapon).GetComponentInChildren<BaseWeapon>().transform.forward);
         }
 
         Transform beam = registry.GetEntities(5).GetCubeObject(Beam).transform;
         firer.RelayWeaponShot(new Byte3(), 1, false, Beam, 5, offset, false, true);
         game.Step();
-        Assert.Equal((offset - beam.position).normalized, beam.forward);
+        Assert.Equal((hit - beam.position).normalized, beam.forward);
         firer.RelayWeaponShot(new Byte3(), 1, false, Beam, 5, new Vector3(0f, 9f, 0f), true, true);
         game.Step();
-        Assert.Equal((offset - beam.position).normalized, beam.forward);
+        Assert.Equal((hit - beam.position).normalized, beam.forward);
 
         game.Get<GameEvents>().RobotKilled(5, new FasterList<CubeHandle>(), true);
         Weapon(registry, Laser).SetHasTarget(false);
@@ -162,7 +168,7 @@ public class NanoBeamTests
     {
         CubeRegistry registry = game.Get<CubeRegistry>();
         registry.SetLocalPlayerId(1);
-        Cube(registry, Machine(registry, 1, 0, Vector3.zero), 1, new Byte3(), new GameObject("cube"), Layers.PlayerShipLayer);
+        Cube(registry, Machine(registry, 1, 0, new Vector3(30f, 0f, 0f)), 1, new Byte3(), new GameObject("cube"), Layers.PlayerShipLayer);
         GameObject shooter = Machine(registry, 5, 1, new Vector3(0f, 0f, 20f));
         Cube(registry, shooter, 5, Laser, game.Get<IWeaponFactory>().efk(Laser, (int)CubeTypeID.LaserCannonCubeID), Layers.EnemyShipLayer);
         Cube(registry, shooter, 5, Plasma, game.Get<IWeaponFactory>().efk(Plasma, (int)CubeTypeID.PlasmaCannonCubeID), Layers.EnemyShipLayer);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Framework.View;
 using UnityEngine;
 using Xunit;
@@ -17,22 +18,29 @@ public class ScreenTests
     }
 
     [Fact]
-    public void ShowErrorOpensTheInfoPopupWithItsDataAndClosingRunsItsAction()
+    public void ShowErrorOpensTheInfoPopupWithItsDataAndItsButtonClosesItAndRunsItsAction()
     {
         TestGame game = new TestGame();
         InfoDialogueScreen info = game.Get<InfoDialogueScreen>();
         GuiScreenState state = game.Get<GuiScreenState>();
         Assert.Equal(ScreenResult.NoInfoPopupData, info.Show());
 
-        bool closed = false;
-        GenericErrorData data = new GenericErrorData("title", "body", "ok", () => closed = true);
+        int closed = 0;
+        GenericErrorData data = new GenericErrorData("title", "body", "ok", () => closed++);
         info.ShowError(data);
         Assert.Equal(GuiScreens.Info, state.GetCurrentGUIScreen());
         Assert.Same(data, View<GenericInfoDialogue>().data);
+        Input.PressButton("MenuPause");
+        game.Step();
+        Assert.Equal(GuiScreens.Info, state.GetCurrentGUIScreen());
 
-        state.ShowScreen(GuiScreens.None, GuiInputType.Show);
+        View<GenericInfoDialogue>().OnButtonClicked();
+        Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
         Assert.False(info.IsOpen());
-        Assert.True(closed);
+        Assert.Equal(1, closed);
+        Input.PressButton("MenuPause");
+        game.Step();
+        Assert.Equal(GuiScreens.PauseMenu, state.GetCurrentGUIScreen());
     }
 
     [Fact]
@@ -123,16 +131,31 @@ public class ScreenTests
     }
 
     [Fact]
-    public void PauseButtonTickDoesNothingWithNoScreenAndStopsAtHiddenNameWithOne()
+    public void PauseButtonTickStopsAtHiddenNameWithAScreenOpenAndLaterTickablesStillRun()
     {
         TestGame game = new TestGame();
         GuiScreenState state = game.Get<GuiScreenState>();
-        PauseMenuInputTick tick = new PauseMenuInputTick(state);
-        tick.Tick(TestGame.FrameTime);
-        Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
+        game.Get<LevelStartNotifier>().StartLevel(60f);
+        CountdownTimer timer = game.Get<CountdownTimer>();
+        StringWriter log = new StringWriter();
+        TextWriter error = Console.Error;
+        Console.SetError(log);
+        try
+        {
+            game.Step();
+            Assert.Equal("", log.ToString());
+            state.ShowScreen(GuiScreens.Garage, GuiInputType.Show);
+            game.Step(2);
+        }
+        finally
+        {
+            Console.SetError(error);
+        }
 
-        state.ShowScreen(GuiScreens.Garage, GuiInputType.Show);
-        Assert.ThrowsAny<Exception>(() => tick.Tick(TestGame.FrameTime));
+        // Each frame with a screen open, the pause button's name is a hidden string.
+        Assert.Equal(2, log.ToString().Split("StringDecryptor.GetString").Length - 1);
+        Assert.Equal(GuiScreens.Garage, state.GetCurrentGUIScreen());
+        Assert.Equal(60f - 3 * TestGame.FrameTime, timer.GetRemaining(), 4);
     }
 
     [Fact]

@@ -110,10 +110,10 @@ namespace Simulation
             }
             else
             {
-                // Any running tween is dropped without Kill here; disabling the object kills it in
-                // OnDisable.
-                _tween = null;
+                // Disabling the object first kills any running tween in OnDisable, then it is
+                // dropped.
                 gameObject.SetActive(false);
+                _tween = null;
             }
         }
 

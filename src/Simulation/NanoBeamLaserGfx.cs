@@ -78,8 +78,8 @@ namespace Simulation
             }
             else
             {
-                _tween = null;
                 gameObject.SetActive(false);
+                _tween = null;
             }
         }
 

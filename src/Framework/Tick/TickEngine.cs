@@ -5,7 +5,8 @@ namespace Framework.Tick
 {
     /// <summary>
     /// Ticks every registered tickable once a frame, from its Update, and every fixed tickable once a
-    /// fixed frame, from its FixedUpdate.
+    /// fixed frame, from its FixedUpdate. As the engine does for each script, an exception from one is
+    /// logged and the others still run.
     /// </summary>
     internal sealed class TickEngine : MonoBehaviour
     {
@@ -25,13 +26,31 @@ namespace Framework.Tick
         void FixedUpdate()
         {
             foreach (IFixedTickable tickable in _fixedTickables.ToArray())
-                tickable.FixedTick(Time.fixedDeltaTime);
+            {
+                try
+                {
+                    tickable.FixedTick(Time.fixedDeltaTime);
+                }
+                catch (System.Exception exception)
+                {
+                    Debug.LogException(exception);
+                }
+            }
         }
 
         void Update()
         {
             foreach (ITickable tickable in _tickables.ToArray())
-                tickable.Tick(Time.deltaTime);
+            {
+                try
+                {
+                    tickable.Tick(Time.deltaTime);
+                }
+                catch (System.Exception exception)
+                {
+                    Debug.LogException(exception);
+                }
+            }
         }
     }
 }

@@ -11,6 +11,7 @@ namespace Framework.View
         GenericErrorData _data;
 
         [Inject] internal InfoDialogueScreen Screen { private get; set; }
+        [Inject] internal GuiScreenState ScreenState { private get; set; }
 
         public bool isOpen { get { return gameObject.activeSelf; } }
 
@@ -26,6 +27,12 @@ namespace Framework.View
         {
             _data = errorData;
             gameObject.SetActive(true);
+        }
+
+        /// <summary>Its button was clicked: closes the Info screen, which closes this view.</summary>
+        public void OnButtonClicked()
+        {
+            ScreenState.ShowScreen(GuiScreens.None, GuiInputType.Show);
         }
 
         public void Close()
