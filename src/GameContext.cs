@@ -111,7 +111,6 @@ public sealed class GameContext : ICompositionRoot
         _container.Bind<LevelStartNotifier, LevelStartNotifier>();
         _container.Bind<MachineUpdaterRegistry, MachineUpdaterRegistry>();
         _container.Bind<IServerTimeClient, ServerTimeClient>();
-        _container.Bind<RemoteMachinePlayback, RemoteMachinePlayback>();
         _container.Bind<HudController, HudController>();
         _container.Bind<SpawnPointService, SpawnPointService>();
         _container.Bind<EventSink, EventSink>();

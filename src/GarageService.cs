@@ -28,10 +28,10 @@ internal sealed class GarageService
         return _visible;
     }
 
-    /// <summary>Whether a slot can be bought: slots are bought in the shown garage.</summary>
+    /// <summary>Whether a slot can be bought: slots are bought in the shown garage, while they are not locked.</summary>
     public bool iwa()
     {
-        return _visible;
+        return _visible && !_slotsLocked;
     }
 
     /// <summary>Whether a slot purchase is under way.</summary>

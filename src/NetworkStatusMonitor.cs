@@ -3,8 +3,6 @@
 /// </summary>
 internal sealed class NetworkStatusMonitor
 {
-    string _roomOverride;
-
     /// <summary>True once the client is connected.</summary>
     public bool fdd()
     {
@@ -13,11 +11,11 @@ internal sealed class NetworkStatusMonitor
 
     public bool HasRoomOverride()
     {
-        return _roomOverride != null;
+        return false;
     }
 
     public string GetRoomOverride()
     {
-        return _roomOverride;
+        return null;
     }
 }

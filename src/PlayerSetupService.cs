@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Svelto.Tasks;
 
 /// <summary>
 /// Dispatches world switches: runs the switching tasks in turn, then tells that the world has switched.

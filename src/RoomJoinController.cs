@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using PlayerIOClient;
 using Svelto.IoC;
-using Svelto.Tasks;
 using Svelto.ServiceLayer;
 using UnityEngine;
 

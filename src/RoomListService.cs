@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using PlayerIOClient;
 using Svelto.Context;
 using Svelto.IoC;
-using Svelto.Tasks;
 using UnityEngine;
 
 /// <summary>

@@ -18,6 +18,12 @@ public class PlaybackTests
         return frame;
     }
 
+    /// <summary>A remote machine's interpolator on the game's server clock, as a receiver of its snapshots builds it.</summary>
+    static SnapshotInterpolator Interpolator(TestGame game, RingBuffer<SnapshotFrame> snapshots, List<PhysicsBody> bodies, WeaponRaycast aim)
+    {
+        return new SnapshotInterpolator(5, snapshots, bodies, aim, game.Get<IServerTimeClient>());
+    }
+
     [Fact]
     public void RemoteMachinesPlayTheirSnapshotsBackOnTheLocalClockEachFixedFrame()
     {
@@ -25,14 +31,14 @@ public class PlaybackTests
         Rigidbody moved = AddBody(false);
         Rigidbody placed = AddBody(true);
         WeaponRaycast aim = new GameObject("aim").AddComponent<WeaponRaycast>();
-        RemoteMachinePlayback playback = game.Get<RemoteMachinePlayback>();
-        playback.AddMachine(5, new List<PhysicsBody> { new PhysicsBody(moved), new PhysicsBody(null), new PhysicsBody(placed) }, aim);
+        RingBuffer<SnapshotFrame> snapshots = new RingBuffer<SnapshotFrame>(32);
+        SnapshotInterpolator interpolator = Interpolator(game, snapshots, new List<PhysicsBody> { new PhysicsBody(moved), new PhysicsBody(null), new PhysicsBody(placed) }, aim);
+        game.Get<MachineUpdaterRegistry>().Register(5, interpolator);
         for (int i = 0; i < 20; i++)
-            playback.OnSnapshotReceived(5, Frame(i * 0.1f, i));
+            snapshots.Add(Frame(i * 0.1f, i));
 
         game.Step(2);
 
-        SnapshotInterpolator interpolator = (SnapshotInterpolator)game.Get<MachineUpdaterRegistry>().Get(5);
         Assert.Equal(2 * TestGame.FrameTime, interpolator.GetCurrentTime(), 4);
         Assert.Equal(new Vector3(1f / 3f, 0f, 0f), moved.position);
         Assert.Equal(new Vector3(0f, 1f / 3f, 0f), placed.position);
@@ -66,17 +72,16 @@ public class PlaybackTests
     {
         TestGame game = new TestGame();
         MachineUpdaterRegistry updaters = game.Get<MachineUpdaterRegistry>();
-        RemoteMachinePlayback playback = game.Get<RemoteMachinePlayback>();
         WeaponRaycast aim = new GameObject("aim").AddComponent<WeaponRaycast>();
 
-        playback.AddMachine(5, new List<PhysicsBody>(), aim);
+        updaters.Register(5, Interpolator(game, new RingBuffer<SnapshotFrame>(32), new List<PhysicsBody>(), aim));
         IMachineUpdater first = updaters.Get(5);
-        playback.AddMachine(5, new List<PhysicsBody>(), aim);
+        updaters.Register(5, Interpolator(game, new RingBuffer<SnapshotFrame>(32), new List<PhysicsBody>(), aim));
         Assert.NotNull(updaters.Get(5));
         Assert.NotSame(first, updaters.Get(5));
         Assert.Null(updaters.Get(6));
 
-        playback.RemoveMachine(5);
+        updaters.Unregister(5);
         Assert.False(updaters.Contains(5));
         Assert.Null(updaters.Get(5));
     }

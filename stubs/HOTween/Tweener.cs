@@ -22,11 +22,6 @@ namespace Holoville.HOTween
             _parms = parms;
         }
 
-        public void Kill()
-        {
-            owner.Kill();
-        }
-
         internal void Apply(float elapsed)
         {
             if (_from == null)

@@ -36,11 +36,8 @@ namespace PlayerIOClient
         public int GetInt(uint index) { return Convert.ToInt32(_values[(int)index]); }
         public int GetInt(int index) { return GetInt((uint)index); }
         public string GetString(uint index) { return (string)_values[(int)index]; }
-        public string GetString(int index) { return GetString((uint)index); }
         public float GetFloat(uint index) { return Convert.ToSingle(_values[(int)index]); }
         public bool GetBoolean(uint index) { return (bool)_values[(int)index]; }
-        public bool GetBoolean(int index) { return GetBoolean((uint)index); }
-        public byte[] GetByteArray(uint index) { return (byte[])_values[(int)index]; }
-        public byte[] GetByteArray(int index) { return GetByteArray((uint)index); }
+        public byte[] GetByteArray(int index) { return (byte[])_values[index]; }
     }
 }

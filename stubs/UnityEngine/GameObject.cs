@@ -40,7 +40,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject gameObject { get { return this; } }
         public Animation animation { get { return GetComponent<Animation>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 

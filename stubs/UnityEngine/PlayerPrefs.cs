@@ -20,7 +20,5 @@ namespace UnityEngine
         public static bool HasKey(string key) { return _strings.ContainsKey(key); }
 
         public static void DeleteAll() { _strings.Clear(); }
-
-        public static void Save() { }
     }
 }

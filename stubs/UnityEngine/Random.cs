@@ -7,9 +7,5 @@ namespace UnityEngine
 
         /// <summary>An int from min inclusive to max exclusive; min when the range is empty.</summary>
         public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }
-
-        public static float Range(float min, float max) { return min + (float)_random.NextDouble() * (max - min); }
-
-        public static float value { get { return (float)_random.NextDouble(); } }
     }
 }

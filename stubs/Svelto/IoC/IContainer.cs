@@ -5,12 +5,6 @@ namespace Svelto.IoC
 {
     public interface IContainer
     {
-        /// <summary>Binds the contract to one instance of the implementation, built on first demand.</summary>
-        void Bind<TContract, TImplementation>() where TImplementation : TContract;
-
-        /// <summary>Binds the contract to the given instance; it is injected on first demand.</summary>
-        void BindInstance<TContract>(TContract instance);
-
         /// <summary>The bound instance, or for an unbound class a new injected one.</summary>
         T Build<T>();
 
