@@ -33,15 +33,14 @@ public class CubeTests
     [Fact]
     public void DrivingSeatTrackerTakesTheSeatsWithAViewAtInitialization()
     {
-        TestGame game = new TestGame();
+        TestGame game = new TestGame(false);
         EntityRegistry registry = game.Get<EntityRegistry>();
         AddCube(registry, CubeTypeID.DrivingSeatCubeID, 1, false);
         GameObject seat = AddCube(registry, CubeTypeID.DrivingSeatCubeID, 2);
 
-        DrivingSeatTracker tracker = new DrivingSeatTracker();
-        game.context.container.Inject(tracker);
+        game.context.OnContextInitialized();
 
-        Assert.Same(seat.transform, tracker.FindDrivingSeatTransform());
+        Assert.Same(seat.transform, game.Get<DrivingSeatTracker>().FindDrivingSeatTransform());
     }
 
     [Fact]

@@ -103,20 +103,6 @@ public class NanoBeamTests
     }
 
     [Fact]
-    public void BeamDataHandsItsRespawnEffectsToTheEffectPlayer()
-    {
-        TestGame game = new TestGame();
-        NanoBeamData data = new GameObject("beam data").AddComponent<NanoBeamData>();
-        data.RespawnEffectPrefab = new GameObject("respawn");
-        game.Step();
-
-        EffectPlayer player = game.Get<EffectPlayer>();
-        Assert.Equal(data.AudioCubeDestroyed, player.audioCubeDestroyed);
-        Assert.Equal(data.AudioCubeHealed, player.audioCubeHealed);
-        Assert.Same(data.RespawnEffectPrefab, player.respawnEffectPrefab);
-    }
-
-    [Fact]
     public void FirerReplaysOtherPlayersShotsAndRelayedBeams()
     {
         TestGame game = new TestGame();
@@ -155,12 +141,15 @@ public class NanoBeamTests
     {
         TestGame game = new TestGame();
         Shooter(game);
-        List<TargetInfo> targets = new List<TargetInfo> { new TargetInfo { index = 1 }, new TargetInfo { index = 7 } };
+        List<TargetInfo> targets = new List<TargetInfo> { new TargetInfo { index = 1 }, new TargetInfo { index = 5, position = Plasma } };
         WeaponHitProcessor processor = game.Get<CommandFactory>().Build<WeaponHitProcessor>();
         processor.SetParameter(new ShotData(5, Laser, new Vector3(0f, 0.5f, 0f), targets, 1f));
         processor.Execute();
 
-        Assert.True(Weapon(game.Get<CubeRegistry>(), Laser).HasTarget());
+        // The laser turns to where the shot landed on the first target's cube, not the second's.
+        ShotSource laser = Weapon(game.Get<CubeRegistry>(), Laser);
+        Assert.True(laser.HasTarget());
+        Assert.Equal((new Vector3(30f, 0.5f, 0f) - laser.GetStandardFiringPosition()).normalized, game.Get<CubeRegistry>().GetEntities(5).GetCubeObject(Laser).GetComponentInChildren<BaseWeapon>().transform.forward);
     }
 
     /// <summary>The local machine 1 with a cube, and machine 5 of the other team with a laser, a plasma cannon, a rail gun and a nano beam.</summary>

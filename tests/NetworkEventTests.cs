@@ -79,7 +79,7 @@ public class NetworkEventTests
         VictoryScreenHandler handler = game.Get<CommandFactory>().Build<VictoryScreenHandler>();
 
         // The sound event after the screen's build reads a hidden string.
-        Assert.Contains("StringDecryptor", Assert.ThrowsAny<Exception>(() => handler.Execute()).StackTrace);
+        Assert.Contains("StringDecryptor.GetString", Assert.ThrowsAny<Exception>(() => handler.Execute()).StackTrace);
         Assert.Contains(PlayerLoop.objects, o => o.name == "ResultScreen(Clone)");
         Assert.NotNull(Assert.Single(PlayerLoop.objects, o => o.name == "VictoryScreen(Clone)").animation);
     }
@@ -92,18 +92,24 @@ public class NetworkEventTests
         registry.SetLocalPlayerId(1);
         registry.RegisterMachine(1, new EntityRegistry());
 
-        Assert.ThrowsAny<Exception>(() => game.Get<CommandFactory>().Build<VictoryScreenHandler>().Execute());
+        Assert.Contains("StringDecryptor.GetString", Assert.ThrowsAny<Exception>(() => game.Get<CommandFactory>().Build<VictoryScreenHandler>().Execute()).StackTrace);
         Assert.DoesNotContain(PlayerLoop.objects, o => o.name == "ResultScreen(Clone)");
         Assert.Contains(PlayerLoop.objects, o => o.name == "VictoryScreen(Clone)");
     }
 
     [Fact]
-    public void ExitFlagWatcherWaitsWhileMachinesAreActive()
+    public void ExitFlagWatcherWaitsWhileMachinesAreActiveAndReadsItsFlagAfterAMinuteWithNone()
     {
         TestGame game = new TestGame();
-        game.Get<CubeRegistry>().RegisterMachine(1, new EntityRegistry());
+        CubeRegistry registry = game.Get<CubeRegistry>();
+        ExitFlagWatcher watcher = game.Get<ExitFlagWatcher>();
+        registry.RegisterMachine(1, new EntityRegistry());
+        watcher.Tick(61f);
+        watcher.Tick(61f);
 
-        game.Get<ExitFlagWatcher>().Tick(61f);
-        game.Get<ExitFlagWatcher>().Tick(61f);
+        registry.RemoveMachine(1);
+        watcher.Tick(59f);
+        // The flag file's name is a hidden string.
+        Assert.Contains("StringDecryptor.GetString", Assert.ThrowsAny<Exception>(() => watcher.Tick(1f)).StackTrace);
     }
 }

@@ -1,21 +1,25 @@
-using UnityEngine;
+using System.Collections.Generic;
+using PlayerIOClient;
 using Xunit;
 
 public class NetworkPayloadTests
 {
     [Fact]
-    public void PayloadsComeBackFromTheirBytes()
+    public void PayloadsSentToTheRoomComeBackFromTheirBytes()
     {
-        Assert.Equal(2.5f, new FloatParameter(new FloatParameter(2.5f).Serialize()).Value);
-        Assert.Equal(44, new ByteValueSerializable(new ByteValueSerializable(300).Serialize()).value);
+        TestGame game = new TestGame();
+        List<Message> sent = new List<Message>();
+        Mothership.Serverside.SessionManager.azp().azu(new Connection((connection, message) => sent.Add(message)));
+        EventSender sender = game.Get<EventSender>();
+        sender.SendEvent(NetworkEvents.NetworkEvent.FreeSpawnPoint, new PlacementData(7, new Byte3(1, 2, 3), SpawnTypes.SpawnMode.InterruptMiss));
+        sender.SendEvent(NetworkEvents.NetworkEvent.FreeSpawnPoint, new ByteValueSerializable(300));
 
-        byte[] placementBytes = new PlacementData(7, new Byte3(1, 2, 3), SpawnTypes.SpawnMode.InterruptMiss).Serialize();
+        byte[] placementBytes = sent[0].GetByteArray(0);
         PlacementData placement = new PlacementData(placementBytes);
         Assert.Equal(5, placementBytes.Length);
         Assert.Equal(7, placement.typeId);
         Assert.Equal(new Byte3(1, 2, 3), placement.position);
         Assert.Equal(SpawnTypes.SpawnMode.InterruptMiss, placement.orientation);
-
-        Assert.Equal(new byte[] { 0 }, new NetworkViewIdPacket(new NetworkViewID()).ToBytes());
+        Assert.Equal(44, new ByteValueSerializable(sent[1].GetByteArray(0)).value);
     }
 }

@@ -54,7 +54,7 @@ public class RoomTests
         connection.Send(Message.Create("ping"), failures.Add);
         Assert.IsType<int>(sent[0][0]);
         // The given reply type is registered before the hidden extra key stops RegisterHandlers.
-        Assert.ThrowsAny<Exception>(() => connection.RegisterHandlers(new[] { "ping" }, (s, m) => replies++));
+        Assert.Contains("StringDecryptor.GetString", Assert.ThrowsAny<Exception>(() => connection.RegisterHandlers(new[] { "ping" }, (s, m) => replies++)).StackTrace);
         serviceRoom.Reply(Message.Create("ping"));
         serviceRoom.Reply(Message.Create("ping"));
         Assert.Equal(1, replies);

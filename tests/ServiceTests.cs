@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Framework.View;
 using Svelto.ServiceLayer;
 using UnityEngine;
@@ -76,16 +77,26 @@ public class ServiceTests
     }
 
     [Fact]
-    public void RankUpScreenOpensAndClosesThroughTheScreenState()
+    public void RankUpShowsOnlyWhenBothRanksArePositiveAndTheNewOneIsHigher()
     {
         TestGame game = new TestGame();
         GuiScreenState state = game.Get<GuiScreenState>();
-        RangeUpWidget view = game.Get<RangeUpScreenController>().RangeUpView;
+        RangeUpScreenController rankUp = game.Get<RangeUpScreenController>();
+        // The score request's answer comes past a hidden string (RegisterHandlers' key), so the test
+        // stores the answer where the request's callback would.
+        FieldInfo response = typeof(RangeUpScreenController).GetField("_response", BindingFlags.NonPublic | BindingFlags.Instance);
+        foreach (LeaderboardScoreAnswer answer in new[] { new LeaderboardScoreAnswer { mxr = 0, mxw = 2, mxu = 3 },
+            new LeaderboardScoreAnswer { mxr = 1, mxw = 0, mxu = 3 }, new LeaderboardScoreAnswer { mxr = 1, mxw = 3, mxu = 3 } })
+        {
+            response.SetValue(rankUp, answer);
+            rankUp.ShowLastBattleScore();
+            Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
+        }
 
-        state.ShowScreen(GuiScreens.LastBattleScore, GuiInputType.Show);
+        response.SetValue(rankUp, new LeaderboardScoreAnswer { mxr = 1, mxw = 2, mxu = 3 });
+        rankUp.ShowLastBattleScore();
         Assert.Equal(GuiScreens.LastBattleScore, state.GetCurrentGUIScreen());
-        Assert.True(view.IsActive());
-        state.ShowScreen(GuiScreens.None, GuiInputType.Show);
-        Assert.False(view.IsActive());
+        Assert.True(rankUp.RangeUpView.IsActive());
+        Assert.Equal(new[] { 2u, 3u }, new[] { rankUp.RangeUpView.previousRank, rankUp.RangeUpView.newRank });
     }
 }

@@ -12,13 +12,15 @@ internal sealed class TestGame
 
     public readonly GameContext context;
 
-    public TestGame()
+    /// <summary>Not initialized, the context is created and waits for the test to call OnContextInitialized.</summary>
+    public TestGame(bool initialized = true)
     {
         PlayerLoop.Clear();
         PlayerPrefs.DeleteAll();
         context = new GameContext();
         context.OnContextCreated();
-        context.OnContextInitialized();
+        if (initialized)
+            context.OnContextInitialized();
     }
 
     public T Get<T>()
