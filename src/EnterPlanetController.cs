@@ -17,21 +17,20 @@ internal sealed class EnterPlanetController : ScreenBase, Framework.ES.IComponen
     private IBossService _bossService;
 
     /// <summary>
-    /// Despite the listener names, this event fires when the screen is shown, not when it is
-    /// closed.
+    /// Fires when the screen is closed.
     /// </summary>
-    private Action _onShow = delegate { };
+    private Action _onClosed = delegate { };
 
     [MethodImpl(MethodImplOptions.Synchronized)]
     public void AddClosedListener(Action callback)
     {
-        _onShow += callback;
+        _onClosed += callback;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
     public void RemoveClosedListener(Action callback)
     {
-        _onShow -= callback;
+        _onClosed -= callback;
     }
 
     [Inject]
@@ -114,19 +113,9 @@ internal sealed class EnterPlanetController : ScreenBase, Framework.ES.IComponen
             enterPlanetDialogue.SetBossAvailaility(TimerService.IsBossAvailable());
             TimerService.AddCooldownChangedListener(OnCooldownChanged);
             TimerService.AddBossTickListener(OnBossAvailabilityTicked);
-            // These two lambda listeners are never removed on exit or destroy, so every Show adds
-            // another copy that keeps updating the dialogue.
-            TimerService.AddCurrentCooldownListener((int time) =>
-            {
-                enterPlanetDialogue.SetCurrentCooldownTime(time);
-            });
+            TimerService.AddCurrentCooldownListener(OnCurrentCooldownChanged);
             RankService.AddBossAvailabilityListener(OnBossAvailabilityChanged);
-            RankService.AddMatchTimeListener((int time) =>
-            {
-                enterPlanetDialogue.SetRankMatchTime(time);
-            });
-            // Listeners are notified only after all subscriptions are in place.
-            _onShow();
+            RankService.AddMatchTimeListener(OnMatchTimeChanged);
             return ScreenResult.Shown;
         }
         return ScreenResult.Refused;
@@ -141,7 +130,10 @@ internal sealed class EnterPlanetController : ScreenBase, Framework.ES.IComponen
         enterPlanetDialogue.Hide();
         TimerService.RemoveCooldownChangedListener(OnCooldownChanged);
         TimerService.RemoveBossTickListener(OnBossAvailabilityTicked);
+        TimerService.RemoveCurrentCooldownListener(OnCurrentCooldownChanged);
         RankService.RemoveBossAvailabilityListener(OnBossAvailabilityChanged);
+        RankService.RemoveMatchTimeListener(OnMatchTimeChanged);
+        _onClosed();
         return true;
     }
 
@@ -149,12 +141,24 @@ internal sealed class EnterPlanetController : ScreenBase, Framework.ES.IComponen
     {
         TimerService.RemoveCooldownChangedListener(OnCooldownChanged);
         TimerService.RemoveBossTickListener(OnBossAvailabilityTicked);
+        TimerService.RemoveCurrentCooldownListener(OnCurrentCooldownChanged);
         RankService.RemoveBossAvailabilityListener(OnBossAvailabilityChanged);
+        RankService.RemoveMatchTimeListener(OnMatchTimeChanged);
     }
 
     public void OnTotalCooldownChanged(int totalCooldown)
     {
         enterPlanetDialogue.SetTotalCooldownTime(totalCooldown);
+    }
+
+    public void OnCurrentCooldownChanged(int time)
+    {
+        enterPlanetDialogue.SetCurrentCooldownTime(time);
+    }
+
+    public void OnMatchTimeChanged(int time)
+    {
+        enterPlanetDialogue.SetRankMatchTime(time);
     }
 
     public void OnCooldownChanged()

@@ -85,11 +85,12 @@ internal sealed class HitEffectApplier
             }
             else
             {
-                // Dictionary.Add throws when the same cube appears twice for one machine; the
-                // caller's catch then drops that target.
+                // A cube that appears twice for one machine adds up its points.
                 foreach (KeyValuePair<CubeHandle, int> pair in batch.damagedCubes)
                 {
-                    results[target.index].damagedCubes.Add(pair.Key, pair.Value);
+                    int points;
+                    results[target.index].damagedCubes.TryGetValue(pair.Key, out points);
+                    results[target.index].damagedCubes[pair.Key] = points + pair.Value;
                 }
             }
         }
@@ -112,7 +113,9 @@ internal sealed class HitEffectApplier
             {
                 foreach (KeyValuePair<CubeHandle, int> pair in batch.damagedCubes)
                 {
-                    results[target.index].damagedCubes.Add(pair.Key, pair.Value);
+                    int points;
+                    results[target.index].damagedCubes.TryGetValue(pair.Key, out points);
+                    results[target.index].damagedCubes[pair.Key] = points + pair.Value;
                 }
             }
         }

@@ -15,4 +15,6 @@ internal interface IRankService
     void RemoveBossAvailabilityListener(Action<bool> listener);
 
     void AddMatchTimeListener(Action<int> listener);
+
+    void RemoveMatchTimeListener(Action<int> listener);
 }

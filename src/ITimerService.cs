@@ -16,4 +16,6 @@ internal interface ITimerService
     void RemoveBossTickListener(Action listener);
 
     void AddCurrentCooldownListener(Action<int> listener);
+
+    void RemoveCurrentCooldownListener(Action<int> listener);
 }

@@ -240,7 +240,7 @@ sealed class MultiplayerRoomManager
 
 	/// <summary>
 	/// The chosen room id is cached, so later calls return it at once without asking the server
-	/// until ClearCachedRoomId is called.
+	/// until ClearCachedRoomId is called. A failed listing answers null and caches nothing.
 	/// </summary>
 	internal void FindOrCreateRoom(string applicationId, string rpcId, Callback<string> onEvent)
 	{
@@ -259,6 +259,7 @@ sealed class MultiplayerRoomManager
 					}, delegate(PlayerIOError hm)
 					{
 						UnityEngine.Debug.LogError("ERROR! ShipGridManager/CreateMatch" + hm);
+					onEvent(null);
 					});
 				});
 			});
@@ -348,7 +349,7 @@ sealed class MultiplayerRoomManager
 			rooms.Add(roomId, room);
 			room.JoinRoom(onConnected, delegate(Exception exception)
 			{
-				rooms.Remove(room.roomId);
+				RemoveRoom(room);
 				onNotConnected(exception);
 			});
 		}
@@ -386,6 +387,9 @@ sealed class MultiplayerRoomManager
 
 	void RemoveRoom(RoomConnection server)
 	{
-		rooms.Remove(server.roomId);
+		if(GetRoom(server.roomId) == server)
+		{
+			rooms.Remove(server.roomId);
+		}
 	}
 }

@@ -10,9 +10,9 @@ internal sealed class PauseMenuController : ScreenBase, Framework.ES.IComponent,
 {
     private PauseMenuWidget _pauseMenu;
     /// <summary>
-    /// This event fires on Show even though its listener methods are named after closing.
+    /// Fires when the menu is closed.
     /// </summary>
-    private Action _onShow = delegate { };
+    private Action _onClosed = delegate { };
     private IInputService _inputService;
     private CommandFactory _screenService;
     private GuiScreenState _guiService;
@@ -20,13 +20,13 @@ internal sealed class PauseMenuController : ScreenBase, Framework.ES.IComponent,
     [MethodImpl(MethodImplOptions.Synchronized)]
     public void AddClosedListener(Action callback)
     {
-        _onShow += callback;
+        _onClosed += callback;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
     public void RemoveClosedListener(Action callback)
     {
-        _onShow -= callback;
+        _onClosed -= callback;
     }
 
     [Inject]
@@ -104,7 +104,6 @@ internal sealed class PauseMenuController : ScreenBase, Framework.ES.IComponent,
         _pauseMenu.Show(MenuType.SinglePlayer);
         // Input is locked after the widget is shown. OnExit reverses both steps in the same order.
         InputService.LockInput(true);
-        _onShow();
         return ScreenResult.Shown;
     }
 
@@ -112,6 +111,7 @@ internal sealed class PauseMenuController : ScreenBase, Framework.ES.IComponent,
     {
         _pauseMenu.Hide();
         InputService.LockInput(false);
+        _onClosed();
         return true;
     }
 

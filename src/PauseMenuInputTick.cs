@@ -14,8 +14,8 @@ internal sealed class PauseMenuInputTick : Framework.Tick.ITickable
 
     public void Tick(float deltaTime)
     {
-        // Pausing happens only while some GUI screen is already open.
-        if (_guiScreenService.GetCurrentGUIScreen() != GuiScreens.None 
+        // Pausing happens only while no GUI screen is open.
+        if (_guiScreenService.GetCurrentGUIScreen() == GuiScreens.None 
             && Input.GetButtonDown(StringDecryptor.GetString(-2055301884)))
         {
             _guiScreenService.ChangeScreen(GuiScreens.PauseMenu);

@@ -70,10 +70,15 @@ internal sealed class PlayerLevelProgress : ComponentBase2, IPlayerLevelAdvancem
     {
         if (_rewardPointsSource != null)
         {
-            // Points that arrive before all data has loaded would index a null _levelUpData.
             _rewardPointsSource.OnAdvancementGained(
                 (uint points) =>
                 {
+                    // Points that arrive before all data has loaded reach only the RP tracker.
+                    if (_currentLevel == uint.MaxValue || _levelUpData == null || _ourLROD == uint.MaxValue)
+                    {
+                        TotalRpEarned.ChangeTotalRPEarned((int) points);
+                        return;
+                    }
                     // The running total is only updated here; it is not sent as a separate total.
                     _ourLROD += points;
                     TotalRpEarned.ChangeTotalRPEarned((int) points);

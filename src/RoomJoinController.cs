@@ -156,7 +156,7 @@ internal sealed class RoomJoinController : ComponentBase2
 
 		this.RunWhenTiersRetrieved(() =>
 		{
-			// List errors are swallowed, so neither callback fires when the listing fails.
+			// A failed listing reaches onRoomFailed with its message.
 			client.Multiplayer.ListRooms(roomName, null, 0, 0, delegate (RoomInfo[] roomInfoArray)
 			{
 				uint currentTier = this.RobotTier.currentTier;
@@ -165,6 +165,7 @@ internal sealed class RoomJoinController : ComponentBase2
 				onRoomFound(roomId);
 			}, delegate (PlayerIOError ex)
 			{
+				onRoomFailed(ex.Message);
 			});
 		});
 	}
@@ -199,6 +200,7 @@ internal sealed class RoomJoinController : ComponentBase2
 					onRoomFound(roomId);
 				}, delegate (PlayerIOError ex)
 				{
+					onRoomFailed(ex.Message);
 				});
 			});
 		});

@@ -192,7 +192,7 @@ internal sealed class SnapshotInterpolator : IMachineUpdater
   }
 
   /// <summary>
-  /// Ratio of the average spacing of buffered frames to the send interval. Example: span 1s over 20
+  /// Ratio of the average spacing of buffered frames to the send interval. Example: span 1s over 21
   /// frames at sendRate 20 gives 0.05 / 0.05 = 1.
   /// </summary>
   public float GetPlaybackRate()
@@ -205,7 +205,7 @@ internal sealed class SnapshotInterpolator : IMachineUpdater
     // Needs a span over 1ms and at least two frames, otherwise rate stays 1 and no division by a
     // near-zero span happens.
     if (span > 0.001f && count > 1)
-      rate = span / (float) count / (1f / Network.sendRate);
+      rate = span / (float) (count - 1) / (1f / Network.sendRate);
     return rate;
   }
 

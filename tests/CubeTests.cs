@@ -79,18 +79,19 @@ public class CubeTests
         second.health = 4;
         game.Get<CubeRegistry>().RegisterMachine(1, cubes);
         List<TargetInfo> targets = new List<TargetInfo>();
-        foreach (int[] t in new[] { new[] { 1, 1 }, new[] { 1, 2 }, new[] { 1, 3 }, new[] { 9, 1 } })
+        foreach (int[] t in new[] { new[] { 1, 1 }, new[] { 1, 2 }, new[] { 1, 3 }, new[] { 9, 1 }, new[] { 1, 2 } })
             targets.Add(new TargetInfo { index = t[0], position = new Byte3((byte)t[1], 0, 0) });
         HitEffectApplier applier = game.Get<HitEffectApplier>();
 
         Dictionary<int, DamageBatch> damage = new Dictionary<int, DamageBatch>();
         applier.ApplyDamageEvents(damage, 0f, 5, targets);
         Assert.Equal(new[] { 1 }, damage.Keys);
-        Assert.Equal(new Dictionary<CubeHandle, int> { { first, 10 }, { second, 4 } }, damage[1].damagedCubes);
+        // A cube hit twice in one batch adds up its points.
+        Assert.Equal(new Dictionary<CubeHandle, int> { { first, 10 }, { second, 8 } }, damage[1].damagedCubes);
 
         Dictionary<int, DamageBatch> heal = new Dictionary<int, DamageBatch>();
-        applier.ApplyHealEvents(heal, 0f, 5, targets.GetRange(0, 2));
-        Assert.Equal(new Dictionary<CubeHandle, int> { { second, 6 } }, heal[1].damagedCubes);
+        applier.ApplyHealEvents(heal, 0f, 5, new List<TargetInfo> { targets[0], targets[1], targets[4] });
+        Assert.Equal(new Dictionary<CubeHandle, int> { { second, 12 } }, heal[1].damagedCubes);
     }
 
     [Fact]

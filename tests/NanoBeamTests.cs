@@ -50,6 +50,8 @@ public class NanoBeamTests
         Assert.False(gfx.AttackingBeam.gameObject.activeSelf);
         gfx.UpdateBeam(Vector3.zero, new Vector3(0f, 6f, 0f), 6f, false, false, false, true, -Vector3.up);
         Assert.Equal(15f, gfx.NormalBeam.transform.localScale.z, 3);
+        // The ground under a held beam plays its impact sound once.
+        Assert.Single(Posted(posted), e => e == "AudioHitGround");
 
         gfx.StopBeam();
         Assert.True(gfx.NormalBeam.gameObject.activeSelf);
@@ -68,6 +70,37 @@ public class NanoBeamTests
         Assert.Equal(normal, gfx.NormalBeam.transform.localScale);
         Assert.False(gfx.AttackingBeam.gameObject.activeSelf || gfx.NormalBeam.gameObject.activeSelf || effects[5].activeSelf);
         Assert.False(effects[0].activeSelf || effects[3].activeSelf);
+    }
+
+    [Fact]
+    public void BeamsDisabledOrRestartedWithoutATweenDropTheirTween()
+    {
+        TestGame game = new TestGame();
+        new GameObject("camera").AddComponent<Camera>();
+        NanoBeamGfxController gfx = Object.Instantiate(Prefabs.Beam).GetComponent<NanoBeamGfxController>();
+        gfx.MaxRange = 20f;
+        game.Step();
+        int completed = 0;
+
+        // Disabled while growing and enabled again: both beams follow their target again.
+        gfx.NormalBeam.StartBeam(true, 10f, () => completed++);
+        gfx.AttackingBeam.StartBeam(true, 10f, () => completed++);
+        gfx.gameObject.SetActive(false);
+        gfx.gameObject.SetActive(true);
+        gfx.NormalBeam.UpdateBeam(Vector3.zero, new Vector3(0f, 0f, 6f), 6f);
+        gfx.AttackingBeam.UpdateBeam(Vector3.zero, new Vector3(0f, 0f, 6f), 6f);
+        Assert.Equal(15f, gfx.NormalBeam.transform.localScale.z, 3);
+        Assert.Equal(15f, gfx.AttackingBeam.transform.localScale.z, 3);
+
+        // Restarted without a tween while growing: the old tween neither scales them nor completes.
+        gfx.NormalBeam.StartBeam(true, 10f, () => completed++);
+        gfx.AttackingBeam.StartBeam(true, 10f, () => completed++);
+        gfx.NormalBeam.StartBeam(false, 4f, () => completed++);
+        gfx.AttackingBeam.StartBeam(false, 4f, () => completed++);
+        game.Step(5);
+        Assert.Equal(10f, gfx.NormalBeam.transform.localScale.z, 3);
+        Assert.Equal(10f, gfx.AttackingBeam.transform.localScale.z, 3);
+        Assert.Equal(2, completed);
     }
 
     [Fact]

@@ -44,7 +44,7 @@ public class PlaybackTests
         Assert.Equal(new Vector3(0f, 1f / 3f, 0f), placed.position);
         Assert.Equal(Quaternion.Euler(0f, 1f / 3f, 0f), placed.rotation);
         Assert.Equal(new Vector3(0f, 0f, 1f / 3f), aim.targetPoint);
-        Assert.Equal(1.9f / 20f * Network.sendRate, interpolator.GetPlaybackRate(), 4);
+        Assert.Equal(1.9f / 19f * Network.sendRate, interpolator.GetPlaybackRate(), 4);
     }
 
     [Fact]

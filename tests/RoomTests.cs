@@ -12,7 +12,7 @@ public class RoomTests
 
     static string FindRoom()
     {
-        string found = null;
+        string found = "no answer";
         MultiplayerRoomManager.GetInstance().FindOrCreateRoom("app", "ship", id => found = id);
         return found;
     }
@@ -31,6 +31,13 @@ public class RoomTests
         Multiplayer.lobby[2].OnlineUsers = 2;
         Assert.Equal("app;ship;1", FindRoom());
         MultiplayerRoomManager.GetInstance().ClearCachedRoomId();
+        Assert.Equal("app;ship;2", FindRoom());
+
+        // A failed listing answers no room and keeps none.
+        MultiplayerRoomManager.GetInstance().ClearCachedRoomId();
+        Multiplayer.listError = new PlayerIOError();
+        Assert.Null(FindRoom());
+        Multiplayer.listError = null;
         Assert.Equal("app;ship;2", FindRoom());
     }
 

@@ -58,14 +58,14 @@ public class ScreenTests
     {
         TestGame game = new TestGame();
         GuiScreenState state = game.Get<GuiScreenState>();
-        int shown = 0;
-        game.Get<PauseMenuController>().AddClosedListener(() => shown++);
+        int closed = 0;
+        game.Get<PauseMenuController>().AddClosedListener(() => closed++);
         PauseMenuWidget widget = View<PauseMenuWidget>();
 
         state.ShowScreen(GuiScreens.PauseMenu, GuiInputType.Show);
         Assert.True(widget.IsActive());
         Assert.Equal(MenuType.SinglePlayer, widget.menuType);
-        Assert.Equal(1, shown);
+        Assert.Equal(0, closed);
         Input.SetAxis("Vertical", 1f);
         float lastActive = AnalyticsLogger.lastPlayerActiveTime;
         game.Step();
@@ -74,6 +74,7 @@ public class ScreenTests
         widget.OnButtonClicked(ButtonType.Cancel);
         Assert.False(widget.IsActive());
         Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
+        Assert.Equal(1, closed);
         game.Step();
         Assert.Equal(Time.time, AnalyticsLogger.lastPlayerActiveTime);
     }
@@ -131,7 +132,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void PauseButtonTickStopsAtHiddenNameWithAScreenOpenAndLaterTickablesStillRun()
+    public void PauseButtonTickStopsAtHiddenNameWithNoScreenOpenAndLaterTickablesStillRun()
     {
         TestGame game = new TestGame();
         GuiScreenState state = game.Get<GuiScreenState>();
@@ -142,9 +143,10 @@ public class ScreenTests
         Console.SetError(log);
         try
         {
+            state.ShowScreen(GuiScreens.Garage, GuiInputType.Show);
             game.Step();
             Assert.Equal("", log.ToString());
-            state.ShowScreen(GuiScreens.Garage, GuiInputType.Show);
+            state.ShowScreen(GuiScreens.None, GuiInputType.Show);
             game.Step(2);
         }
         finally
@@ -152,9 +154,9 @@ public class ScreenTests
             Console.SetError(error);
         }
 
-        // Each frame with a screen open, the pause button's name is a hidden string.
+        // Each frame with no screen open, the pause button's name is a hidden string.
         Assert.Equal(2, log.ToString().Split("StringDecryptor.GetString").Length - 1);
-        Assert.Equal(GuiScreens.Garage, state.GetCurrentGUIScreen());
+        Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
         Assert.Equal(60f - 3 * TestGame.FrameTime, timer.GetRemaining(), 4);
     }
 

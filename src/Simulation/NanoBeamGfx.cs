@@ -79,6 +79,9 @@ namespace Simulation
             }
             else
             {
+                if (_tween != null)
+                    _tween.Kill();
+                _tween = null;
                 Transform trans = transform;
                 Vector3 scale   = trans.localScale;
                 float newScale = distance * beamScaleFactor;
@@ -224,6 +227,7 @@ namespace Simulation
             // Kills the tween so it does not keep scaling a disabled object.
             if (_tween != null)
                 _tween.Kill();
+            _tween = null;
         }
     }
 }

@@ -215,9 +215,12 @@ namespace Simulation
                 BeginBeamContact(HitSelfEffect);
 
                 // The effect object doubles as the sound emitter so StopBeamContact can stop that
-                // sound on it later.
-                _activeGroundImpactSound = HitSelfEffect;
-                EventManager.Instance.PostEvent(Effects.AudioHitGround, EventAction.PlaySound, null, _activeGroundImpactSound);
+                // sound on it later; a held contact plays it once.
+                if (_activeGroundImpactSound != HitSelfEffect)
+                {
+                    _activeGroundImpactSound = HitSelfEffect;
+                    EventManager.Instance.PostEvent(Effects.AudioHitGround, EventAction.PlaySound, null, _activeGroundImpactSound);
+                }
             }
             else if (hitCube)
             {
@@ -228,8 +231,11 @@ namespace Simulation
             {
                 BeginBeamContact(DustImpactEffect);
 
-                _activeGroundImpactSound = DustImpactEffect;
-                EventManager.Instance.PostEvent(Effects.AudioHitGround, EventAction.PlaySound, null, _activeGroundImpactSound);
+                if (_activeGroundImpactSound != DustImpactEffect)
+                {
+                    _activeGroundImpactSound = DustImpactEffect;
+                    EventManager.Instance.PostEvent(Effects.AudioHitGround, EventAction.PlaySound, null, _activeGroundImpactSound);
+                }
             }
             else
             {

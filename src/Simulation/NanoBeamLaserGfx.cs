@@ -51,6 +51,9 @@ namespace Simulation
             }
             else
             {
+                if (_tween != null)
+                    _tween.Kill();
+                _tween = null;
                 Transform trans = transform;
                 Vector3 scale   = trans.localScale;
                 float newScale = distance * beamScaleFactor;
@@ -130,6 +133,7 @@ namespace Simulation
             // Prevents a running tween from scaling the disabled object.
             if (_tween != null)
                 _tween.Kill();
+            _tween = null;
         }
     }
 }

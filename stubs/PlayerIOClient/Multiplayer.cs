@@ -13,14 +13,22 @@ namespace PlayerIOClient
         /// <summary>Gets every message sent on a joined room; set by the host or a test.</summary>
         public static System.Action<Connection, Message> roomHandler;
 
+        /// <summary>While set, by the host or a test, ListRooms fails with this error.</summary>
+        public static PlayerIOError listError;
+
         static Multiplayer()
         {
-            PlayerLoop.cleared += () => { lobby.Clear(); roomHandler = null; };
+            PlayerLoop.cleared += () => { lobby.Clear(); roomHandler = null; listError = null; };
         }
 
         /// <summary>Answers the lobby's rooms of roomType whose data holds every search criterion.</summary>
         public void ListRooms(string roomType, Dictionary<string, string> searchCriteria, int resultLimit, int resultOffset, Callback<RoomInfo[]> successCallback, Callback<PlayerIOError> errorCallback)
         {
+            if (listError != null)
+            {
+                errorCallback(listError);
+                return;
+            }
             List<RoomInfo> found = new List<RoomInfo>();
             foreach (RoomInfo room in lobby)
             {
