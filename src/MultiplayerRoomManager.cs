@@ -259,7 +259,7 @@ sealed class MultiplayerRoomManager
 					}, delegate(PlayerIOError hm)
 					{
 						UnityEngine.Debug.LogError("ERROR! ShipGridManager/CreateMatch" + hm);
-					onEvent(null);
+						onEvent(null);
 					});
 				});
 			});
