@@ -14,7 +14,7 @@ internal static class AnalyticsLogger
     }
 
     /// <summary>Logs a garage slot bought at the given price.</summary>
-    public static void cau(uint price)
+    public static void OnGarageSlotPurchase(uint price)
     {
         Debug.Log("Analytics: garage slot bought for " + price);
     }

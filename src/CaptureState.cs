@@ -13,47 +13,47 @@ internal sealed class CaptureState
     Action _onCaptured;
 
     /// <summary>Adds a listener called when the base is captured.</summary>
-    public void ici(Action onCaptured)
+    public void AddCapturedListener(Action onCaptured)
     {
         _onCaptured += onCaptured;
     }
 
     /// <summary>The progress, in sections.</summary>
-    public float ick()
+    public float GetProgress()
     {
         return _progress;
     }
 
     /// <summary>The number of sections.</summary>
-    public float icl()
+    public float GetSectionCount()
     {
         return SectionCount;
     }
 
     /// <summary>Whether the base is captured.</summary>
-    public bool icm()
+    public bool IsCaptured()
     {
         return _progress >= SectionCount;
     }
 
     /// <summary>Adds capture progress; reaching the last section captures the base.</summary>
-    public void icn(float amount)
+    public void AddProgress(float amount)
     {
-        if (icm())
+        if (IsCaptured())
             return;
         _progress = Mathf.Min(_progress + amount, SectionCount);
-        if (icm() && _onCaptured != null)
+        if (IsCaptured() && _onCaptured != null)
             _onCaptured();
     }
 
     /// <summary>Decays the progress of the section under way.</summary>
-    public void ico(float amount)
+    public void Decay(float amount)
     {
         _progress = Mathf.Max(Mathf.FloorToInt(_progress), _progress - amount);
     }
 
     /// <summary>Resets the section under way.</summary>
-    public void icp()
+    public void ResetSection()
     {
         _progress = Mathf.FloorToInt(_progress);
     }

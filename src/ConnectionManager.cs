@@ -27,7 +27,7 @@ internal sealed class ConnectionManager
     }
 
     /// <summary>The connected client, or null before the first connection.</summary>
-    public Client bdi()
+    public Client GetClient()
     {
         return _client;
     }

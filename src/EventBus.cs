@@ -21,13 +21,13 @@ internal sealed class EventBus
     }
 
     /// <summary>Sends an event to every player of one team.</summary>
-    public void __n9a361356af853111cdff6b67(NetworkEvents.NetworkEvent type, int teamId, NetworkMessage data)
+    public void BroadcastToTeam(NetworkEvents.NetworkEvent type, int teamId, NetworkMessage data)
     {
         Sender.SendEvent(type, teamId, data);
     }
 
     /// <summary>Sends an event to every player.</summary>
-    public void __n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent type, NetworkMessage data)
+    public void BroadcastToAll(NetworkEvents.NetworkEvent type, NetworkMessage data)
     {
         Sender.SendEvent(type, data);
     }

@@ -17,7 +17,7 @@ internal sealed class EventSender
     {
         Message message = Message.Create(type.ToString(), receiverId);
         message.Add(payload.Serialize());
-        SessionManager.azp().GetRoomConnection().Send(message);
+        SessionManager.GetInstance().GetRoomConnection().Send(message);
     }
 
     public void SendEvent(NetworkEvents.NetworkEvent type, byte[] data)
@@ -25,6 +25,6 @@ internal sealed class EventSender
         Message message = Message.Create(type.ToString());
         if (data != null)
             message.Add(data);
-        SessionManager.azp().GetRoomConnection().Send(message);
+        SessionManager.GetInstance().GetRoomConnection().Send(message);
     }
 }

@@ -4,7 +4,7 @@
 /// </summary>
 internal sealed class GarageAnswer
 {
-    public uint fos;
-    public uint[] fot;
-    public string fou;
+    public uint slotIndex;
+    public uint[] balance;
+    public string slotName;
 }

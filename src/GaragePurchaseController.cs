@@ -59,7 +59,7 @@ sealed class GaragePurchaseController
 	public GaragePurchaseController(GarageView view, IContainer container)
 	{
 		this.view = view;
-		this.view.qwl(this);
+		this.view.SetController(this);
 		container.Inject<GaragePurchaseController>(this);
 	}
 
@@ -75,7 +75,7 @@ sealed class GaragePurchaseController
 
 	public void RequestPurchase()
 	{
-		if(State.iwa() && !State.ivy())
+		if(State.CanBuySlot() && !State.IsPurchasing())
 		{
 			// The dialog waits for the next wallet change event, so nothing shows until the
 			// balance is reported.
@@ -99,13 +99,13 @@ sealed class GaragePurchaseController
 
 	public void ConfirmPurchase()
 	{
-		if(!State.ivy())
+		if(!State.IsPurchasing())
 		{
 			// The flag is set before sending so repeated confirms do nothing until it is cleared
 			// on success or failure.
-			State.ivz(true);
+			State.SetPurchasing(true);
 			view.CloseConfirmationDialog();
-			State.ixb();
+			State.LockSlots();
 			GaragePurchaseRequest addGarageSlotRequest = ServiceFactory.Create<GaragePurchaseRequest>();
 			addGarageSlotRequest.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<GarageAnswer>(OnPurchaseSucceeded, OnPurchaseFailed));
 			addGarageSlotRequest.Execute();
@@ -124,23 +124,23 @@ sealed class GaragePurchaseController
 
 	void OnPurchaseSucceeded(GarageAnswer answer)
 	{
-		State.ivz(false);
-		State.ixc();
-		// The answer's first two fot values become the new balance.
-		Wallet.SetBalance(new Balance(answer.fot[0], answer.fot[1]));
-		GarageSlotDependency dependency = new GarageSlotDependency(answer.fos);
-		dependency.name = answer.fou;
+		State.SetPurchasing(false);
+		State.UnlockSlots();
+		// The answer's first two balance values become the new balance.
+		Wallet.SetBalance(new Balance(answer.balance[0], answer.balance[1]));
+		GarageSlotDependency dependency = new GarageSlotDependency(answer.slotIndex);
+		dependency.name = answer.slotName;
 		dependency.sunkCubes = new System.Collections.Generic.Dictionary<uint, uint>();
 		dependency.robotTier = 0u;
 		dependency.numberCubes = 0u;
 		dependency.canBeRewarded = true;
-		State.iwr(dependency);
-		AnalyticsLogger.cau(GetRequiredAmount());
+		State.AddSlot(dependency);
+		AnalyticsLogger.OnGarageSlotPurchase(GetRequiredAmount());
 	}
 
 	void OnPurchaseFailed(Svelto.ServiceLayer.ServiceBehaviour behaviour)
 	{
 		ErrorWindow.ShowStandardErrorWindow(behaviour);
-		State.ivz(false);
+		State.SetPurchasing(false);
 	}
 }

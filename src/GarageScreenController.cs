@@ -82,7 +82,7 @@ internal sealed class GarageScreenController : ScreenBase, IComponent, IGuiScree
 
 	public ScreenResult Show()
 	{
-		ScreenResult coroutineResult = this.Garage.iwg();
+		ScreenResult coroutineResult = this.Garage.Show();
 		if (coroutineResult == ScreenResult.Success)
 		{
 			// Shown listeners fire only on a successful show, not on a pending or failed result.
@@ -93,7 +93,7 @@ internal sealed class GarageScreenController : ScreenBase, IComponent, IGuiScree
 
 	public bool OnExit()
 	{
-		bool flag = this.Garage.iwh();
+		bool flag = this.Garage.Hide();
 		if (flag)
 		{
 			// Hidden listeners fire only when the hide call returns true.
@@ -105,7 +105,7 @@ internal sealed class GarageScreenController : ScreenBase, IComponent, IGuiScree
 	
 	public bool IsOpen()
 	{
-		return this.Garage.iwu();
+		return this.Garage.IsVisible();
 	}
 
 }

@@ -8,14 +8,14 @@ internal sealed class GarageService
     bool _slotsLocked;
 
     /// <summary>Shows the garage.</summary>
-    public ScreenResult iwg()
+    public ScreenResult Show()
     {
         _visible = true;
         return ScreenResult.Success;
     }
 
     /// <summary>Hides the garage; true if it was shown.</summary>
-    public bool iwh()
+    public bool Hide()
     {
         bool wasVisible = _visible;
         _visible = false;
@@ -23,43 +23,43 @@ internal sealed class GarageService
     }
 
     /// <summary>Whether the garage is shown.</summary>
-    public bool iwu()
+    public bool IsVisible()
     {
         return _visible;
     }
 
     /// <summary>Whether a slot can be bought: slots are bought in the shown garage, while they are not locked.</summary>
-    public bool iwa()
+    public bool CanBuySlot()
     {
         return _visible && !_slotsLocked;
     }
 
     /// <summary>Whether a slot purchase is under way.</summary>
-    public bool ivy()
+    public bool IsPurchasing()
     {
         return _purchasing;
     }
 
     /// <summary>Sets whether a slot purchase is under way.</summary>
-    public void ivz(bool purchasing)
+    public void SetPurchasing(bool purchasing)
     {
         _purchasing = purchasing;
     }
 
     /// <summary>Locks the garage's slots while a bought slot is on its way.</summary>
-    public void ixb()
+    public void LockSlots()
     {
         _slotsLocked = true;
     }
 
     /// <summary>Unlocks the garage's slots once the slot is bought.</summary>
-    public void ixc()
+    public void UnlockSlots()
     {
         _slotsLocked = false;
     }
 
     /// <summary>Adds a bought slot to the garage's slot data.</summary>
-    public void iwr(GarageSlotDependency slot)
+    public void AddSlot(GarageSlotDependency slot)
     {
         GarageSlotData data = new GarageSlotData();
         data.name = slot.name;

@@ -27,7 +27,7 @@ internal sealed class GarageView : MonoBehaviour
     }
 
     /// <summary>Takes its controller.</summary>
-    public void qwl(GaragePurchaseController controller)
+    public void SetController(GaragePurchaseController controller)
     {
         _controller = controller;
     }

@@ -23,7 +23,7 @@ internal sealed class HudController : Framework.Tick.ITickable
     }
 
     /// <summary>Sets the HUD mode.</summary>
-    public void eru(HudMode hudMode)
+    public void SetMode(HudMode hudMode)
     {
         mode = hudMode;
     }

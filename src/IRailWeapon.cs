@@ -6,13 +6,13 @@ using UnityEngine;
 internal interface IRailWeapon
 {
     /// <summary>Its shots never miss.</summary>
-    void lcz();
+    void PreventMiss();
 
     /// <summary>Its shots may miss.</summary>
-    void lcw();
+    void AllowMiss();
 
     /// <summary>A miss interrupts its shot.</summary>
-    void lcx();
+    void InterruptMiss();
 
     /// <summary>Shows a shot from firingPosition along shot that hit the cube (or none).</summary>
     void CreateMuzzleFlash(bool isVisible, bool hitSomething, bool isLocal, Vector3 hitNormal, Vector3 firingPosition, Vector3 shot, bool hitAlly, bool hitSelf, CubeHandle cube);

@@ -8,7 +8,7 @@ internal interface IRankService
     bool IsQueueBlocked();
 
     /// <summary>True when the player is queued for a special room.</summary>
-    bool mtc();
+    bool IsQueuedForSpecialRoom();
 
     void AddBossAvailabilityListener(Action<bool> listener);
 

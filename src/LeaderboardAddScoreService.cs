@@ -24,31 +24,31 @@ sealed class LeaderboardAddScoreService : BaseService, IAnswerOnComplete<Leaderb
 
 	protected override void ParseData(PlayerIOClient.Message message)
 	{
-		LeaderboardScoreAnswer newRank;
-		newRank = default(LeaderboardScoreAnswer);
+		LeaderboardScoreAnswer ranks;
+		ranks = default(LeaderboardScoreAnswer);
 		uint index;
 		index = 0u;
 		// Fields are read at fixed indexes 0 to 6; the server must send them in this order.
-		newRank.mxr = message.GetUInt(index);
+		ranks.mxr = message.GetUInt(index);
 		++index;
-		newRank.mxs = message.GetUInt(index);
+		ranks.mxs = message.GetUInt(index);
 		++index;
-		newRank.mxt = message.GetUInt(index);
+		ranks.mxt = message.GetUInt(index);
 		++index;
-		newRank.mxu = message.GetUInt(index);
+		ranks.newRank = message.GetUInt(index);
 		++index;
-		newRank.mxv = message.GetUInt(index);
+		ranks.mxv = message.GetUInt(index);
 		++index;
-		newRank.mxw = message.GetUInt(index);
+		ranks.previousRank = message.GetUInt(index);
 		++index;
-		newRank.mxx = message.GetUInt(index);
+		ranks.mxx = message.GetUInt(index);
 		// Success is reported later through the base class callback, not during parsing.
 		_onSuccessCallback = delegate
 		{
 			IServiceAnswer<LeaderboardScoreAnswer> an2 = _answer as IServiceAnswer<LeaderboardScoreAnswer>;
 			if(an2 != null && an2.succeed != null)
 			{
-				an2.succeed.Invoke(newRank);
+				an2.succeed.Invoke(ranks);
 			}
 		};
 	}

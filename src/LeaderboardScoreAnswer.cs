@@ -6,13 +6,13 @@ internal struct LeaderboardScoreAnswer
     public uint mxr;
     public uint mxs;
     public uint mxt;
-    public uint mxu;
+    public uint newRank;
     public uint mxv;
-    public uint mxw;
+    public uint previousRank;
     public uint mxx;
 
     /// <summary>Clears every value, so that no rank-up shows.</summary>
-    public void mxy()
+    public void Clear()
     {
         this = default(LeaderboardScoreAnswer);
     }

@@ -12,7 +12,7 @@ internal sealed class LevelStartNotifier
     [Inject] internal CountdownTimer Timer { private get; set; }
 
     /// <summary>Adds a level-start listener; one added after the start is called at once.</summary>
-    public void ctg(Action onLevelStarted)
+    public void AddLevelStartedListener(Action onLevelStarted)
     {
         if (_started)
         {

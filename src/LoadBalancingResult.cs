@@ -6,5 +6,5 @@ using System.Collections.Generic;
 internal sealed class LoadBalancingResult
 {
     /// <summary>Robot tier to the tier of the rooms it joins.</summary>
-    public Dictionary<uint, uint> cbq;
+    public Dictionary<uint, uint> tierMapping;
 }

@@ -27,9 +27,9 @@ sealed class LoadBalancingService : BaseService, IAnswerOnComplete<LoadBalancing
 		uint index = 0u;
 		int count = message.GetInt(index++);
 		LoadBalancingResult result = new LoadBalancingResult();
-		result.cbq = new Dictionary<uint, uint>(count);
+		result.tierMapping = new Dictionary<uint, uint>(count);
 		for (int i = 0; i < count; ++i)
-			result.cbq[message.GetUInt(index++)] = message.GetUInt(index++);
+			result.tierMapping[message.GetUInt(index++)] = message.GetUInt(index++);
 		_onSuccessCallback = delegate
 		{
 			IServiceAnswer<LoadBalancingResult> answer = _answer as IServiceAnswer<LoadBalancingResult>;

@@ -50,7 +50,7 @@ sealed class MultiplayerRoomManager
 			{
 				// Gives up without calling either callback, so the caller waits with no answer
 				// while this holds.
-				if(SessionManager.azp().azs())
+				if(SessionManager.GetInstance().IsEnding())
 				{
 					return;
 				}
@@ -68,7 +68,7 @@ sealed class MultiplayerRoomManager
 						ReportError(onNotConnected, new Exception("NotConnected"), roomId, client);
 						return;
 					}
-					SessionManager.azp().azu(rc);
+					SessionManager.GetInstance().SetRoomConnection(rc);
 					// A Disconnect that arrived during the join wins: the new connection is closed
 					// at once and onConnected never fires.
 					if(!isDisconnecting)
@@ -295,7 +295,7 @@ sealed class MultiplayerRoomManager
 			{
 				if(!ri.Id.Contains(applicationId))
 				{
-					ConnectionManager.GetInstance().bdi().ErrorLog.WriteError("main_ship_id wasn't appid", ri.Id, null, null);
+					ConnectionManager.GetInstance().GetClient().ErrorLog.WriteError("main_ship_id wasn't appid", ri.Id, null, null);
 				}
 				else if(ri.OnlineUsers < roomLimit)
 				{

@@ -4,9 +4,9 @@
 internal sealed class NetworkStatusMonitor
 {
     /// <summary>True once the client is connected.</summary>
-    public bool fdd()
+    public bool IsConnected()
     {
-        return ConnectionManager.GetInstance().bdi() != null;
+        return ConnectionManager.GetInstance().GetClient() != null;
     }
 
     public bool HasRoomOverride()

@@ -8,7 +8,7 @@ internal sealed class ObjectRegistry
     public readonly Dictionary<int, IRailWeapon> weapons = new Dictionary<int, IRailWeapon>();
 
     /// <summary>Registers a weapon under its type id.</summary>
-    public void mtt(int typeId, IRailWeapon weapon)
+    public void Register(int typeId, IRailWeapon weapon)
     {
         weapons[typeId] = weapon;
     }

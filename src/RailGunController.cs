@@ -11,17 +11,17 @@ internal sealed class RailGunController : ShotSource, IRailWeapon
     {
     }
 
-    public void lcz()
+    public void PreventMiss()
     {
         missMode = SpawnTypes.SpawnMode.PreventMiss;
     }
 
-    public void lcw()
+    public void AllowMiss()
     {
         missMode = SpawnTypes.SpawnMode.AllowMiss;
     }
 
-    public void lcx()
+    public void InterruptMiss()
     {
         missMode = SpawnTypes.SpawnMode.InterruptMiss;
     }

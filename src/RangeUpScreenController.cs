@@ -116,9 +116,9 @@ internal sealed class RangeUpScreenController : ScreenBase, IComponent, IGuiScre
 	{
 		// Shows only when both values are positive and the second exceeds the first, meaning the
 		// rank actually rose.
-		if (this.RangeUpView != null && this._response.mxr > 0u && this._response.mxu > this._response.mxw && this._response.mxw > 0u)
+		if (this.RangeUpView != null && this._response.mxr > 0u && this._response.newRank > this._response.previousRank && this._response.previousRank > 0u)
 		{
-			this.RangeUpView.SetValues(this._response.mxw, this._response.mxu);
+			this.RangeUpView.SetValues(this._response.previousRank, this._response.newRank);
 			this.Navigator.ShowScreen(GuiScreens.LastBattleScore, GuiInputType.Show);
 		}
 	}
@@ -148,7 +148,7 @@ internal sealed class RangeUpScreenController : ScreenBase, IComponent, IGuiScre
 		Print.Log(StringDecryptor.GetString(-2055278213));
 		// Marks the request done even on failure so waiters stop blocking.
 		this._request_done = true;
-		this._response.mxy();
+		this._response.Clear();
 		ErrorWindow.ShowStandardErrorWindow(error);
 	}
 }

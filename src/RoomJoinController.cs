@@ -135,7 +135,7 @@ internal sealed class RoomJoinController : ComponentBase2
 		// when the session is loaded and the network check passes.
 		if (!string.IsNullOrEmpty(pendingErrorMessage))
 		{
-			if (this.Session.isLoaded && this.NetworkStatus.fdd())
+			if (this.Session.isLoaded && this.NetworkStatus.IsConnected())
 			{
 				onRoomFailed(pendingErrorMessage);
 			}
@@ -224,7 +224,7 @@ internal sealed class RoomJoinController : ComponentBase2
 				TaskRunner.Instance.Run(this.DelayedJoinAnyRoom(0f, client, roomName, onRoomCreated, onRoomFailed));
 			}), delegate (PlayerIOError ex)
 			{
-				ConnectionManager.GetInstance().bdi().ErrorLog.WriteError(StringDecryptor.GetString(-2055277525) + ex.Message, ex);
+				ConnectionManager.GetInstance().GetClient().ErrorLog.WriteError(StringDecryptor.GetString(-2055277525) + ex.Message, ex);
 				onRoomFailed();
 			});
 		};
@@ -245,11 +245,11 @@ internal sealed class RoomJoinController : ComponentBase2
 		}
 		if (isSpecialRoom)
 		{
-			return this.Inventory.mtc();
+			return this.Inventory.IsQueuedForSpecialRoom();
 		}
 		if (this.Session.FindJoinableRoom() != null)
 		{
-			return !this.Inventory.mtc();
+			return !this.Inventory.IsQueuedForSpecialRoom();
 		}
 		if (string.IsNullOrEmpty(pendingErrorMessage))
 		{
@@ -334,9 +334,9 @@ internal sealed class RoomJoinController : ComponentBase2
 		// A room missing from the listing is treated the same as an outdated one.
 		if (isOutdated || !found)
 		{
-			ConnectionManager.GetInstance().bdi().ErrorLog.WriteError(string.Concat(new object[] { StringDecryptor.GetString(-2055277443), found, StringDecryptor.GetString(-2055303247), roomName }));
+			ConnectionManager.GetInstance().GetClient().ErrorLog.WriteError(string.Concat(new object[] { StringDecryptor.GetString(-2055277443), found, StringDecryptor.GetString(-2055303247), roomName }));
 			Debug.LogError(string.Concat(new object[] { StringDecryptor.GetString(-2055277443), found, StringDecryptor.GetString(-2055303247), roomName }));
-			session.ofs();
+			session.Leave();
 		}
 	}
 
@@ -402,7 +402,7 @@ internal sealed class RoomJoinController : ComponentBase2
 
 	private void TierWinConfigRequestReceivedCallback(LoadBalancingResult response)
 	{
-		this._wonTierMapping = response.cbq;
+		this._wonTierMapping = response.tierMapping;
 		this._tiersRetrieved = true;
 	}
 

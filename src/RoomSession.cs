@@ -13,7 +13,7 @@ internal sealed class RoomSession
     }
 
     /// <summary>Leaves the room, which is outdated or gone, so that a fresh one is joined.</summary>
-    public void ofs()
+    public void Leave()
     {
         _connection.Disconnect();
     }

@@ -52,7 +52,7 @@ sealed class SpawnObjectCommand : Command, ICommand
 	{
 		try
 		{
-			GameObject gO = Factory.efk(placementData.position, placementData.typeId);
+			GameObject gO = Factory.Build(placementData.position, placementData.typeId);
 			// A null result from the factory ends the spawn quietly.
 			if(IsMissing(gO))
 			{
@@ -73,15 +73,15 @@ sealed class SpawnObjectCommand : Command, ICommand
 		switch(missControl2)
 		{
 		case SpawnTypes.SpawnMode.PreventMiss:
-			gunBase.lcz();
+			gunBase.PreventMiss();
 			return;
 		case SpawnTypes.SpawnMode.AllowMiss:
 			// Only AllowMiss registers the weapon with the registry.
-			Registry.mtt(placementData.typeId, gunBase);
-			gunBase.lcw();
+			Registry.Register(placementData.typeId, gunBase);
+			gunBase.AllowMiss();
 			return;
 		case SpawnTypes.SpawnMode.InterruptMiss:
-			gunBase.lcx();
+			gunBase.InterruptMiss();
 			return;
 		default:
 			return;

@@ -184,13 +184,13 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 
 	public void OnDependenciesInjected()
 	{
-		LevelStart.ctg(OnLevelStarted);
+		LevelStart.AddLevelStartedListener(OnLevelStarted);
 	}
 
 	void OnLevelStarted()
 	{
-		playerCaptureSpeed = TimingConfig.lhx();
-		decaySpeed = TimingConfig.lhy();
+		playerCaptureSpeed = TimingConfig.GetPlayerCaptureSpeed();
+		decaySpeed = TimingConfig.GetDecaySpeed();
 		paused = false;
 	}
 
@@ -206,7 +206,7 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 		bases[hashCode] = baseBehaviour;
 		lastProgress.Add(hashCode, 0f);
 		captureStates.Add(hashCode, new CaptureState());
-		captureStates[hashCode].ici(delegate
+		captureStates[hashCode].AddCapturedListener(delegate
 		{
 			OnBaseCaptured(hashCode);
 		});
@@ -217,7 +217,7 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 			{
 				return;
 			}
-			if(captureStates[teamId].icm())
+			if(captureStates[teamId].IsCaptured())
 			{
 				return;
 			}
@@ -229,13 +229,13 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 			{
 				return;
 			}
-			if(captureStates[teamId].icm())
+			if(captureStates[teamId].IsCaptured())
 			{
 				return;
 			}
 			SendCaptureStop(teamId);
 		};
-		Hud.eru(HudController.HudMode.TeamBase);
+		Hud.SetMode(HudController.HudMode.TeamBase);
 	}
 
 	public void SendInitialStates(int teamID)
@@ -247,8 +247,8 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 				KeyValuePair<int, CaptureState> item = enumerator.Current;
 				int key = item.Key;
 				CaptureState value = item.Value;
-				CaptureSnapshot evt = new CaptureSnapshot(key, value.ick(), value.icl());
-				Events.__n9a361356af853111cdff6b67(NetworkEvents.NetworkEvent.TeamBaseInitialise, teamID, evt);
+				CaptureSnapshot evt = new CaptureSnapshot(key, value.GetProgress(), value.GetSectionCount());
+				Events.BroadcastToTeam(NetworkEvents.NetworkEvent.TeamBaseInitialise, teamID, evt);
 			}
 		}
 	}
@@ -262,11 +262,11 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 		}
 		TeamBaseBehaviourServer teamBaseBehaviourServer = bases[playerTeamId];
 		CaptureState state = captureStates[playerTeamId];
-		Vector3 gameObjectPosition = Detection.egu(userid, teamBaseBehaviourServer.transform.position + teamBaseBehaviourServer.center);
-		Vector3[] gunPosition = Detection.egv(userid);
-		if(Detection.egw(userid, gameObjectPosition, teamBaseBehaviourServer.radiusSquared, gunPosition))
+		Vector3 gameObjectPosition = Detection.GetPositionFrom(userid, teamBaseBehaviourServer.transform.position + teamBaseBehaviourServer.center);
+		Vector3[] gunPosition = Detection.GetGunPositions(userid);
+		if(Detection.IsWithinRadius(userid, gameObjectPosition, teamBaseBehaviourServer.radiusSquared, gunPosition))
 		{
-			state.icp();
+			state.ResetSection();
 			SendCaptureReset(playerTeamId);
 		}
 	}
@@ -279,17 +279,17 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 		}
 		// Progress is compared as whole sections; a section event fires only when the integer part
 		// goes up.
-		int num = (int)captureStates[teamId].ick();
+		int num = (int)captureStates[teamId].GetProgress();
 		if(userid > 0)
 		{
-			captureStates[teamId].icn(progressPercentage * GetCaptureMultiplier(userid) * playerCaptureSpeed);
+			captureStates[teamId].AddProgress(progressPercentage * GetCaptureMultiplier(userid) * playerCaptureSpeed);
 		}
 		else
 		{
-			captureStates[teamId].ico(progressPercentage * decaySpeed);
+			captureStates[teamId].Decay(progressPercentage * decaySpeed);
 		}
-		float num2 = (float)((int)captureStates[teamId].ick());
-		float num3 = (float)((int)captureStates[teamId].icl());
+		float num2 = (float)((int)captureStates[teamId].GetProgress());
+		float num3 = (float)((int)captureStates[teamId].GetSectionCount());
 		if(num2 > (float)num)
 		{
 			// Reaching the section count means the last section was finished.
@@ -311,9 +311,9 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 			return;
 		}
 		elapsed += dt;
-		// Detection and state sending run once per lhw seconds rather than every frame, and the
+		// Detection and state sending run once per detectionInterval seconds rather than every frame, and the
 		// whole elapsed time is passed on.
-		if(elapsed >= TimingConfig.lhw)
+		if(elapsed >= TimingConfig.detectionInterval)
 		{
 			DetectPlayers(elapsed);
 			SendChangedStates();
@@ -323,7 +323,7 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 
 	void DetectPlayers(float deltaTime)
 	{
-		ReadOnlyCollection<int> startedPlayersId = PlayerIds.cyj();
+		ReadOnlyCollection<int> startedPlayersId = PlayerIds.GetStartedPlayerIds();
 		foreach (TeamBaseBehaviourServer teamBaseBehaviourServer in bases.Values)
 		{
 			int num;
@@ -335,22 +335,22 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 				num = startedPlayersId[j];
 				if(Cubes.IsPlayerDead(num)) continue;
 				teamBaseBehaviourServer2 = teamBaseBehaviourServer;
-				gameObjectPosition = Detection.egu(num, teamBaseBehaviourServer.transform.position + teamBaseBehaviourServer.center);
-				gunPosition = Detection.egv(num);
+				gameObjectPosition = Detection.GetPositionFrom(num, teamBaseBehaviourServer.transform.position + teamBaseBehaviourServer.center);
+				gunPosition = Detection.GetGunPositions(num);
 				if(teamBaseBehaviourServer.IsPlayerOpponent(num))
 				{
-					if(Detection.egw(num, gameObjectPosition, teamBaseBehaviourServer.GetThreatningRadiusSquared(), gunPosition))
+					if(Detection.IsWithinRadius(num, gameObjectPosition, teamBaseBehaviourServer.GetThreatningRadiusSquared(), gunPosition))
 					{
-						Threats.ebs(num);
+						Threats.AddThreat(num);
 					}
 					else
 					{
-						Threats.ebt(num);
+						Threats.RemoveThreat(num);
 					}
 				}
 				// Entry is checked for every player, opponent or not; the threat check applies
 				// only to opponents.
-				if(Detection.egw(num, gameObjectPosition, teamBaseBehaviourServer.radiusSquared, gunPosition))
+				if(Detection.IsWithinRadius(num, gameObjectPosition, teamBaseBehaviourServer.radiusSquared, gunPosition))
 				{
 					teamBaseBehaviourServer2.PlayerEntered(num);
 				}
@@ -377,36 +377,36 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 	void SendCaptureStart(int teamId)
 	{
 		CaptureState state = captureStates[teamId];
-		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.ick(), state.icl());
-		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseCaptureStart, evt);
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.GetProgress(), state.GetSectionCount());
+		Events.BroadcastToAll(NetworkEvents.NetworkEvent.TeamBaseCaptureStart, evt);
 	}
 
 	void SendCaptureReset(int teamId)
 	{
 		CaptureState state = captureStates[teamId];
-		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.ick(), state.icl());
-		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseCaptureReset, evt);
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.GetProgress(), state.GetSectionCount());
+		Events.BroadcastToAll(NetworkEvents.NetworkEvent.TeamBaseCaptureReset, evt);
 	}
 
 	void SendCaptureStop(int teamId)
 	{
 		CaptureState state = captureStates[teamId];
-		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.ick(), state.icl());
-		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseCaptureStop, evt);
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.GetProgress(), state.GetSectionCount());
+		Events.BroadcastToAll(NetworkEvents.NetworkEvent.TeamBaseCaptureStop, evt);
 	}
 
 	void SendSectionComplete(int teamId)
 	{
 		CaptureState state = captureStates[teamId];
-		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.ick(), state.icl());
-		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseSectionComplete, evt);
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.GetProgress(), state.GetSectionCount());
+		Events.BroadcastToAll(NetworkEvents.NetworkEvent.TeamBaseSectionComplete, evt);
 	}
 
 	void SendFinalSectionComplete(int teamId)
 	{
 		CaptureState state = captureStates[teamId];
-		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.ick(), state.icl());
-		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseFinalSectionComplete, evt);
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, state.GetProgress(), state.GetSectionCount());
+		Events.BroadcastToAll(NetworkEvents.NetworkEvent.TeamBaseFinalSectionComplete, evt);
 	}
 
 	void SendChangedStates()
@@ -414,7 +414,7 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 		foreach (KeyValuePair<int, CaptureState> item in captureStates)
 		{
 			int key = item.Key;
-			float num = item.Value.ick();
+			float num = item.Value.GetProgress();
 			// Only bases whose progress changed since the last send go out.
 			if(lastProgress[key] == num)
 			{
@@ -427,8 +427,8 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 
 	void SendState(int teamId, CaptureState teamBaseStatus)
 	{
-		CaptureSnapshot evt = new CaptureSnapshot(teamId, teamBaseStatus.ick(), teamBaseStatus.icl());
-		Events.__n69cc5ec4d5810aae21444f98(NetworkEvents.NetworkEvent.TeamBaseState, evt);
+		CaptureSnapshot evt = new CaptureSnapshot(teamId, teamBaseStatus.GetProgress(), teamBaseStatus.GetSectionCount());
+		Events.BroadcastToAll(NetworkEvents.NetworkEvent.TeamBaseState, evt);
 	}
 
 	/// <summary>

@@ -13,7 +13,7 @@ internal sealed class WeaponFactory : IWeaponFactory
     [Inject]
     internal CubeRegistry Machines { private get; set; }
 
-    public GameObject efk(Byte3 position, int typeId)
+    public GameObject Build(Byte3 position, int typeId)
     {
         GameObject prefab = Prefabs.Cube((CubeTypeID)typeId);
         if (prefab.GetComponentsInChildren<BaseWeapon>(true).Length == 0)

@@ -8,7 +8,7 @@ public class MatchTests
     static List<Message> JoinRoom(TestGame game)
     {
         List<Message> sent = new List<Message>();
-        Mothership.Serverside.SessionManager.azp().azu(new Connection((connection, message) => sent.Add(message)));
+        Mothership.Serverside.SessionManager.GetInstance().SetRoomConnection(new Connection((connection, message) => sent.Add(message)));
         return sent;
     }
 

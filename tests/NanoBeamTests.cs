@@ -108,7 +108,7 @@ public class NanoBeamTests
     {
         TestGame game = new TestGame();
         List<Message> sent = new List<Message>();
-        Mothership.Serverside.SessionManager.azp().azu(new Connection((connection, message) => sent.Add(message)));
+        Mothership.Serverside.SessionManager.GetInstance().SetRoomConnection(new Connection((connection, message) => sent.Add(message)));
         CubeRegistry registry = game.Get<CubeRegistry>();
         registry.SetLocalPlayerId(1);
         GameObject own = Machine(registry, 1, 0, Vector3.zero);
@@ -192,9 +192,9 @@ public class NanoBeamTests
         registry.SetLocalPlayerId(1);
         Cube(registry, Machine(registry, 1, 0, new Vector3(30f, 0f, 0f)), 1, new Byte3(), new GameObject("cube"), Layers.PlayerShipLayer);
         GameObject shooter = Machine(registry, 5, 1, new Vector3(0f, 0f, 20f));
-        Cube(registry, shooter, 5, Laser, game.Get<IWeaponFactory>().efk(Laser, (int)CubeTypeID.LaserCannonCubeID), Layers.EnemyShipLayer);
-        Cube(registry, shooter, 5, Plasma, game.Get<IWeaponFactory>().efk(Plasma, (int)CubeTypeID.PlasmaCannonCubeID), Layers.EnemyShipLayer);
-        Cube(registry, shooter, 5, Rail, game.Get<IWeaponFactory>().efk(Rail, (int)CubeTypeID.RailGunCubeID), Layers.EnemyShipLayer);
+        Cube(registry, shooter, 5, Laser, game.Get<IWeaponFactory>().Build(Laser, (int)CubeTypeID.LaserCannonCubeID), Layers.EnemyShipLayer);
+        Cube(registry, shooter, 5, Plasma, game.Get<IWeaponFactory>().Build(Plasma, (int)CubeTypeID.PlasmaCannonCubeID), Layers.EnemyShipLayer);
+        Cube(registry, shooter, 5, Rail, game.Get<IWeaponFactory>().Build(Rail, (int)CubeTypeID.RailGunCubeID), Layers.EnemyShipLayer);
         Cube(registry, shooter, 5, Beam, NewBeam(5).gameObject, Layers.EnemyShipLayer);
         registry.GetGridControllerArray(5)[Laser.GridKey()] = new WeaponSlot(WeaponCategory.LaserCannon);
         registry.GetGridControllerArray(5)[Plasma.GridKey()] = new WeaponSlot(WeaponCategory.PlasmaCannon);

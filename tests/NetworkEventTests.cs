@@ -15,7 +15,7 @@ public class NetworkEventTests
     static List<Message> JoinRoom(TestGame game)
     {
         List<Message> sent = new List<Message>();
-        Mothership.Serverside.SessionManager.azp().azu(new Connection((connection, message) => sent.Add(message)));
+        Mothership.Serverside.SessionManager.GetInstance().SetRoomConnection(new Connection((connection, message) => sent.Add(message)));
         return sent;
     }
 
@@ -25,7 +25,7 @@ public class NetworkEventTests
         TestGame game = new TestGame();
         List<Message> sent = JoinRoom(game);
         CommandFactory commands = game.Get<CommandFactory>();
-        ShotSource gun = game.Get<IWeaponFactory>().efk(new Byte3(1, 2, 3), (int)CubeTypeID.RailGunCubeID).GetComponentInChildren<RailGun>().GetController();
+        ShotSource gun = game.Get<IWeaponFactory>().Build(new Byte3(1, 2, 3), (int)CubeTypeID.RailGunCubeID).GetComponentInChildren<RailGun>().GetController();
         List<TargetInfo> targets = new List<TargetInfo> { new TargetInfo { index = 6 } };
 
         ClientPingRequest ping = commands.Build<ClientPingRequest>();

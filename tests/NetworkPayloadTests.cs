@@ -9,7 +9,7 @@ public class NetworkPayloadTests
     {
         TestGame game = new TestGame();
         List<Message> sent = new List<Message>();
-        Mothership.Serverside.SessionManager.azp().azu(new Connection((connection, message) => sent.Add(message)));
+        Mothership.Serverside.SessionManager.GetInstance().SetRoomConnection(new Connection((connection, message) => sent.Add(message)));
         EventSender sender = game.Get<EventSender>();
         sender.SendEvent(NetworkEvents.NetworkEvent.FreeSpawnPoint, new PlacementData(7, new Byte3(1, 2, 3), SpawnTypes.SpawnMode.InterruptMiss));
         sender.SendEvent(NetworkEvents.NetworkEvent.FreeSpawnPoint, new ByteValueSerializable(300));

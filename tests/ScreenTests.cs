@@ -171,7 +171,7 @@ public class ScreenTests
         garage.AddHiddenListener(() => hidden++);
 
         state.ShowScreen(GuiScreens.Garage, GuiInputType.Show);
-        Assert.True(game.Get<GarageService>().iwu());
+        Assert.True(game.Get<GarageService>().IsVisible());
         Assert.Equal(1, shown);
         state.ShowScreen(GuiScreens.None, GuiInputType.Show);
         Assert.False(garage.IsOpen());

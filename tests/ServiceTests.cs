@@ -85,15 +85,15 @@ public class ServiceTests
         // The score request's answer comes past a hidden string (RegisterHandlers' key), so the test
         // stores the answer where the request's callback would.
         FieldInfo response = typeof(RangeUpScreenController).GetField("_response", BindingFlags.NonPublic | BindingFlags.Instance);
-        foreach (LeaderboardScoreAnswer answer in new[] { new LeaderboardScoreAnswer { mxr = 0, mxw = 2, mxu = 3 },
-            new LeaderboardScoreAnswer { mxr = 1, mxw = 0, mxu = 3 }, new LeaderboardScoreAnswer { mxr = 1, mxw = 3, mxu = 3 } })
+        foreach (LeaderboardScoreAnswer answer in new[] { new LeaderboardScoreAnswer { mxr = 0, previousRank = 2, newRank = 3 },
+            new LeaderboardScoreAnswer { mxr = 1, previousRank = 0, newRank = 3 }, new LeaderboardScoreAnswer { mxr = 1, previousRank = 3, newRank = 3 } })
         {
             response.SetValue(rankUp, answer);
             rankUp.ShowLastBattleScore();
             Assert.Equal(GuiScreens.None, state.GetCurrentGUIScreen());
         }
 
-        response.SetValue(rankUp, new LeaderboardScoreAnswer { mxr = 1, mxw = 2, mxu = 3 });
+        response.SetValue(rankUp, new LeaderboardScoreAnswer { mxr = 1, previousRank = 2, newRank = 3 });
         rankUp.ShowLastBattleScore();
         Assert.Equal(GuiScreens.LastBattleScore, state.GetCurrentGUIScreen());
         Assert.True(rankUp.RangeUpView.IsActive());

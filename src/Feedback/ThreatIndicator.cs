@@ -12,13 +12,13 @@ namespace Feedback
         public IReadOnlyCollection<int> threats { get { return _threats; } }
 
         /// <summary>Flags the player as a threat.</summary>
-        public void ebs(int playerId)
+        public void AddThreat(int playerId)
         {
             _threats.Add(playerId);
         }
 
         /// <summary>Clears the player's threat flag.</summary>
-        public void ebt(int playerId)
+        public void RemoveThreat(int playerId)
         {
             _threats.Remove(playerId);
         }

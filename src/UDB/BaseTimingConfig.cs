@@ -6,16 +6,16 @@ namespace UDB
     internal sealed class BaseTimingConfig
     {
         /// <summary>Seconds between two detections of the players around the bases.</summary>
-        public float lhw = 0.5f;
+        public float detectionInterval = 0.5f;
 
         /// <summary>Sections a second that one capturing player adds.</summary>
-        public float lhx()
+        public float GetPlayerCaptureSpeed()
         {
             return 0.1f;
         }
 
         /// <summary>Sections a second that an unattended base decays.</summary>
-        public float lhy()
+        public float GetDecaySpeed()
         {
             return 0.05f;
         }

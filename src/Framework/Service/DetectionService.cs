@@ -13,13 +13,13 @@ namespace Framework.Service
         [Inject] internal CubeRegistry Cubes { private get; set; }
 
         /// <summary>The player's machine, relative to the point.</summary>
-        public Vector3 egu(int playerId, Vector3 point)
+        public Vector3 GetPositionFrom(int playerId, Vector3 point)
         {
             return GetCentre(playerId) - point;
         }
 
         /// <summary>The player's guns, relative to the machine.</summary>
-        public Vector3[] egv(int playerId)
+        public Vector3[] GetGunPositions(int playerId)
         {
             Vector3 centre = GetCentre(playerId);
             List<Vector3> guns = new List<Vector3>();
@@ -32,7 +32,7 @@ namespace Framework.Service
         }
 
         /// <summary>Whether the machine, or one of its guns, is within the radius of the point.</summary>
-        public bool egw(int playerId, Vector3 position, float radiusSquared, Vector3[] gunPositions)
+        public bool IsWithinRadius(int playerId, Vector3 position, float radiusSquared, Vector3[] gunPositions)
         {
             if (position.sqrMagnitude <= radiusSquared)
                 return true;

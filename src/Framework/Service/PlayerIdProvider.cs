@@ -12,7 +12,7 @@ namespace Framework.Service
         [Inject] internal CubeRegistry Cubes { private get; set; }
 
         /// <summary>The ids of the players started in the match.</summary>
-        public ReadOnlyCollection<int> cyj()
+        public ReadOnlyCollection<int> GetStartedPlayerIds()
         {
             return new List<int>(Cubes.GetActiveMachines()).AsReadOnly();
         }

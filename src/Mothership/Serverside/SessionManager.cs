@@ -13,7 +13,7 @@ namespace Mothership.Serverside
         Connection _roomConnection;
 
         /// <summary>The one session manager.</summary>
-        public static SessionManager azp()
+        public static SessionManager GetInstance()
         {
             if (_instance == null)
                 _instance = new SessionManager();
@@ -21,13 +21,13 @@ namespace Mothership.Serverside
         }
 
         /// <summary>True while the session ends with the application: no room is joined then.</summary>
-        public bool azs()
+        public bool IsEnding()
         {
             return Application.isQuitting;
         }
 
         /// <summary>Keeps the room connection that the session has just joined.</summary>
-        public void azu(Connection roomConnection)
+        public void SetRoomConnection(Connection roomConnection)
         {
             _roomConnection = roomConnection;
         }

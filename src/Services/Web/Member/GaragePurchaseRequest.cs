@@ -25,9 +25,9 @@ namespace Services.Web.Member
 		protected override void ParseData(PlayerIOClient.Message message)
 		{
 			GarageAnswer result = new GarageAnswer();
-			result.fos = message.GetUInt(0u);
-			result.fot = new uint[] { message.GetUInt(1u), message.GetUInt(2u) };
-			result.fou = message.GetString(3u);
+			result.slotIndex = message.GetUInt(0u);
+			result.balance = new uint[] { message.GetUInt(1u), message.GetUInt(2u) };
+			result.slotName = message.GetString(3u);
 			_onSuccessCallback = delegate
 			{
 				IServiceAnswer<GarageAnswer> answer = _answer as IServiceAnswer<GarageAnswer>;
