@@ -52,28 +52,20 @@ internal sealed class GarageScreenController : ScreenBase, IComponent, IGuiScree
 		}
 	}
 
-	[SpecialName]
-
 	public GuiScreens GetScreen()
 	{
 		return GuiScreens.Garage;
 	}
-
-	[SpecialName]
 
 	public TopBarStyle GetTopBarStyle()
 	{
 		return TopBarStyle.FullScreenInterface;
 	}
 
-	[SpecialName]
-
 	public ShortCutMode GetShortCutMode()
 	{
 		return ShortCutMode.OnlyGUINoSwitching;
 	}
-
-	[SpecialName]
 
 	public bool IsModal()
 	{
@@ -82,24 +74,24 @@ internal sealed class GarageScreenController : ScreenBase, IComponent, IGuiScree
 
 	public ScreenResult Show()
 	{
-		ScreenResult coroutineResult = this.Garage.Show();
-		if (coroutineResult == ScreenResult.Success)
+		ScreenResult result = this.Garage.Show();
+		if (result == ScreenResult.Success)
 		{
 			// Shown listeners fire only on a successful show, not on a pending or failed result.
 			this._onShown();
 		}
-		return coroutineResult;
+		return result;
 	}
 
 	public bool OnExit()
 	{
-		bool flag = this.Garage.Hide();
-		if (flag)
+		bool hidden = this.Garage.Hide();
+		if (hidden)
 		{
 			// Hidden listeners fire only when the hide call returns true.
 			this._onHidden();
 		}
-		return flag;
+		return hidden;
 	}
 
 	

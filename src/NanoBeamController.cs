@@ -116,8 +116,8 @@ internal sealed class NanoBeamController : ShotSource
     /// </summary>
     internal void Configure(NanoBeam nb)
     {
-        var ikDude = PlayerObject.CreatePlayerObject(ownerNetworkID);
-        shipRootNetID = cubeRegistry.GetMachineId(ikDude);
+        var playerObject = PlayerObject.CreatePlayerObject(ownerNetworkID);
+        shipRootNetID = cubeRegistry.GetMachineId(playerObject);
         isLocalMachine = cubeRegistry.IsLocalMachine(shipRootNetID);
         isEnemy = !cubeRegistry.IsAllyMachine(shipRootNetID);
 
@@ -196,8 +196,7 @@ internal sealed class NanoBeamController : ShotSource
 
     void CreateMuzzleFlashEffects()
     {
-        GameObject go;
-        go = CreateParticleSystem(!isEnemy ? _effects.MuzzleFlashPrefab : _effects.MuzzleFlashPrefab_E);
+        GameObject go = CreateParticleSystem(!isEnemy ? _effects.MuzzleFlashPrefab : _effects.MuzzleFlashPrefab_E);
         _gfxController.MuzzleFlash = go;
 
         go = CreateParticleSystem(!isEnemy ? _effects.MuzzleFlashAttackPrefab : _effects.MuzzleFlashAttackPrefab_E);

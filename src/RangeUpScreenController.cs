@@ -61,30 +61,21 @@ internal sealed class RangeUpScreenController : ScreenBase, IComponent, IGuiScre
 		}
 	}
 
-	
-	[SpecialName]
-	
 	public GuiScreens GetScreen()
 	{
 		return GuiScreens.LastBattleScore;
 	}
 
-	[SpecialName]
-	
 	public TopBarStyle GetTopBarStyle()
 	{
 		return TopBarStyle.OffScreen;
 	}
 
-	[SpecialName]
-	
 	public ShortCutMode GetShortCutMode()
 	{
 		return ShortCutMode.AnyKeyClear;
 	}
 
-	[SpecialName]
-	
 	public bool IsModal()
 	{
 		return true;

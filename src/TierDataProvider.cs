@@ -32,15 +32,15 @@ internal sealed class TierDataProvider : ComponentBase2, ITierData
 
     public void OnDependenciesInjected()
     {
-        IServiceRequest addStartingLevel = RequestFactory.Create<ITierDataRequest>()
+        IServiceRequest tierDataRequest = RequestFactory.Create<ITierDataRequest>()
             .SetAnswer(new ServiceAnswer<TierResponse>(
-                (a) => 
+                (response) => 
                 {
-                    _tierResponse = a;
+                    _tierResponse = response;
                     _onTierDataLoaded(_tierResponse.levels, _tierResponse.values);
                 },
                 ErrorWindow.ShowStandardErrorWindow));
-        addStartingLevel.Execute();
+        tierDataRequest.Execute();
     }
 
     /// <summary>

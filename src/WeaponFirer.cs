@@ -103,7 +103,7 @@ internal sealed class WeaponFirer
 
     //------------------------------------------------------------------
 
-    public void RelayWeaponShot(Byte3 aGridKey, int aOwnerPlayerId, bool aIsAllyHit, Byte3 aTargeGridKey, int aTargetPlayerId, Vector3 aPositionOnRobot, bool aTargetMetal, bool aShowFX)
+    public void RelayWeaponShot(Byte3 aGridKey, int aOwnerPlayerId, bool aIsAllyHit, Byte3 aTargetGridKey, int aTargetPlayerId, Vector3 aPositionOnRobot, bool aTargetMetal, bool aShowFX)
     {
         // Here the dead checks run on the target id and the owner id, and the weapon object is
         // looked up by the target grid key and target player.
@@ -111,7 +111,7 @@ internal sealed class WeaponFirer
         {
             try
             {
-                GameObject aShootFromObject = _weaponFactory.GetGridGameObject(aTargeGridKey, aTargetPlayerId);
+                GameObject aShootFromObject = _weaponFactory.GetGridGameObject(aTargetGridKey, aTargetPlayerId);
                 if (!IsObjectNull(aShootFromObject))
                 {
                     BaseWeapon baseWeapon = aShootFromObject.GetComponentInChildren<BaseWeapon>();
@@ -153,11 +153,10 @@ internal sealed class WeaponFirer
     private void FireLaserCannon(ICannonWeapon laserCannon, Rigidbody aSource, Vector3 aFiringPosition, Vector3 aEndPosition, Vector3 aHitPosition, bool aIsAllyHit, CubeHandle aCubeHandle)
     {
         laserCannon.CreateMuzzleFlash(true, true, false, Vector3.up, aFiringPosition, aEndPosition, aEndPosition.magnitude, false, false, aCubeHandle);
-        bool shouldAddForce = aIsAllyHit;
 
         // Hit force is applied only when aIsAllyHit is true. The source rigidbody passed in is
         // always null here.
-        if (shouldAddForce)
+        if (aIsAllyHit)
         {
             laserCannon.ApplyHitForceIfNecessary(aSource, aEndPosition.normalized, aHitPosition);
         }
@@ -168,9 +167,8 @@ internal sealed class WeaponFirer
     private void FireRailGun(IRailWeapon aRailGun, Rigidbody aSource, Vector3 aFiringPosition, Vector3 aEndPosition, Vector3 aHitPosition, bool aIsAllyHit, CubeHandle aCubeHandle)
     {
         aRailGun.CreateMuzzleFlash(true, true, false, Vector3.up, aFiringPosition, aEndPosition, false, false, aCubeHandle);
-        bool shouldAddForce = aIsAllyHit;
 
-        if (shouldAddForce)
+        if (aIsAllyHit)
         {
             aRailGun.ApplyHitForceIfNecessary(aSource, aEndPosition.normalized, aHitPosition);
         }
