@@ -24,10 +24,8 @@ sealed class LeaderboardAddScoreService : BaseService, IAnswerOnComplete<Leaderb
 
 	protected override void ParseData(PlayerIOClient.Message message)
 	{
-		LeaderboardScoreAnswer ranks;
-		ranks = default(LeaderboardScoreAnswer);
-		uint index;
-		index = 0u;
+		LeaderboardScoreAnswer ranks = default(LeaderboardScoreAnswer);
+		uint index = 0u;
 		// Fields are read at fixed indexes 0 to 6; the server must send them in this order.
 		ranks.mxr = message.GetUInt(index);
 		++index;
@@ -45,10 +43,10 @@ sealed class LeaderboardAddScoreService : BaseService, IAnswerOnComplete<Leaderb
 		// Success is reported later through the base class callback, not during parsing.
 		_onSuccessCallback = delegate
 		{
-			IServiceAnswer<LeaderboardScoreAnswer> an2 = _answer as IServiceAnswer<LeaderboardScoreAnswer>;
-			if(an2 != null && an2.succeed != null)
+			IServiceAnswer<LeaderboardScoreAnswer> answer = _answer as IServiceAnswer<LeaderboardScoreAnswer>;
+			if(answer != null && answer.succeed != null)
 			{
-				an2.succeed.Invoke(ranks);
+				answer.succeed.Invoke(ranks);
 			}
 		};
 	}

@@ -56,78 +56,78 @@ internal sealed class ReplayInterpolator : IMachineUpdater
             return;
         }
 
-        int q   = snapshots.Capacity();
-        int n   = snapshots.WriteIndex();
-        int o   = (frameIndex + 1) % q;
+        int capacity   = snapshots.Capacity();
+        int writeIndex   = snapshots.WriteIndex();
+        int nextIndex   = (frameIndex + 1) % capacity;
 
         // Stops when the next frame is not yet written, so playback never reads past the write
         // index.
-        if (o == n
-            || frameIndex == n)
+        if (nextIndex == writeIndex
+            || frameIndex == writeIndex)
         {
             return;
         }
 
-        SnapshotFrame  c;
-        int d   = 0;
-        float e;
-        SnapshotFrame  g;
+        SnapshotFrame  currentFrame;
+        int bodyIndex   = 0;
+        float frameDuration;
+        SnapshotFrame  nextFrame;
 
-        c       = snapshots.Get(frameIndex);
-        g       = snapshots.Get(o);
-        // If two snapshots share a timestamp, e is zero and the interpolation factor becomes
+        currentFrame       = snapshots.Get(frameIndex);
+        nextFrame       = snapshots.Get(nextIndex);
+        // If two snapshots share a timestamp, frameDuration is zero and the interpolation factor becomes
         // infinite or NaN.
-        e       = g.timeStamp - c.timeStamp;
+        frameDuration       = nextFrame.timeStamp - currentFrame.timeStamp;
         
-        // Bodies pair with bodyStates by order. A null body is skipped without advancing d, so the
+        // Bodies pair with bodyStates by order. A null body is skipped without advancing bodyIndex, so the
         // next body takes its slot.
-        foreach(PhysicsBody i in bodies)
+        foreach(PhysicsBody physicsBody in bodies)
         {
-            if (i.body == null)
+            if (physicsBody.body == null)
             {
                 continue;
             }
 
-            Vector3     s   =
+            Vector3     position   =
                 Vector3.Lerp(
-                    c.bodyStates[d].position,
-                    g.bodyStates[d].position,
-                    elapsed / e
+                    currentFrame.bodyStates[bodyIndex].position,
+                    nextFrame.bodyStates[bodyIndex].position,
+                    elapsed / frameDuration
                 );
 
-            Quaternion  r   =
+            Quaternion  rotation   =
                 Quaternion.Slerp(
-                    c.bodyStates[d].rotation,
-                    g.bodyStates[d].rotation,
-                    elapsed / e
+                    currentFrame.bodyStates[bodyIndex].rotation,
+                    nextFrame.bodyStates[bodyIndex].rotation,
+                    elapsed / frameDuration
                 );
 
-            i.body.position     = s;
-            i.body.rotation     = r;
-            d++;
+            physicsBody.body.position     = position;
+            physicsBody.body.rotation     = rotation;
+            bodyIndex++;
         }
 
-        Vector3 v  =
+        Vector3 aimPoint  =
                 Vector3.Lerp(
-                    c.aimState.point,
-                    g.aimState.point,
-                    elapsed / e
+                    currentFrame.aimState.point,
+                    nextFrame.aimState.point,
+                    elapsed / frameDuration
                 );
 
-        weaponRaycast.targetPoint  = v;
-        currentTime             = c.timeStamp + elapsed;
+        weaponRaycast.targetPoint  = aimPoint;
+        currentTime             = currentFrame.timeStamp + elapsed;
 
         // Takes the inputs whose time falls in this tick's window from the current playback time.
-        InputFrame[]    m   =
+        InputFrame[]    frameInputs   =
                 inputs.GetRange(
-                        c.timeStamp + elapsed,
-                        c.timeStamp + elapsed + deltaTime
+                        currentFrame.timeStamp + elapsed,
+                        currentFrame.timeStamp + elapsed + deltaTime
                        );
 
-        foreach (InputFrame b in m)
+        foreach (InputFrame input in frameInputs)
         {
-            Print.Log(StringDecryptor.GetString(-2055337060) + b.horizontalAxis
-                      + StringDecryptor.GetString(-2055305373) + b.forwardAxis);
+            Print.Log(StringDecryptor.GetString(-2055337060) + input.horizontalAxis
+                      + StringDecryptor.GetString(-2055305373) + input.forwardAxis);
 
             eventBus.Dispatch(
                                             NetworkEvents
@@ -138,13 +138,13 @@ internal sealed class ReplayInterpolator : IMachineUpdater
                                             playerId,
 
                                             new PlayerInputEvent(playerId, new MovementInput(
-                                                        b.horizontalAxis,
-                                                        b.forwardAxis,
-                                                        b.moveUpwards,
-                                                        b.moveDown,
-                                                        b.toggleLight
+                                                        input.horizontalAxis,
+                                                        input.forwardAxis,
+                                                        input.moveUpwards,
+                                                        input.moveDown,
+                                                        input.toggleLight
                                                     ),
-                                                    new PulseInput(b.pulseAR)
+                                                    new PulseInput(input.pulseAR)
                                                   )
                                        );
         }
@@ -153,9 +153,9 @@ internal sealed class ReplayInterpolator : IMachineUpdater
 
         // Carrying the leftover keeps playback in step when a tick overshoots a frame boundary.
         // Only one frame is advanced per tick, even if the overshoot spans more.
-        if (elapsed >= e)
+        if (elapsed >= frameDuration)
         {
-            elapsed -= e;
+            elapsed -= frameDuration;
             frameIndex++;
 
             if (frameIndex >= snapshots.Capacity())

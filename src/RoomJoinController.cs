@@ -13,7 +13,6 @@ using UnityEngine;
 /// </summary>
 internal sealed class RoomJoinController : ComponentBase2
 {
-	
 	private bool _tiersRetrieved;
 
 	private Dictionary<uint, uint> _wonTierMapping;
@@ -30,24 +29,18 @@ internal sealed class RoomJoinController : ComponentBase2
 
 	private NetworkStatusMonitor _networkStatus;
 
-	
 	/// <summary>
 	/// While non-empty, TryJoinRoom returns this text through a callback instead of listing rooms.
 	/// </summary>
 	public static string pendingErrorMessage = string.Empty;
 
-	
-	
 	[Inject]
-	
 	internal IRobotTier RobotTier
 	{
-		
 		private get
 		{
 			return this._robotTier;
 		}
-		
 		set
 		{
 			this._robotTier = value;
@@ -271,19 +264,19 @@ internal sealed class RoomJoinController : ComponentBase2
 			return false;
 		}
 		// Split always yields at least one element, so the length check never returns here.
-		string[] array = roomId.Split('_');
-		if (array.Length <= 0)
+		string[] idFields = roomId.Split('_');
+		if (idFields.Length <= 0)
 		{
 			return false;
 		}
-		return array[array.Length - 1] == StringDecryptor.GetString(-2055277477);
+		return idFields[idFields.Length - 1] == StringDecryptor.GetString(-2055277477);
 	}
 
 	private uint GetRoomTier(string roomId)
 	{
-		string[] array = roomId.Split('_');
+		string[] idFields = roomId.Split('_');
 		// Throws if the id has no second field or it is not an unsigned number.
-		return uint.Parse(array[1]);
+		return uint.Parse(idFields[1]);
 	}
 
 	private uint GetMappedTier(uint tier)
@@ -347,11 +340,6 @@ internal sealed class RoomJoinController : ComponentBase2
 		return DateTime.Parse(timestamp, new CultureInfo(StringDecryptor.GetString(-2055277395), false));
 	}
 
-	
-	
-	
-	
-
 	private IEnumerable DelayedJoinAnyRoom(float retryTime, Client client, string roomName, Action<string> onRoomCreated, Action onRoomFailed)
 	{
 		float waitTilRetry = retryTime;
@@ -365,7 +353,6 @@ internal sealed class RoomJoinController : ComponentBase2
 				break;
 			}
 			yield return null;
-		
 		}
 		this.JoinAnyRoom(client, roomName, onRoomCreated, onRoomFailed);
 	}
@@ -389,7 +376,6 @@ internal sealed class RoomJoinController : ComponentBase2
 		TaskRunner.Instance.Run(this.WaitForCurrentTierFileToLoad(onLoaded));
 	}
 
-	
 	private IEnumerator WaitForCurrentTierFileToLoad(Action onLoaded)
 	{
 		while (!this.RobotTier.CurrentTierLoaded())
@@ -449,8 +435,7 @@ internal sealed class RoomJoinController : ComponentBase2
 	private List<RoomInfo> GetAllQueriedRooms(RoomInfo[] roomInfoArray, uint queriedTier)
 	{
 		List<RoomInfo> queriedRooms = new List<RoomInfo>();
-		int j;
-		for (j = 0; j < roomInfoArray.Length; j++)
+		for (int j = 0; j < roomInfoArray.Length; j++)
 		{
 			// The callback runs synchronously, so reading roomInfoArray[j] inside it sees the
 			// current j.
@@ -467,15 +452,15 @@ internal sealed class RoomJoinController : ComponentBase2
 
 	private List<RoomInfo> GetAllRoomsWithRoomDataInfo(RoomInfo[] roomInfoArray)
 	{
-		List<RoomInfo> list = new List<RoomInfo>();
+		List<RoomInfo> botTierRooms = new List<RoomInfo>();
 		for (int i = 0; i < roomInfoArray.Length; i++)
 		{
 			if (this.DoesRoomContainBotTier(roomInfoArray[i].RoomData))
 			{
-				list.Add(roomInfoArray[i]);
+				botTierRooms.Add(roomInfoArray[i]);
 			}
 		}
-		return list;
+		return botTierRooms;
 	}
 
 	private bool DoesRoomUseRankings(Dictionary<string, string> roomData)
@@ -493,34 +478,34 @@ internal sealed class RoomJoinController : ComponentBase2
 		bool value = true;
 		// A room passes unless the first flag is true while the second count is non-zero; a
 		// non-numeric value throws.
-		bool flag = roomData.ContainsKey(StringDecryptor.GetString(-2055303430)) && bool.Parse(roomData[StringDecryptor.GetString(-2055303430)]) == value;
-		bool flag2 = roomData.ContainsKey(StringDecryptor.GetString(-2055277391)) && int.Parse(roomData[StringDecryptor.GetString(-2055277391)]) == 0;
-		return !flag || (flag2 ? 1 : 0) == 1;
+		bool isFlagSet = roomData.ContainsKey(StringDecryptor.GetString(-2055303430)) && bool.Parse(roomData[StringDecryptor.GetString(-2055303430)]) == value;
+		bool hasNoBots = roomData.ContainsKey(StringDecryptor.GetString(-2055277391)) && int.Parse(roomData[StringDecryptor.GetString(-2055277391)]) == 0;
+		return !isFlagSet || (hasNoBots ? 1 : 0) == 1;
 	}
 
 	private void IsRoomTierOK(string roomID, uint queriedTier, Action<bool> res)
 	{
-		string[] array = roomID.Split('_');
+		string[] idFields = roomID.Split('_');
 		// Split never yields zero elements, so execution falls through to the next check.
-		if (array.Length <= 0)
+		if (idFields.Length <= 0)
 		{
 			res(false);
 		}
-		if (array[array.Length - 1] == StringDecryptor.GetString(-2055277477))
+		if (idFields[idFields.Length - 1] == StringDecryptor.GetString(-2055277477))
 		{
 			res(false);
 		}
 		else
 		{
 			// Only ids with exactly three underscore-separated fields are compared by tier.
-			if (array.Length != 3)
+			if (idFields.Length != 3)
 			{
 				res(false);
 				return;
 			}
-			uint num = uint.Parse(array[1]);
-			uint num2 = this.GetMappedTier(queriedTier);
-			res(num == num2);
+			uint roomTier = uint.Parse(idFields[1]);
+			uint mappedTier = this.GetMappedTier(queriedTier);
+			res(roomTier == mappedTier);
 		}
 	}
 
@@ -544,10 +529,10 @@ internal sealed class RoomJoinController : ComponentBase2
 		{
 			return false;
 		}
-		int num = int.Parse(roomData[StringDecryptor.GetString(-2055277345)]);
-		int num2 = int.Parse(roomData[StringDecryptor.GetString(-2055277391)]);
+		int playerCount = int.Parse(roomData[StringDecryptor.GetString(-2055277345)]);
+		int botCount = int.Parse(roomData[StringDecryptor.GetString(-2055277391)]);
 		// Both counts added together must stay below capacity; a missing key counts as frozen.
-		return num + num2 < capacity;
+		return playerCount + botCount < capacity;
 	}
 
 	private RoomInfo GetFirstNotFullRoom(List<RoomInfo> rooms)
@@ -557,7 +542,7 @@ internal sealed class RoomJoinController : ComponentBase2
 
 	private RoomInfo GetRoomWithMinimalAmountOfPlayers(List<RoomInfo> rooms)
 	{
-		int num = int.MaxValue;
+		int minPlayerCount = int.MaxValue;
 		RoomInfo result = null;
 		for (int i = 0; i < rooms.Count; i++)
 		{
@@ -566,10 +551,10 @@ internal sealed class RoomJoinController : ComponentBase2
 			{
 				return rooms[i];
 			}
-			int num2 = int.Parse(rooms[i].RoomData[StringDecryptor.GetString(-2055277345)]);
-			if (num2 < num)
+			int playerCount = int.Parse(rooms[i].RoomData[StringDecryptor.GetString(-2055277345)]);
+			if (playerCount < minPlayerCount)
 			{
-				num = num2;
+				minPlayerCount = playerCount;
 				result = rooms[i];
 			}
 		}
@@ -583,17 +568,17 @@ internal sealed class RoomJoinController : ComponentBase2
 
 	private RoomInfo GetRoomWithMinimalAmountOfStrongBots(List<RoomInfo> rooms)
 	{
-		int num = int.MaxValue;
+		int minBotCount = int.MaxValue;
 		RoomInfo result = null;
 		for (int i = 0; i < rooms.Count; i++)
 		{
 			// Rooms without the bot count key are skipped; null is returned when none has it.
 			if (rooms[i].RoomData.ContainsKey(StringDecryptor.GetString(-2055277391)))
 			{
-				int num2 = int.Parse(rooms[i].RoomData[StringDecryptor.GetString(-2055277391)]);
-				if (num2 < num)
+				int botCount = int.Parse(rooms[i].RoomData[StringDecryptor.GetString(-2055277391)]);
+				if (botCount < minBotCount)
 				{
-					num = num2;
+					minBotCount = botCount;
 					result = rooms[i];
 				}
 			}
@@ -616,16 +601,16 @@ internal sealed class RoomJoinController : ComponentBase2
 	private RoomInfo GetRoomWithMostAmountOfPlayers(List<RoomInfo> rooms)
 	{
 		// Starts at zero, so rooms reporting zero or fewer players are never chosen.
-		int num = 0;
+		int maxPlayerCount = 0;
 		RoomInfo result = null;
 		for (int i = 0; i < rooms.Count; i++)
 		{
 			if (rooms[i].RoomData.ContainsKey(StringDecryptor.GetString(-2055277345)))
 			{
-				int num2 = int.Parse(rooms[i].RoomData[StringDecryptor.GetString(-2055277345)]);
-				if (num2 > num)
+				int playerCount = int.Parse(rooms[i].RoomData[StringDecryptor.GetString(-2055277345)]);
+				if (playerCount > maxPlayerCount)
 				{
-					num = num2;
+					maxPlayerCount = playerCount;
 					result = rooms[i];
 				}
 			}

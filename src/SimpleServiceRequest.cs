@@ -13,7 +13,7 @@ sealed class SimpleServiceRequest : IServiceRequest<ServicePayload>, IPayloadInj
 		return this;
 	}
 
-	public void Inject(ServicePayload p)
+	public void Inject(ServicePayload payload)
 	{
 	}
 

@@ -45,9 +45,9 @@ internal sealed class WorldSwitchEngine : IEngine
       _finalManagerQueue.Remove(component as IRunOnWorldSwitching);
   }
 
-  private void OnWorldSwitchCompleteListener_onWorldJustSwitched(bool b)
+  private void OnWorldSwitchCompleteListener_onWorldJustSwitched(bool fadeIn)
   {
-    TaskRunner.Instance.Run(RunByPriority(_finalManagerQueue, b));
+    TaskRunner.Instance.Run(RunByPriority(_finalManagerQueue, fadeIn));
   }
 
   private IEnumerator RunByPriority(List<IRunOnWorldSwitching> components, bool fadeIn)

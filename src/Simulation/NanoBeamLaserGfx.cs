@@ -32,8 +32,6 @@ namespace Simulation
 
         public void StartBeam(bool useTween, float distance, TweenDelegate.TweenCallback onComplete)
         {
-            TweenDelegate.TweenCallback inOnComplete = onComplete;
-
             gameObject.SetActive(true);
             _isActive          = true;
 
@@ -46,7 +44,7 @@ namespace Simulation
                 _tween = CreateEnableTween(
                     distance * beamScaleFactor,
                     (distance / MaxRange) * 0.1f,
-                    () => { _tween = null; inOnComplete(); },
+                    () => { _tween = null; onComplete(); },
                     () => { });
             }
             else
@@ -60,7 +58,7 @@ namespace Simulation
                 scale.z = newScale;
                 transform.localScale = scale;
 
-                inOnComplete();
+                onComplete();
             }
         }
 
