@@ -67,9 +67,9 @@ internal sealed class LoadGarageDataService : BaseService, IAnswerOnComplete<Gar
   protected override void ParseData(Message message)
   {
     GarageData garageData = new GarageData();
-    uint index1 = 0;
-    uint slotCount = message.GetUInt(index1++);
-    uint highestIndex = message.GetUInt(index1++);
+    uint index = 0;
+    uint slotCount = message.GetUInt(index++);
+    uint highestIndex = message.GetUInt(index++);
     // The shared highest index is replaced by a one-element array on every load.
     GarageState.highestIndices = new uint[1]
     {
@@ -77,31 +77,31 @@ internal sealed class LoadGarageDataService : BaseService, IAnswerOnComplete<Gar
     };
     garageData.highestIndex = highestIndex;
     List<GarageSlotDependency> garageSlotDependencyList = new List<GarageSlotDependency>();
-    for (uint index2 = 0; index2 < slotCount; ++index2)
+    for (uint slotIndex = 0; slotIndex < slotCount; ++slotIndex)
     {
-      GarageSlotDependency garageSlotDependency = new GarageSlotDependency(index2);
-      garageSlotDependency.name = message.GetString(index1++);
-      garageSlotDependency.robotTier = message.GetUInt(index1++);
-      garageSlotDependency.numberCubes = message.GetUInt(index1++);
-      garageSlotDependency.canBeRewarded = message.GetBoolean(index1++);
-      Dictionary<uint, uint> dictionary = new Dictionary<uint, uint>();
+      GarageSlotDependency garageSlotDependency = new GarageSlotDependency(slotIndex);
+      garageSlotDependency.name = message.GetString(index++);
+      garageSlotDependency.robotTier = message.GetUInt(index++);
+      garageSlotDependency.numberCubes = message.GetUInt(index++);
+      garageSlotDependency.canBeRewarded = message.GetBoolean(index++);
+      Dictionary<uint, uint> sunkCubes = new Dictionary<uint, uint>();
       // Each slot holds a count followed by that many key/value pairs; a repeated key makes
       // Dictionary.Add throw.
-      uint sunkCubeCount = message.GetUInt(index1++);
-      for (uint index3 = 0; index3 < sunkCubeCount; ++index3)
-        dictionary.Add(message.GetUInt(index1++), message.GetUInt(index1++));
-      garageSlotDependency.sunkCubes = dictionary;
-      garageSlotDependency.roboClass = (RobotClass) message.GetInt(index1++);
+      uint sunkCubeCount = message.GetUInt(index++);
+      for (uint i = 0; i < sunkCubeCount; ++i)
+        sunkCubes.Add(message.GetUInt(index++), message.GetUInt(index++));
+      garageSlotDependency.sunkCubes = sunkCubes;
+      garageSlotDependency.roboClass = (RobotClass) message.GetInt(index++);
       garageSlotDependencyList.Add(garageSlotDependency);
       GarageSlotData data = new GarageSlotData();
       // Existing slot data is kept and only the name, tier, cube count and class are overwritten.
-      if (GarageState.slotData.ContainsKey(index2))
-        data = GarageState.slotData[index2];
+      if (GarageState.slotData.ContainsKey(slotIndex))
+        data = GarageState.slotData[slotIndex];
       data.name = garageSlotDependency.name;
       data.robotTier = garageSlotDependency.robotTier;
       data.numberCubes = garageSlotDependency.numberCubes;
       data.roboclass = garageSlotDependency.roboClass;
-      GarageState.slotData[index2] = data;
+      GarageState.slotData[slotIndex] = data;
     }
     garageData.garageSlotDependencies = garageSlotDependencyList;
     // Completion runs later through the success callback, not during parsing.

@@ -16,7 +16,7 @@ internal sealed class PlayerLevelProgress : ComponentBase2, IPlayerLevelAdvancem
     /// <summary>
     /// Total RP earned, counting up while collecting RP in game.
     /// </summary>
-    uint _ourLROD;
+    uint _totalRP;
 
     float _currentLevelProgress;
 
@@ -34,7 +34,7 @@ internal sealed class PlayerLevelProgress : ComponentBase2, IPlayerLevelAdvancem
         // MaxValue means "not loaded yet"; OnAllDataArrived waits until every sentinel is
         // replaced.
         _currentLevel = uint.MaxValue;
-        _ourLROD = uint.MaxValue;
+        _totalRP = uint.MaxValue;
         _currentLevelProgress = float.MaxValue;
     }
 
@@ -74,13 +74,13 @@ internal sealed class PlayerLevelProgress : ComponentBase2, IPlayerLevelAdvancem
                 (uint points) =>
                 {
                     // Points that arrive before all data has loaded reach only the RP tracker.
-                    if (_currentLevel == uint.MaxValue || _levelUpData == null || _ourLROD == uint.MaxValue)
+                    if (_currentLevel == uint.MaxValue || _levelUpData == null || _totalRP == uint.MaxValue)
                     {
                         TotalRpEarned.ChangeTotalRPEarned((int) points);
                         return;
                     }
                     // The running total is only updated here; it is not sent as a separate total.
-                    _ourLROD += points;
+                    _totalRP += points;
                     TotalRpEarned.ChangeTotalRPEarned((int) points);
                     IsPlayerEligibleForNewLevel();
                     _onLevelAdvancementChanged(GetPlayerAdvancementForCurrentLevel());
@@ -90,9 +90,9 @@ internal sealed class PlayerLevelProgress : ComponentBase2, IPlayerLevelAdvancem
         PlayerLevel.OnPlayerLevelChanged(OnPlayerLevelChanged);
 
         LevelData.OnLevelDataLoaded(
-            (a) =>
+            (levels) =>
             {
-                _levelUpData = a;
+                _levelUpData = levels;
                 OnAllDataArrived();
             });
 
@@ -103,15 +103,15 @@ internal sealed class PlayerLevelProgress : ComponentBase2, IPlayerLevelAdvancem
     /// float.MaxValue means progress has not been computed yet; after that, callers get the value
     /// right away.
     /// </summary>
-    public void OnPlayerLevelProgressLoaded(System.Action<float> a)
+    public void OnPlayerLevelProgressLoaded(System.Action<float> onXPLoaded)
     {
         if (_currentLevelProgress != float.MaxValue)
         {
-            a(_currentLevelProgress);
+            onXPLoaded(_currentLevelProgress);
             return;
         }
 
-        _onLevelAdvancementLoaded += a;
+        _onLevelAdvancementLoaded += onXPLoaded;
     }
 
     public void OnPlayerLevelProgressChanged(System.Action<float> onXPChanged)
@@ -137,7 +137,7 @@ internal sealed class PlayerLevelProgress : ComponentBase2, IPlayerLevelAdvancem
 
     void OnTotalEarnedRPLoaded(uint RP)
     {
-        _ourLROD = RP;
+        _totalRP = RP;
         OnAllDataArrived();
     }
 
@@ -146,7 +146,7 @@ internal sealed class PlayerLevelProgress : ComponentBase2, IPlayerLevelAdvancem
         //we need everything else updated first
         if (_currentLevel == uint.MaxValue ||
             _levelUpData == null || 
-            _ourLROD == uint.MaxValue)
+            _totalRP == uint.MaxValue)
             return;
 
         AssignLevelUpData();
@@ -169,7 +169,7 @@ internal sealed class PlayerLevelProgress : ComponentBase2, IPlayerLevelAdvancem
     {
         // Can step up several levels from one award; it stops one entry short of the end, so the
         // last entry is never passed.
-        while ((_currentLevel + 1L < _levelUpData.Count) && (_ourLROD >= _levelUpData[(int)_currentLevel].pointsRequiredToGetNextLevel))
+        while ((_currentLevel + 1L < _levelUpData.Count) && (_totalRP >= _levelUpData[(int)_currentLevel].pointsRequiredToGetNextLevel))
         {
             _currentLevel++;
             PlayerLevel.SetPlayerLevelAfterLoad(_currentLevel); //this is for credits info panel
@@ -192,7 +192,7 @@ internal sealed class PlayerLevelProgress : ComponentBase2, IPlayerLevelAdvancem
 
         if (pointsRequriedToNextLevel > pointsRequriedToMyLevel)
         {
-            _currentLevelProgress = Mathf.Clamp01( (float)(_ourLROD - pointsRequriedToMyLevel)     /   (pointsRequriedToNextLevel - pointsRequriedToMyLevel) );
+            _currentLevelProgress = Mathf.Clamp01( (float)(_totalRP - pointsRequriedToMyLevel)     /   (pointsRequriedToNextLevel - pointsRequriedToMyLevel) );
         }
         else _currentLevelProgress = 1;
 

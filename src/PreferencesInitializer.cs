@@ -26,10 +26,10 @@ internal sealed class PreferencesInitializer : Framework.ES.IComponent, IWaitFor
 
     public void OnFrameworkInitialized()
     {
-        foreach (string s in PreferenceDefaults.values.Keys)
+        foreach (string key in PreferenceDefaults.values.Keys)
         {
             // The false argument is passed to every default; its effect is decided by the store.
-            PreferenceStore.SetString(s, PreferenceDefaults.values[s], false);
+            PreferenceStore.SetString(key, PreferenceDefaults.values[key], false);
         }
     }
 }

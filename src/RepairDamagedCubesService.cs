@@ -6,9 +6,9 @@ internal sealed class RepairDamagedCubesService : Services.Web.BaseService, IRep
     public RepairDamagedCubesService() : base(ServiceCode.REPAIR_DAMAGED_CUBES)
     {}
 
-    public IServiceRequest SetAnswer(IServiceAnswer onSucceed)
+    public IServiceRequest SetAnswer(IServiceAnswer answer)
     {
-        _answer = onSucceed;
+        _answer = answer;
         return this;
     }
 

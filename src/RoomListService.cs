@@ -105,8 +105,8 @@ internal sealed class RoomListService : ComponentBase2, IWaitForFrameworkDestruc
 
   public string GetPlayerRoomKey()
   {
-    string str = !UserProfile.HasRoomOverride() ? Session.GetCurrent().GetUserId() : UserProfile.GetRoomOverride();
-    return str + StringDecryptor.GetString(-2055303408);
+    string playerKey = !UserProfile.HasRoomOverride() ? Session.GetCurrent().GetUserId() : UserProfile.GetRoomOverride();
+    return playerKey + StringDecryptor.GetString(-2055303408);
   }
 
   public void SetSwitchingState(bool isSwitching)

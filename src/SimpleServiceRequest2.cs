@@ -12,9 +12,9 @@ internal sealed class SimpleServiceRequest2 : IServiceRequest<Fabricator>, IAddS
     {
     }
 
-    public IServiceRequest SetAnswer(IServiceAnswer a)
+    public IServiceRequest SetAnswer(IServiceAnswer answer)
     {
-        _answer = a;
+        _answer = answer;
         return this;
     }
 

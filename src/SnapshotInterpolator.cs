@@ -174,16 +174,16 @@ internal sealed class SnapshotInterpolator : IMachineUpdater
 
   private int CountValidFrames()
   {
-    int num = 0;
+    int validCount = 0;
     int index = 0;
     // Counts only frames with a non-negative timestamp, matching the filter in the newest and
     // oldest lookups.
     for (int count = _frames.GetCount(); index != count; ++index)
     {
       if (_frames.Get(index).timeStamp >= 0f)
-        ++num;
+        ++validCount;
     }
-    return num;
+    return validCount;
   }
 
   public void Tick(float seconds)

@@ -202,13 +202,13 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 	public void RegisterBase(TeamBaseBehaviourServer baseBehaviour)
 	{
 		// Bases are keyed by teamId, so a second base for the same team throws on Add.
-		int hashCode = baseBehaviour.teamId;
-		bases[hashCode] = baseBehaviour;
-		lastProgress.Add(hashCode, 0f);
-		captureStates.Add(hashCode, new CaptureState());
-		captureStates[hashCode].AddCapturedListener(delegate
+		int baseTeamId = baseBehaviour.teamId;
+		bases[baseTeamId] = baseBehaviour;
+		lastProgress.Add(baseTeamId, 0f);
+		captureStates.Add(baseTeamId, new CaptureState());
+		captureStates[baseTeamId].AddCapturedListener(delegate
 		{
-			OnBaseCaptured(hashCode);
+			OnBaseCaptured(baseTeamId);
 		});
 		baseBehaviour.onBaseActivated += new Action<int, int, float>(OnBaseActivated);
 		baseBehaviour.onBaseCaptureStarted += delegate(int teamId)
@@ -246,8 +246,8 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 			{
 				KeyValuePair<int, CaptureState> item = enumerator.Current;
 				int key = item.Key;
-				CaptureState value = item.Value;
-				CaptureSnapshot evt = new CaptureSnapshot(key, value.GetProgress(), value.GetSectionCount());
+				CaptureState state = item.Value;
+				CaptureSnapshot evt = new CaptureSnapshot(key, state.GetProgress(), state.GetSectionCount());
 				Events.BroadcastToTeam(NetworkEvents.NetworkEvent.TeamBaseInitialise, teamID, evt);
 			}
 		}
@@ -279,7 +279,7 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 		}
 		// Progress is compared as whole sections; a section event fires only when the integer part
 		// goes up.
-		int num = (int)captureStates[teamId].GetProgress();
+		int sectionsBefore = (int)captureStates[teamId].GetProgress();
 		if(userid > 0)
 		{
 			captureStates[teamId].AddProgress(progressPercentage * GetCaptureMultiplier(userid) * playerCaptureSpeed);
@@ -288,12 +288,12 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 		{
 			captureStates[teamId].Decay(progressPercentage * decaySpeed);
 		}
-		float num2 = (float)((int)captureStates[teamId].GetProgress());
-		float num3 = (float)((int)captureStates[teamId].GetSectionCount());
-		if(num2 > (float)num)
+		float sectionsAfter = (float)((int)captureStates[teamId].GetProgress());
+		float sectionCount = (float)((int)captureStates[teamId].GetSectionCount());
+		if(sectionsAfter > (float)sectionsBefore)
 		{
 			// Reaching the section count means the last section was finished.
-			if(num2 == num3)
+			if(sectionsAfter == sectionCount)
 			{
 				SendFinalSectionComplete(teamId);
 			}
@@ -326,33 +326,31 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 		ReadOnlyCollection<int> startedPlayersId = PlayerIds.GetStartedPlayerIds();
 		foreach (TeamBaseBehaviourServer teamBaseBehaviourServer in bases.Values)
 		{
-			int num;
-			TeamBaseBehaviourServer teamBaseBehaviourServer2;
+			int playerId;
 			Vector3 gameObjectPosition;
 			Vector3[] gunPosition;
 			for(int j = 0; j < startedPlayersId.Count; j++)
 			{
-				num = startedPlayersId[j];
-				if(Cubes.IsPlayerDead(num)) continue;
-				teamBaseBehaviourServer2 = teamBaseBehaviourServer;
-				gameObjectPosition = Detection.GetPositionFrom(num, teamBaseBehaviourServer.transform.position + teamBaseBehaviourServer.center);
-				gunPosition = Detection.GetGunPositions(num);
-				if(teamBaseBehaviourServer.IsPlayerOpponent(num))
+				playerId = startedPlayersId[j];
+				if(Cubes.IsPlayerDead(playerId)) continue;
+				gameObjectPosition = Detection.GetPositionFrom(playerId, teamBaseBehaviourServer.transform.position + teamBaseBehaviourServer.center);
+				gunPosition = Detection.GetGunPositions(playerId);
+				if(teamBaseBehaviourServer.IsPlayerOpponent(playerId))
 				{
-					if(Detection.IsWithinRadius(num, gameObjectPosition, teamBaseBehaviourServer.GetThreatningRadiusSquared(), gunPosition))
+					if(Detection.IsWithinRadius(playerId, gameObjectPosition, teamBaseBehaviourServer.GetThreatningRadiusSquared(), gunPosition))
 					{
-						Threats.AddThreat(num);
+						Threats.AddThreat(playerId);
 					}
 					else
 					{
-						Threats.RemoveThreat(num);
+						Threats.RemoveThreat(playerId);
 					}
 				}
 				// Entry is checked for every player, opponent or not; the threat check applies
 				// only to opponents.
-				if(Detection.IsWithinRadius(num, gameObjectPosition, teamBaseBehaviourServer.radiusSquared, gunPosition))
+				if(Detection.IsWithinRadius(playerId, gameObjectPosition, teamBaseBehaviourServer.radiusSquared, gunPosition))
 				{
-					teamBaseBehaviourServer2.PlayerEntered(num);
+					teamBaseBehaviourServer.PlayerEntered(playerId);
 				}
 			}
 			teamBaseBehaviourServer.EndDetection(deltaTime);
@@ -414,14 +412,14 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 		foreach (KeyValuePair<int, CaptureState> item in captureStates)
 		{
 			int key = item.Key;
-			float num = item.Value.GetProgress();
+			float progress = item.Value.GetProgress();
 			// Only bases whose progress changed since the last send go out.
-			if(lastProgress[key] == num)
+			if(lastProgress[key] == progress)
 			{
 				continue;
 			}
 			SendState(key, item.Value);
-			lastProgress[key] = num;
+			lastProgress[key] = progress;
 		}
 	}
 
@@ -437,6 +435,6 @@ sealed class TeamBaseCaptureController : ComponentBase2, ITickable
 	/// </summary>
 	float GetCaptureMultiplier(int userid)
 	{
-		return 1f + (float)(Mathf.Min(userid - 1, 4) * 0.25f);
+		return 1f + Mathf.Min(userid - 1, 4) * 0.25f;
 	}
 }

@@ -17,11 +17,11 @@ namespace Simulation
         /// Returns the position cached in Awake or OnDrawGizmos; it does not follow later moves at
         /// runtime.
         /// </summary>
-        public Vector3 position { get { return _vector3; } }
+        public Vector3 position { get { return _cachedPosition; } }
         
         void RestoreVector3Cache()
         {
-            _vector3 = this.transform.position;
+            _cachedPosition = this.transform.position;
         }
 
         void Awake()
@@ -46,6 +46,6 @@ namespace Simulation
             Gizmos.DrawSphere(position, DestinationRadius);
         }
 
-		Vector3 _vector3;
+		Vector3 _cachedPosition;
     }
 }
