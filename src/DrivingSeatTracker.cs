@@ -64,11 +64,11 @@ internal sealed class DrivingSeatTracker : IWaitForFrameworkDestruction, IWaitFo
   private void RegisterExistingCubes()
   {
     ICollection<CubeEntity> cubes = Registry.GetAllCubes();
-    foreach (CubeEntity current in cubes)
+    foreach (CubeEntity cube in cubes)
     {
       // Cubes without a view are skipped here and not tracked by this pass.
-      if (current.GetView() != null)
-        OnCubeCreated(current.GetPosition(), current);
+      if (cube.GetView() != null)
+        OnCubeCreated(cube.GetPosition(), cube);
     }
   }
 }

@@ -20,7 +20,7 @@ internal sealed class ExitFlagWatcher : Framework.Tick.ITickable
     public void Tick(float deltaTime)
     {
         // The timer only runs while there are no active machines; during a match it stays paused.
-        if (!KanIExitFriendly())
+        if (!HasNoActiveMachines())
         {
             return;
         }
@@ -29,12 +29,12 @@ internal sealed class ExitFlagWatcher : Framework.Tick.ITickable
         if (_timer >= _interval)
         {
             if (TestIfDirtyExitFileExists())
-                KeepMyFamilyRunning();
+                QuitApplication();
             _timer = 0;
         }
     }
 
-    bool KanIExitFriendly()
+    bool HasNoActiveMachines()
     {
         return CubeRegistry.GetActiveMachines().Count == 0;
     }
@@ -44,7 +44,7 @@ internal sealed class ExitFlagWatcher : Framework.Tick.ITickable
         return System.IO.File.Exists(StringDecryptor.GetString(-2055332459));
     }
 
-    void KeepMyFamilyRunning()
+    void QuitApplication()
     {
         Print.Log(StringDecryptor.GetString(-2055332432));
         UnityEngine.Application.Quit();

@@ -25,19 +25,17 @@ internal sealed class GetCpuBonusService : BaseService, IAnswerOnComplete<uint>,
     protected override void ParseData(Message message)
     {
         // The message is captured so the deferred callback can read index 0 later.
-        Message b = message;
-
         _onSuccessCallback =
             delegate
                 {
-                    IServiceAnswer<uint>    c   =
+                    IServiceAnswer<uint>    answer   =
                         _answer as IServiceAnswer<uint>;
 
-                    if (c != null
-                        && c.succeed != null)
+                    if (answer != null
+                        && answer.succeed != null)
                     {
-                        c.succeed(
-                                 b.GetUInt(0)
+                        answer.succeed(
+                                 message.GetUInt(0)
                                 );
                     }
 

@@ -96,23 +96,19 @@ sealed class MultiplayerRoomManager
 		/// </summary>
 		void ReportError(Action<Exception> onNotConnected, Exception exc, string roomId, Client client)
 		{
-			string tRoomId = roomId;
-			Exception exc2 = exc;
-			Client client2 = client;
-			Action<Exception> onNotConnected2 = onNotConnected;
 			MainThreadCaller.Instance.PushAction(delegate
 			{
 				Dictionary<string, string> data = new Dictionary<string, string>();
-				data.Add("appId", tRoomId);
-				data.Add("exception", exc2.ToString());
-				client2.ErrorLog.WriteError("Creating room", client2.ConnectUserId, null, data);
-				Print.Log(exc2.ToString());
-				onNotConnected2(exc2);
+				data.Add("appId", roomId);
+				data.Add("exception", exc.ToString());
+				client.ErrorLog.WriteError("Creating room", client.ConnectUserId, null, data);
+				Print.Log(exc.ToString());
+				onNotConnected(exc);
 				isConnecting = false;
 			});
 		}
 
-		void OnDisconnected(object x, string e)
+		void OnDisconnected(object sender, string reason)
 		{
 			connection = null;
 			isConnecting = false;
@@ -120,7 +116,7 @@ sealed class MultiplayerRoomManager
 			// Removes this room from the manager, so the next OpenConnection for the same id
 			// starts a new join.
 			MultiplayerRoomManager.GetInstance().RemoveRoom(this);
-			Print.LogWarning("Disconnected by " + e);
+			Print.LogWarning("Disconnected by " + reason);
 		}
 
 		/// <summary>
@@ -170,15 +166,15 @@ sealed class MultiplayerRoomManager
 		}
 
 		/// <summary>
-		/// Polls once per frame until no join is running, then calls x.
+		/// Polls once per frame until no join is running, then calls onSettled.
 		/// </summary>
-		IEnumerator WaitWhileConnecting(Action x)
+		IEnumerator WaitWhileConnecting(Action onSettled)
 		{
 			while(isConnecting)
 			{
 				yield return null;
 			}
-			x();
+			onSettled();
 		}
 	}
 
@@ -253,12 +249,12 @@ sealed class MultiplayerRoomManager
 					int playerLimit = config.GetInt("maxPlayersPerServer");
 					// Lists every room of the Mothership type and sizes them against the server's
 					// maxPlayersPerServer setting.
-					c.Multiplayer.ListRooms(RoomTypeNames[RoomType.Mothership], null, 0, 0, delegate(RoomInfo[] rl)
+					c.Multiplayer.ListRooms(RoomTypeNames[RoomType.Mothership], null, 0, 0, delegate(RoomInfo[] roomList)
 					{
-						SelectRoom(applicationId, rpcId, rl, playerLimit, onEvent);
-					}, delegate(PlayerIOError hm)
+						SelectRoom(applicationId, rpcId, roomList, playerLimit, onEvent);
+					}, delegate(PlayerIOError error)
 					{
-						UnityEngine.Debug.LogError("ERROR! ShipGridManager/CreateMatch" + hm);
+						UnityEngine.Debug.LogError("ERROR! ShipGridManager/CreateMatch" + error);
 						onEvent(null);
 					});
 				});
@@ -273,17 +269,17 @@ sealed class MultiplayerRoomManager
 	void SelectRoom(string applicationId, string rpcId, RoomInfo[] roomInfoList, int roomLimit, Callback<string> onEvent)
 	{
 		// Find a room that isn't full; if there is none, create a new one.
-		string empty = FindAvailableRoom(rpcId, roomInfoList, roomLimit);
+		string roomId = FindAvailableRoom(rpcId, roomInfoList, roomLimit);
 
-		if(empty.Length == 0)
+		if(roomId.Length == 0)
 		{
-			empty = CreateUniqueRoomId(applicationId, rpcId, roomInfoList);
+			roomId = CreateUniqueRoomId(applicationId, rpcId, roomInfoList);
 		}
-		cachedRoomId = empty;
-		onEvent(empty);
+		cachedRoomId = roomId;
+		onEvent(roomId);
 	}
 
-	static string FindAvailableRoom(string applicationId, RoomInfo[] roomInfoList, int roomLimit)
+	static string FindAvailableRoom(string mainShipId, RoomInfo[] roomInfoList, int roomLimit)
 	{
 		string result = string.Empty;
 
@@ -291,9 +287,9 @@ sealed class MultiplayerRoomManager
 		{
 			// A room whose main_ship_id matches but whose id does not contain that value is logged
 			// and skipped, never picked.
-			if(ri.RoomData["main_ship_id"] == applicationId)
+			if(ri.RoomData["main_ship_id"] == mainShipId)
 			{
-				if(!ri.Id.Contains(applicationId))
+				if(!ri.Id.Contains(mainShipId))
 				{
 					ConnectionManager.GetInstance().GetClient().ErrorLog.WriteError("main_ship_id wasn't appid", ri.Id, null, null);
 				}
@@ -310,30 +306,30 @@ sealed class MultiplayerRoomManager
 	// Create a new room id that differs from every listed room.
 	string CreateUniqueRoomId(string applicationId, string rpcId, RoomInfo[] roomInfoList)
 	{
-		string text = string.Empty;
-		int num = 0;
+		string roomId = string.Empty;
+		int suffix = 0;
 		bool match;
 		do
 		{
 			match = false;
-			text = applicationId + ";" + rpcId + ";" + num.ToString();
+			roomId = applicationId + ";" + rpcId + ";" + suffix.ToString();
 			foreach(RoomInfo rInfo in roomInfoList)
 			{
-				if(rInfo.Id == text)
+				if(rInfo.Id == roomId)
 				{
 					match = true;
 				}
 			}
-			num++;
+			suffix++;
 		}
 		while(match);
-		return text;
+		return roomId;
 	}
 
-	static Dictionary<string, string> CreateMatchCriteria(string roomId)
+	static Dictionary<string, string> CreateMatchCriteria(string mainShipId)
 	{
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		dictionary.Add("main_ship_id", roomId);
+		dictionary.Add("main_ship_id", mainShipId);
 		return dictionary;
 	}
 
@@ -361,14 +357,14 @@ sealed class MultiplayerRoomManager
 
 	internal void CloseConnection(string roomId)
 	{
-		MultiplayerRoomManager.RoomConnection master = GetRoom(roomId);
-		if(master != null)
+		MultiplayerRoomManager.RoomConnection room = GetRoom(roomId);
+		if(room != null)
 		{
 			Print.Log(StringDecryptor.GetString(-2055333121) + roomId + StringDecryptor.GetString(-2055303247));
 			// The entry is removed before disconnecting, so a reopen during the disconnect creates
 			// a new connection.
-			rooms.Remove(master.roomId);
-			master.Disconnect();
+			rooms.Remove(room.roomId);
+			room.Disconnect();
 		}
 		else
 		{
@@ -385,11 +381,11 @@ sealed class MultiplayerRoomManager
 		return null;
 	}
 
-	void RemoveRoom(RoomConnection server)
+	void RemoveRoom(RoomConnection room)
 	{
-		if(GetRoom(server.roomId) == server)
+		if(GetRoom(room.roomId) == room)
 		{
-			rooms.Remove(server.roomId);
+			rooms.Remove(room.roomId);
 		}
 	}
 }

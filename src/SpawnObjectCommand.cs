@@ -52,13 +52,13 @@ sealed class SpawnObjectCommand : Command, ICommand
 	{
 		try
 		{
-			GameObject gO = Factory.Build(placementData.position, placementData.typeId);
+			GameObject weaponObject = Factory.Build(placementData.position, placementData.typeId);
 			// A null result from the factory ends the spawn quietly.
-			if(IsMissing(gO))
+			if(IsMissing(weaponObject))
 			{
 				return;
 			}
-			RailGun railGun = gO.GetComponentInChildren<RailGun>();
+			RailGun railGun = weaponObject.GetComponentInChildren<RailGun>();
 			ApplySpawnMode(railGun.GetController() as IRailWeapon, placementData.orientation);
 		}
 		catch(Exception exception)
@@ -69,8 +69,7 @@ sealed class SpawnObjectCommand : Command, ICommand
 
 	void ApplySpawnMode(IRailWeapon gunBase, SpawnTypes.SpawnMode missControl)
 	{
-		SpawnTypes.SpawnMode missControl2 = missControl;
-		switch(missControl2)
+		switch(missControl)
 		{
 		case SpawnTypes.SpawnMode.PreventMiss:
 			gunBase.PreventMiss();

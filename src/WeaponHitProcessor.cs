@@ -63,7 +63,7 @@ internal sealed class WeaponHitProcessor : Command, ICommand
     public void Execute()
     {
         System.Collections.Generic.Dictionary<int, DamageBatch>
-            dictionary =
+            damageBatches =
                 new System.Collections.Generic.Dictionary<int,
                     DamageBatch>
                 ();
@@ -71,11 +71,11 @@ internal sealed class WeaponHitProcessor : Command, ICommand
         // The dictionary is filled here and then read by DetectHit, so the order of these two
         // calls matters.
         EffectsFactory.ApplyDamageEvents(
-                dictionary, shotData.GetTimeStamp(), shotData.shooterId,
+                damageBatches, shotData.GetTimeStamp(), shotData.shooterId,
                 shotData.targets
             );
 
-        bool hit = HitDetector.DetectHit(dictionary, shotData.shooterId);
+        bool hit = HitDetector.DetectHit(damageBatches, shotData.shooterId);
 
         // Only the first target is reported. An empty targets array throws here.
         DamageReporter.FireWeapon(
