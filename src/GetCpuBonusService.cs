@@ -28,7 +28,7 @@ internal sealed class GetCpuBonusService : BaseService, IAnswerOnComplete<uint>,
         _onSuccessCallback =
             delegate
                 {
-                    IServiceAnswer<uint>    answer   =
+                    IServiceAnswer<uint> answer =
                         _answer as IServiceAnswer<uint>;
 
                     if (answer != null

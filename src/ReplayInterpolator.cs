@@ -56,9 +56,9 @@ internal sealed class ReplayInterpolator : IMachineUpdater
             return;
         }
 
-        int capacity   = snapshots.Capacity();
-        int writeIndex   = snapshots.WriteIndex();
-        int nextIndex   = (frameIndex + 1) % capacity;
+        int capacity = snapshots.Capacity();
+        int writeIndex = snapshots.WriteIndex();
+        int nextIndex = (frameIndex + 1) % capacity;
 
         // Stops when the next frame is not yet written, so playback never reads past the write
         // index.
@@ -68,16 +68,16 @@ internal sealed class ReplayInterpolator : IMachineUpdater
             return;
         }
 
-        SnapshotFrame  currentFrame;
-        int bodyIndex   = 0;
+        SnapshotFrame currentFrame;
+        int bodyIndex = 0;
         float frameDuration;
-        SnapshotFrame  nextFrame;
+        SnapshotFrame nextFrame;
 
-        currentFrame       = snapshots.Get(frameIndex);
-        nextFrame       = snapshots.Get(nextIndex);
+        currentFrame = snapshots.Get(frameIndex);
+        nextFrame = snapshots.Get(nextIndex);
         // If two snapshots share a timestamp, frameDuration is zero and the interpolation factor becomes
         // infinite or NaN.
-        frameDuration       = nextFrame.timeStamp - currentFrame.timeStamp;
+        frameDuration = nextFrame.timeStamp - currentFrame.timeStamp;
         
         // Bodies pair with bodyStates by order. A null body is skipped without advancing bodyIndex, so the
         // next body takes its slot.
@@ -88,37 +88,37 @@ internal sealed class ReplayInterpolator : IMachineUpdater
                 continue;
             }
 
-            Vector3     position   =
+            Vector3 position =
                 Vector3.Lerp(
                     currentFrame.bodyStates[bodyIndex].position,
                     nextFrame.bodyStates[bodyIndex].position,
                     elapsed / frameDuration
                 );
 
-            Quaternion  rotation   =
+            Quaternion rotation =
                 Quaternion.Slerp(
                     currentFrame.bodyStates[bodyIndex].rotation,
                     nextFrame.bodyStates[bodyIndex].rotation,
                     elapsed / frameDuration
                 );
 
-            physicsBody.body.position     = position;
-            physicsBody.body.rotation     = rotation;
+            physicsBody.body.position = position;
+            physicsBody.body.rotation = rotation;
             bodyIndex++;
         }
 
-        Vector3 aimPoint  =
+        Vector3 aimPoint =
                 Vector3.Lerp(
                     currentFrame.aimState.point,
                     nextFrame.aimState.point,
                     elapsed / frameDuration
                 );
 
-        weaponRaycast.targetPoint  = aimPoint;
-        currentTime             = currentFrame.timeStamp + elapsed;
+        weaponRaycast.targetPoint = aimPoint;
+        currentTime = currentFrame.timeStamp + elapsed;
 
         // Takes the inputs whose time falls in this tick's window from the current playback time.
-        InputFrame[]    frameInputs   =
+        InputFrame[] frameInputs =
                 inputs.GetRange(
                         currentFrame.timeStamp + elapsed,
                         currentFrame.timeStamp + elapsed + deltaTime

@@ -480,7 +480,7 @@ internal sealed class RoomJoinController : ComponentBase2
 		// non-numeric value throws.
 		bool isFlagSet = roomData.ContainsKey(StringDecryptor.GetString(-2055303430)) && bool.Parse(roomData[StringDecryptor.GetString(-2055303430)]) == value;
 		bool hasNoBots = roomData.ContainsKey(StringDecryptor.GetString(-2055277391)) && int.Parse(roomData[StringDecryptor.GetString(-2055277391)]) == 0;
-		return !isFlagSet || (hasNoBots ? 1 : 0) == 1;
+		return !isFlagSet || hasNoBots;
 	}
 
 	private void IsRoomTierOK(string roomID, uint queriedTier, Action<bool> res)
