@@ -94,7 +94,6 @@ internal sealed class GarageScreenController : ScreenBase, IComponent, IGuiScree
 		return hidden;
 	}
 
-	
 	public bool IsOpen()
 	{
 		return this.Garage.IsVisible();

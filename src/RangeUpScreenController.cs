@@ -9,7 +9,6 @@ using Svelto.ServiceLayer;
 /// </summary>
 internal sealed class RangeUpScreenController : ScreenBase, IComponent, IGuiScreen
 {
-	
 	public RangeUpWidget RangeUpView;
 
 	private bool _request_done;
@@ -41,7 +40,6 @@ internal sealed class RangeUpScreenController : ScreenBase, IComponent, IGuiScre
 		{
 			return this._navigator;
 		}
-		
 		set
 		{
 			this._navigator = value;
@@ -120,7 +118,6 @@ internal sealed class RangeUpScreenController : ScreenBase, IComponent, IGuiScre
 		return ScreenResult.Success;
 	}
 
-	
 	public bool OnExit()
 	{
 		this.RangeUpView.PlayHideAnimations();
@@ -128,7 +125,6 @@ internal sealed class RangeUpScreenController : ScreenBase, IComponent, IGuiScre
 		return false;
 	}
 
-	
 	public bool IsOpen()
 	{
 		return this.RangeUpView != null && this.RangeUpView.IsActive();
