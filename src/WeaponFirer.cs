@@ -103,7 +103,7 @@ internal sealed class WeaponFirer
 
     //------------------------------------------------------------------
 
-    public void RelayWeaponShot(Byte3 aGridKey, int aOwnerPlayerId, bool aIsAllyHit, Byte3 aTargetGridKey, int aTargetPlayerId, Vector3 aPositionOnRobot, bool aTargetMetal, bool aShowFX)
+    public void RelayWeaponShot(Byte3 aGridKey, int aOwnerPlayerId, bool aIsAllyHit, Byte3 aTargeGridKey, int aTargetPlayerId, Vector3 aPositionOnRobot, bool aTargetMetal, bool aShowFX)
     {
         // Here the dead checks run on the target id and the owner id, and the weapon object is
         // looked up by the target grid key and target player.
@@ -111,7 +111,7 @@ internal sealed class WeaponFirer
         {
             try
             {
-                GameObject aShootFromObject = _weaponFactory.GetGridGameObject(aTargetGridKey, aTargetPlayerId);
+                GameObject aShootFromObject = _weaponFactory.GetGridGameObject(aTargeGridKey, aTargetPlayerId);
                 if (!IsObjectNull(aShootFromObject))
                 {
                     BaseWeapon baseWeapon = aShootFromObject.GetComponentInChildren<BaseWeapon>();
